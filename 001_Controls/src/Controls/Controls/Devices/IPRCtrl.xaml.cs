@@ -1,0 +1,14 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Fenralin.KAUConfig.Controls.Controls.Devices
+{
+    public partial class IPRCtrl 
+    {
+        public IPRCtrl()
+        {
+            InitializeComponent();
+        }
+    }
+
+}

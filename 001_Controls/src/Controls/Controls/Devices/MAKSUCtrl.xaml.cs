@@ -1,0 +1,10 @@
+namespace Fenralin.KAUConfig.Controls.Controls.Devices
+{
+    public partial class MAKSUCtrl 
+    {
+        public MAKSUCtrl()
+        {
+            InitializeComponent();
+        }
+    }
+}

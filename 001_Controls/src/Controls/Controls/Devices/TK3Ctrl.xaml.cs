@@ -1,0 +1,14 @@
+using System.Windows;
+using System.Windows.Controls;
+using Fenralin.KAUConfig.Controls.Properties;
+
+namespace Fenralin.KAUConfig.Controls.Controls.Devices
+{
+    public partial class TK3Ctrl 
+    {
+        public TK3Ctrl()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Fenralin.KAUConfig.Controls.Controls.Devices
+{
+    public partial class UOPCtrl 
+    {
+        public UOPCtrl()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace PelreVik
+{
+    public class AMOutputForm : PHEForm
+    {
+        public AMOutputForm()
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace PelreVik
+{
+    public class FemForm : PHEForm 
+      {
+        public FemForm()
+        {
+
+        }
+    }  // конец cласса FemForm  
+}

@@ -1,0 +1,10 @@
+namespace ZBUS
+{
+    public enum FIRE_EVENTABLE_NOTICES_UNITEST1
+    {
+        NO_NOTICES = 0,
+        FIRE_1 = 241,
+        FIRE_2 = 242,
+        FIRE_3 = 243,
+    }
+}

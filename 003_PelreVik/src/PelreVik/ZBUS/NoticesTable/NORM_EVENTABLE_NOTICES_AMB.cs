@@ -1,0 +1,7 @@
+namespace ZBUS
+{
+    public enum NORM_EVENTABLE_NOTICES_AMB
+    {
+        NO_NOTICES = 0,
+    }
+}

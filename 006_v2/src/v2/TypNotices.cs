@@ -1,0 +1,9 @@
+namespace ZBUSServer
+{
+    public enum TypNotices
+    {
+        NONE = 0x00,
+        ZONE = 0x01,
+        ADDRESS = 0x02
+    }
+}

@@ -1,0 +1,36 @@
+namespace ZBUSServer
+{
+    public enum ZBUS_Command
+    {
+        CMD_SHORT_POLL = 0x00,
+        CMD_CFG_GET_TYPE = 0x0A,
+        CMD_CFG_GET_SN = 0x0D,
+        CMD_CFG_VOLUME_PAGE_RD = 0x01,
+        CMD_CFG_VOLUME_PAGE_WR = 0x81,
+        CMD_CFG_AUTO = 0xC1,
+        CMD_CFG_MASK = 0x8C,
+        CMD_ACT_ACTIVATE = 0xC3,
+        CMD_ACT_DEACTIVATE = 0x83,
+        CMD_MASK_MASK = 0xC4,
+        CMD_MASK_UNMASK = 0x84,
+        CMD_RST_FIRE = 0x85,
+        CMD_RST_FAULT = 0x86,
+        CMD_RST_RESET= 0xD0,
+        CMD_RST_ALARM = 0x0B,
+        CMD_RST_SABOTAGE = 0x0C,
+        CMD_RST_CONSOLE_LOCKUP = 0x0F,
+        CMD_CLB_CALIBRATE = 0x88,
+        CMD_CLK_DATETIME_WRITE = 0x8A,
+        CMD_CLK_DATETIME_READ = 0x06,
+        CMD_STATE_READ = 0x0E,
+        CMD_STATE_INFORMATION = 0x07,
+        CMD_STATE_PAGE_LOG_READ = 0x08,
+        CMD_AUTO_ON = 0x91,
+        CMD_AUTO_OFF = 0x11,
+        CMD_BLK_BLOCK = 0x04,
+        CMD_BLK_UNBLOCK = 0x05,
+        CMD_SOUND_OFF = 0x09,
+        CMD_SET_PROTECTION = 0x02,
+        CMD_RESET_PROTECTION = 0x03,
+	}
+}

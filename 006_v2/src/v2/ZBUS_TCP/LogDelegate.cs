@@ -1,0 +1,4 @@
+namespace ZBUSServer
+{
+    public delegate void LogDelegate(object Sender, LogEventArgs e);
+}

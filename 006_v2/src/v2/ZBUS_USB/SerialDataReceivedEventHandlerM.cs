@@ -1,0 +1,4 @@
+namespace ZBUSServer
+{
+    public delegate void SerialDataReceivedEventHandlerM(object sender, SerialDataReceivedEventArgsM e);
+}

@@ -1,0 +1,4 @@
+namespace ZBUSServer
+{
+    public delegate void SerialErrorReceivedEventHandlerM(object sender, SerialErrorReceivedEventArgsM e);
+}

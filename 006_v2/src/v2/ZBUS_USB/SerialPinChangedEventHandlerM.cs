@@ -1,0 +1,4 @@
+namespace ZBUSServer
+{
+    public delegate void SerialPinChangedEventHandlerM(object sender, SerialPinChangedEventArgsM e);
+}
