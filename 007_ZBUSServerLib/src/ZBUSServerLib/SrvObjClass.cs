@@ -20,5 +20,12 @@ namespace ZBUSServerLib
         public virtual extern void RemoveDevice([In] byte ownadr);
         [MethodImpl(MethodImplOptions.InternalCall), DispId(6)]
         public virtual extern void CheckNetwork();
+        public virtual extern event _ISrvObjEvents_NewAddressEventHandler NewAddress;
+        public virtual extern event _ISrvObjEvents_SystemErrorEventHandler SystemError;
+        public virtual extern event _ISrvObjEvents_NewMessageEventHandler NewMessage;
+        public virtual extern event _ISrvObjEvents_OwnDeviceOfflineEventHandler OwnDeviceOffline;
+        public virtual extern event _ISrvObjEvents_OwnDeviceOnlineEventHandler OwnDeviceOnline;
+        public virtual extern event _ISrvObjEvents_PutDequeEmptyEventHandler PutDequeEmpty;
+        public virtual extern event _ISrvObjEvents_NetworkCheckFinishedEventHandler NetworkCheckFinished;
     }
 }

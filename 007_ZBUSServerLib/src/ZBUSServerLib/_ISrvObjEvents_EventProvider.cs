@@ -335,8 +335,25 @@ namespace ZBUSServerLib
         }
         public void Dispose()
         {
-            Finalize();
+            Unadvise();
             GC.SuppressFinalize(this);
+        }
+        ~_ISrvObjEvents_EventProvider()
+        {
+            Unadvise();
+        }
+        // what tlbimp's Finalize does: unadvises every sink and releases the connection point
+        private void Unadvise()
+        {
+            lock (this)
+            {
+                if (m_ConnectionPoint == null) return;
+                foreach (_ISrvObjEvents_SinkHelper tmpEntry in m_aEventSinkHelpers)
+                    m_ConnectionPoint.Unadvise(tmpEntry.m_dwCookie);
+                Marshal.ReleaseComObject(m_ConnectionPoint);
+                m_ConnectionPoint = null;
+                m_aEventSinkHelpers = null;
+            }
         }
     }
 }
