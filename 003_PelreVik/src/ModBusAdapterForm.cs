@@ -1,12 +1,10 @@
 namespace PelreVik
 {
     using IPAddressControlLib;
-    using Log;
     using OLCControls;
     using System.ComponentModel;
     using System.Windows.Forms;
     using ZBUS;
-    using KAUConfig.Controls;
 
     public partial class ModBusAdapterForm : PHEForm
     {

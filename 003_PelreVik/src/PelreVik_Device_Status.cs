@@ -63,70 +63,6 @@ namespace PelreVik
         SUSSES = 3
     }
 
-    public enum PH_DRV_ERROR_EXCEPTION : int
-    {
-        UNKNOWN = 255,
-        TCP_LOST = 64,
-        OUT_OF_RANGE_H = 13,
-        OUT_OF_RANGE_A2 = 8,
-        OUT_OF_RANGE_CURRENT = 9,
-        NOT_CREATED_OBJECT = 14,
-        NOT_FIND_ITEM = 12,
-        LENGHT_SMALL = 1,
-        DOUBLE_ID = 33,
-        ERROR_TYPE = 6,
-        DOUBLE_BLOCK = 44,
-        TREE_END_CONF = 34,
-        DOUBLE_ADRESS = 5,
-        DOUBLE_FOR_COM = 7,
-        OUT_OF_RANGE_COM = 11,
-        OUT_OF_RANGE_PU = 2,
-        NOT_EGAL_SEQUENCE_ADRES = 15,
-        ZONE_END_CONF = 41,
-        ZONE_NUM_CONF = 43,
-        ZONE_EMPTY_BLOK_CONF = 45,
-        ZONE_KOLPO_FAULT_CONF = 57,
-        ZONE_DOUBLE_CONF = 56,
-        TREE_KSCH_CONF = 35,
-        TREE_KSCH_NODE_CONF = 36,
-        TREE_KSCH_FORM_CONF = 37,
-        IO_NUM_CONF = 38,
-        IO_ADR_CONF = 39,
-        NOTE_H_CONF = 40,
-        OUT_OF_RANGE_A1 = 10,
-        BT_NUM_CONF = 42,
-        KBB_NUM_CONF = 46,
-        KBB_ADR_CONF = 47,
-        ID_OBJ_D = 58,
-        TREE_NODE_CONF = 48,
-        NOT_FOR_ALL_COM = 3,
-        NOT_FOR_ALL_BLOK = 49,
-        ZONE_PO_EMPTY = 50,
-        ZONE_PO_FAUL = 51,
-        ZONE_PO_TYPE_FAUL = 52,
-        ZONE_ID_FAUL = 53,
-        ZONE_BT_PARENT = 54,
-        ZONE_I_ERROR = 55,
-        ZONE_PO_ANOTER = 65,
-        OUT_OF_RANGE_SEQUENCE_CU = 16,
-        INPUT_OUT_OF_RANGE = 17,
-        INPUT_ERROR_ACB_E = 18,
-        INPUT_TYPE_A1_UNKNOWN = 19,
-        INPUT_ERROR_ALG_E = 20,
-        INPUT_ERROR_ACA_E = 21,
-        INPUT_ERROR_AIE_E = 22,
-        INPUT_ERROR_CHQ_CP = 23,
-        INPUT_ERROR_CHQ_AB = 24,
-        INPUT_ERROR_CHQ_BS = 25,
-        INPUT_ERROR_CHQ_MZ = 26,
-        INPUT_ERROR_CHQ_Z = 27,
-        INPUT_ERROR_CHQ_S = 28,
-        INPUT_ERROR_CHQ_R = 29,
-        INPUT_ERROR_CHQ_B = 30,
-        INPUT_ERROR_CHQ_SIO = 31,
-        INPUT_ERROR_ATG_E = 32
-    }
-
     public enum PH_DRV_STATE_CONF_SIZE : int
     {
         S_UNKNOWN = 0,
@@ -292,7 +228,8 @@ namespace PelreVik
         READ_JURNAL_FAULT,
         READ_JURNAL_FIRE,
         READ_JURNAL_MASK,
-        READ_JURNAL_A
+        READ_JURNAL_A,
+        READ_VOLT_TEMP
     }
     public enum SELECTED_REPORT : ushort
     {
@@ -309,15 +246,26 @@ namespace PelreVik
         WRITE_TreeDevice,
     }
 
-    public enum SERVER_STATUS : ushort
+    public enum SERVER_STATUS : uint
     {
+        OK = 0,
         CONNECTION_LOST = 1,
         BAD_ADDRESS = 2,
         BAD_COMMAND = 4,
         BAD_MODE = 8,
         BAD_LOGIN = 16,
         UNDER_PRIVILIGIES = 32,
-        ERROR_MODE_ALREADY_SET = 64
+        ERROR_MODE_ALREADY_SET = 64,
+        NEW_FIRMWARE = 128,
+        GET_USERS_DONE = 256,
+        DELETE_USER_DONE = 512,
+        PUT_POLICE_DONE = 1024,
+        CONFIG_MODE_BEGIN = 2048,
+        ERR_OTHER_DEVICE_NOT_ENABLED = 4096,
+        ERR_CALIBRATION_FAILED = 8192,
+        ERR_CONFIG_PAGE_ERASED = 16384,
+        ERR_UNKNOWN_DEVICE_TYPE = 32768,
+        ERR_PAGE_MEMORY_ERROR = 65536
     }
 
     public enum Type_UART_FOR_ADAPTER_RW : int

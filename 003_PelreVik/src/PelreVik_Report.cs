@@ -440,7 +440,7 @@ namespace PelreVik
                                     list[i].ver.Versija);
 
                         string str_stat = "";
-                        if (list[i].StatDev != StateDev.UNDEF)
+                        if (list[i].StatDev != StateDev.NOT_DEFINED)
                         {
                             str_stat = GetString.GetStringByStateDev(list[i].StatDev);
                         }
@@ -515,7 +515,7 @@ namespace PelreVik
                         string f_ver1 = bd.ver ==null? "": string.Format("{0},{1}", bd.ver.VersijaPrefix,
                                     bd.ver.Versija);
                         string str_stat = "";
-                        if (bd.StatDev != StateDev.UNDEF)
+                        if (bd.StatDev != StateDev.NOT_DEFINED)
                         {
                             str_stat = GetString.GetStringByStateDev(bd.StatDev);
                         }

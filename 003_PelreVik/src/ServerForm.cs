@@ -35,7 +35,7 @@ namespace PelreVik
             rsrv_svcmre.Reset();
             rsrv_putdequeemptymre.Reset();
             rsrv_alertstatus = (SERVER_STATUS)0;
-            if (alertevent != ZBUS.NOTICES.NO_COMMAND)
+            if (alertevent != ZBUS.NOTICES.NO_NOTICES)
             {
                 rsrv_svcmre.WaitOne();
                 if ((rsrv_alertstatus & SERVER_STATUS.CONNECTION_LOST) != 0)

@@ -3,19 +3,13 @@ using System.Security;
 using System.Text;
 using System.IO.Ports;
 
-using ZBus;
-using ZBusUDP;
 
 
 
 
-using STDUTILS;
 using PelreVik;
 using System.Collections.Generic;
 using System.Collections;
-using ASMTPClient;
-using LockerPassw;
-using LockDevice;
 
 namespace ZBUS
 {

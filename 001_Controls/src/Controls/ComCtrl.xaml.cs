@@ -137,6 +137,7 @@ namespace Fenralin.KAUConfig.Controls.Controls
             if (_config != null)
             {
                 _config.KAUNum = iudKAUNum.Value.HasValue ? iudKAUNum.Value.Value : (byte) 1;
+                KAUNum = (byte) _config.KAUNum;
             }
         }
 

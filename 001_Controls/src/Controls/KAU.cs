@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using Fenralin.KAUConfig.Controls.Properties;
 using UniLib;
 using UniLib.Enums;
 

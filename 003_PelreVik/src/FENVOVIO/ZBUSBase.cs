@@ -5,73 +5,9 @@ namespace ZBUS
 {
 	#region Базовые константы и вспомогательные функции
 
-	public sealed class ZBUSBase
+	public sealed partial class ZBUSBase
 	{
-		public const string KCHU_STR_AL1 = "Работа только АЛ1";
-		public const string KCHU_STR_AL2 = "Работа только АЛ2";
-		public const string KCHU_STR_BOTH = "Работа двух лучей";
-		public const string KCHU_STR_RING = "Кольцевая АЛ";
 		
-		private const string DEVSTR_PH_PANEL = "АППКП Посейдон-Н";
-		private const string DEVSTR_PHE_PANEL = "АППКУП Посейдон-Н-ПТ";
-		private const string DEVSTR_PH_C_PANEL = "АППКП Посейдон-Н-C";
-		private const string DEVSTR_PHE_C_PANEL = "АППКУП Посейдон-Н-ПТ-C";
-		private const string DEVSTR_PH_E_PANEL = "АППКП Посейдон-Н-Е";
-		private const string DEVSTR_PHE_E_PANEL = "АППКУП Посейдон-Н-ПТ-E";
-		private const string DEVSTR_ZEUS_AOB = "Зевс-АОБ";
-		private const string DEVSTR_ZEUS_PANEL = "Центральный блок ППКО Зевс";
-		private const string DEVSTR_HOCHIKI_LC = "Контроллер шлейфа HOCHIKI";
-		private const string DEVSTR_REMOTE_TABLE = "Выносное табло";
-		private const string DEVSTR_ARIADNA = "Центральный блок СОУЭ Ариадна";
-		private const string DEVSTR_PH_ROUTER = "Концентратор Посейдон-Н-К";
-		private const string DEVSTR_PH_E_ROUTER = "Концентратор Посейдон-Н-K-E";
-		private const string DEVSTR_ZEUS_RELAY_BOARD_8 = "Зевс-АРБ-8(И)";
-		private const string DEVSTR_FEM_GAS = "ППКУП(БУП) Посейдон-Н-СП(Б)-Г";
-		private const string DEVSTR_ZEUS_LC = "Зевс-КЛО";
-		private const string DEVSTR_FEM_WATER = "ППКУП(БУП) Посейдон-Н-СП(Б)-В";
-		private const string DEVSTR_FEM_FOAM = "ППКУП(БУП) Посейдон-Н-СП(Б)-П";
-		private const string DEVSTR_ZEUS_LOCAL_PANEL = "Зевс-АЛПУ";
-		private const string DEVSTR_PH_PDP8_PANEL = "Посейдон-Н-ПДП8";
-		private const string DEVSTR_FEM_STORY = "БУП Посейдон-Н-СБ-ЭП";
-		private const string DEVSTR_FEM_AUTONOMOUS = "ППКУП Посейдон-Н-СП-Г(а)";
-		private const string DEVSTR_PH_OUTPUT_VOLTAGE = "АМ Посейдон-Н-АМ(п)";
-		private const string DEVSTR_PH_OUTPUT_RELAY = "АМ Посейдон-Н-АМ(р)";
-		private const string DEVSTR_PH_INPUT = "АМ Посейдон-Н-АМ(в)";
-		private const string DEVSTR_ZEUS_RELAY_BOARD_4 = "Зевс-АРБ-4(И)";
-		private const string DEVSTR_MODBUS_ADAPTER = "Адаптер MODBUS";
-		private const string DEVSTR_MODBUSMB_ADAPTER = "Посейдон-Н-К-А(з)";
-		private const string DEVSTR_UNITEST_LC = "Контроллер шлейфа UNITEST";
-
-		private const string SDEVSTR_HOCHIKI_LC = "HOCHIKI";
-		private const string SDEVSTR_REMOTE_TABLE = "BT";
-		private const string SDEVSTR_PH_ROUTER = "Концентратор -К";
-		private const string SDEVSTR_PH_E_ROUTER = "Концентратор -К-E";
-		private const string SDEVSTR_PH_E_ROUTER_J = "К-E";
-		private const string SDEVSTR_ZEUS_RELAY_BOARD_8 = "АРБ";
-		private const string SDEVSTR_FEM_GAS = "ППКУП(БУП)-Г";
-		private const string SDEVSTR_FEM_WATER = "ППКУП(БУП) -В";
-		private const string SDEVSTR_FEM_FOAM = "ППКУП(БУП)-П";
-		private const string SDEVSTR_FEM_STORY = "БУП-ЭП";
-		private const string SDEVSTR_FEM_AUTONOMOUS = "ППКУП(а)";
-		private const string SDEVSTR_MODBUS_ADAPTER = " MODBUS";
-		private const string SDEVSTR_MODBUSMB_ADAPTER = " MB-A";
-
-		private const string SADEVSTR_PH_E_PANEL = "АППКП-Е";
-		private const string SADEVSTR_REMOTE_TABLE = "ВТ";
-		private const string SADEVSTR_PH_E_ROUTER = "К-Е";
-		private const string SADEVSTR_ZEUS_RELAY_BOARD_8 = "АРБ-8";
-		private const string SADEVSTR_FEM_STORY = "СБ-ЭП";
-		private const string SADEVSTR_FEM_AUTONOMOUS = "СП-Г(а)";
-		private const string SADEVSTR_MODBUSMB_ADAPTER = "MB-A";
-		private const string SADEVSTR_UNITEST_LC = "КШ-Ю";
-
-        public const string ZRMSTR_PCN = "ПЦН";
-        public const string ZRMSTR_LIGHT_ANNOUNCIATOR = "Световой оповещатель";
-        public const string ZRMSTR_SOUND_ANNOUNCIATOR = "Звуковой оповещатель";
-        public const string ZRMSTR_FAULT = "Неисправность";
-        public const string ZRMSTR_INFORMATION_FAULT = "Нарушение технологического ШС";
-        public const string ZRMSTR_REMOTE_CONTROL = "Дистанционный контроль";
-
 		#region Преобразования для ККМ Стрелец-Мониторинг
 
 		public static KCHU_ADDRESS_LINE GetKchUAddressLineCodByString(string tt)

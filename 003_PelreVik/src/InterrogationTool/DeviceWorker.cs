@@ -3,7 +3,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Threading;
 using ZBUS;
-using OLCControls;
 
 namespace PelreVik
 {

@@ -3,11 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using ZBUS;
-using ZBUS.Net;
-using Log;
-using ZBUSWrap;
 using System.Drawing;
-using ZBUSServer5;
 
 namespace PelreVik
 {

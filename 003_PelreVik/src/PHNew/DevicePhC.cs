@@ -7,7 +7,6 @@ namespace PelreVik
     using System.Windows.Forms;
     using System.Timers;
     using ZBUS;
-    using SimpleCRC;
     /// <summary>
     /// Базовое устройство. Все остальные создются на ее основе
     /// </summary>

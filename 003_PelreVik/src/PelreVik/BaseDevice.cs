@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using ZBS.Programm;
 using ZBUS;
-using ZP4.policy;
 
 namespace PelreVik
 {

@@ -5,10 +5,8 @@ using System.Text;
 using System.IO.Ports;
 using System.Threading;
 using System.Windows.Forms;
-using OLCControls;
 using ZBUSServer;
 using ZBUS;
-using PelreVik.DeviceDrv;
 namespace PelreVik
 {
     public partial class DeviceWorker
@@ -54,7 +52,7 @@ namespace PelreVik
                                     ActiveStateJur activeState = GetString.isJurnalReadTask(t);
                                     if (activeState != null)
                                     {
-                                        activeState.ReadFlag = (t.StatOwnbaseAction == ZBUS_NOTICES_OWN.OK) ? FlagReadJur.OK : FlagReadJur.ERROR;
+                                        activeState.ReadFlag = (t.StatOwnbaseAction == ZBUS_NOTICES_OWN.OK) ? FlagReadJur.AllSizeJurReseived : FlagReadJur.AllSizeJurErrorReseived;
                                     }
 
                                     taskOpis.Dequeue();
@@ -528,7 +526,7 @@ namespace PelreVik
                                     {
                                         if (IsServiceNotify(pardateTroWait[7]))
                                         {
-                                            if (pardateTroWait[7] == (byte)NOTICES.A2)
+                                            if (pardateTroWait[7] == (byte)NOTICES.ERROR_COMMAND_BUFFER_OVERFLOW)
                                             {
                                                 a2_reseived = true;
                                                 lock (this)

@@ -4,9 +4,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using ZBUS;
 using MODBUS;
-using OLCControls;
 using System.ComponentModel;
-using KAUConfig;
 using PelreVik.Properties;
 
 namespace PelreVik
@@ -27,6 +25,11 @@ namespace PelreVik
             DO_COMMAND_LIST=240,
             DELETE_ONE_WARNING=241,
             DO_COMMAND_LIST_AND_DELETE=242,
+            COPY=256,
+            CONFIG=512,
+            FIRST=1024,
+            CONFLOAD=2048,
+            CLEAR=4096,
          }
         public byte first_numberView = 0;
         public delegate void DeviceEventHandler(DevicePanel target,int adr,DeviceActions action);

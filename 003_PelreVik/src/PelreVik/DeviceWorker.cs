@@ -1,13 +1,7 @@
 using System;
 using System.Windows.Forms;
-using KAUConfig.Device;
-using KAUConfig.Device.SAI;
 using System.Xml.Serialization;
-using KAUConfig;
 using System.Threading;
-using Garterex.GarterexV2.ZBUSServer;
-using PelreVik.ZBUSServer;
-using OnlineCC;
 using PelreVik;
 
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 
 using ZBUS;
-using ZBS.Hard;
 
 namespace PelreVik
 {

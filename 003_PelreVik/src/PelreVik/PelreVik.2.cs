@@ -10,7 +10,6 @@ using System.Timers;
 using System.Windows.Forms;
 
 using ZBUS;
-using Log;
 
 namespace PelreVik
 {
@@ -390,7 +389,7 @@ namespace PelreVik
                             arr = Encoding.Convert(Encoding.Unicode, Encoding.GetEncoding(1251), Encoding.Unicode.GetBytes(gr1.text));
                             try
                             {
-                                Array.Copy(arr, 0x0, Arr[address][iword], ibit, gr1.text.Length);
+                                Array.Copy(arr, 0x0, Arr[address][iword], (int)ibit, gr1.text.Length);
                             }
                             catch (Exception ex1)
                             {

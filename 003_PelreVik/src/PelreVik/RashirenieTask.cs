@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Threading;
-using OLCControls;
 using PelreVik.Properties;
 using System.Windows.Forms;
 using ZBUS;

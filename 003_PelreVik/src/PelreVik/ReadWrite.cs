@@ -2,12 +2,9 @@ using System;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using KAUConfig.Controls;
 using ZBUS;
 using PelreVik.Common_forms;
-using PelreVik.Report;
 #region
-using Log;
 #endregion
 
 namespace PelreVik

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using System.Threading;
+using Calvanex;
 
 namespace PelreVik
 {

@@ -664,7 +664,7 @@ namespace PelreVik
                         if (alertevt != 0)
                         {
                             PelreVikMain.AddUserLogEntry(string.Format("_srv_Message-> ", alertevt));
-                            if (alertevt == code && alertadr == fulladr)
+                            if (alertevt == (NOTICES)code && alertadr == fulladr)
                             {
                                 bool isLocked = false;
                                 try
@@ -699,7 +699,7 @@ namespace PelreVik
                                     }
                                     PelreVikMain.AddUserLogEntry("NewMessage->1 after blok lockAlertParam");
 
-                                    alertstatus |= SERVER_STATUS.LOST_CONNECT;
+                                    alertstatus |= SERVER_STATUS.CONNECTION_LOST;
                                     _svcmre.Set();
                                 }
                                 else
@@ -745,7 +745,7 @@ namespace PelreVik
                                                 if (isLocked) Monitor.Exit(lockAlertParam);
                                             }
                                             PelreVikMain.AddUserLogEntry("NewMessage->3 after blok lockAlertParam");
-                                            alertstatus |= SERVER_STATUS.NEW_FIRMWARE;
+                                            alertstatus |= SERVER_STATUS.BAD_ADDRESS;
                                             _svcmre.Set();
                                         }
                                         else
@@ -763,7 +763,7 @@ namespace PelreVik
                                                 {
                                                     if (isLocked) Monitor.Exit(lockAlertParam);
                                                 }
-                                                alertstatus |= SERVER_STATUS.GET_USERS_DONE;
+                                                alertstatus |= SERVER_STATUS.BAD_COMMAND;
                                                 _svcmre.Set();
                                             }
                                             else
@@ -781,7 +781,7 @@ namespace PelreVik
                                                     {
                                                         if (isLocked) Monitor.Exit(lockAlertParam);
                                                     }
-                                                    alertstatus |= SERVER_STATUS.DELETE_USER_DONE;
+                                                    alertstatus |= SERVER_STATUS.BAD_LOGIN;
                                                     _svcmre.Set();
                                                 }
                                                 else
@@ -799,7 +799,7 @@ namespace PelreVik
                                                         {
                                                             if (isLocked) Monitor.Exit(lockAlertParam);
                                                         }
-                                                        alertstatus |= SERVER_STATUS.PUT_POLICE_DONE;
+                                                        alertstatus |= SERVER_STATUS.BAD_MODE;
                                                         _svcmre.Set();
                                                     }
                                                     else
@@ -817,7 +817,7 @@ namespace PelreVik
                                                             {
                                                                 if (isLocked) Monitor.Exit(lockAlertParam);
                                                             }
-                                                            alertstatus |= SERVER_STATUS.CLEAR_LOG;
+                                                            alertstatus |= (SERVER_STATUS)ZBUSServer.SERVER_STATUS.ERROR_PERMISSION_DENIED;
                                                             _svcmre.Set();
                                                         }
                                                         else

@@ -1,9 +1,6 @@
 using System;
 using System.Linq;
 using ZBUS;
-using ZBUS.DeviceExtendedPropertys;
-using ZBUS.DeviceExtendedPropertys.UNI;
-using Log;
 
 namespace PelreVik
 {

@@ -45,7 +45,7 @@ namespace PelreVik
         }
 
 
-        private void SafeAddEntry(string str, int pos)
+        private void SafeAddEntry(string str, int pos = 0)
 		{
 			if (this.logListBox.InvokeRequired)
 			{

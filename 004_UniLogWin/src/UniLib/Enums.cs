@@ -116,7 +116,13 @@ namespace UniLib.Enums
         [Description("УОП")]
         UOP = 0x22,
         [Description("УОП-В")]
-        UOP_V = 0x23
+        UOP_V = 0x23,
+        // код УОП-В исполнения "Рубеж" неизвестен: взят следующий свободный после УОП-В
+        [Description("УОП-В (Рубеж)")]
+        UOP_V_Rubezh = 0x24,
+        // то же устройство, что TK3: А16-ТК-3, код 43 (UNITESTDEVICES.A16_Tk_3 в 003)
+        [Description("ТК3")]
+        TK_3 = TK3
     }
 
     public enum EKLType : byte

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Fenralin.KAUConfig.Controls.Classes.Structure;
-using Fenralin.KAUConfig.Controls.Properties;
 using UniLib;
 using UniLib.Converters;
 

@@ -12,11 +12,7 @@ using PelreVik.Common_forms;
 
 using ZBUS;
 using ZBUSServer;
-using ZBUSServer.DataTableBase;
 
-using OsnPH.Config_file;
-using KAUConfigControls;
-using OsnPH.Devises_Form;
 using Fenralin.Logging;
 using System.Collections.Concurrent;
 using Timer = System.Threading.Timer;
@@ -619,7 +615,7 @@ namespace PelreVik
                                   
                                 if (homeNodeTree != null)
                                 {
-                                    if (KAUConfigControls.GetString.isZeusType(((
+                                    if (GetString.isZeusType(((
                                         BaseDevice)homeNodeTree.Tag).DevType))
                                     {
                                         flag_do_autorize = FlagDoAutorize.NO_DO;

@@ -6,8 +6,13 @@ namespace PelreVik
 {
     public class DBSystemTime
     {
-        [DllImport("Kernel32.dll")]
-        private static extern void GetLocalTime([In, Out] ref DBSystemTime.MySystemTime st);
+        // местное время из DateTime.Now (вместо Kernel32 GetLocalTime: работает и вне Windows)
+        private static void GetLocalTime(ref DBSystemTime.MySystemTime st)
+        {
+            DateTime now = DateTime.Now;
+            st.Year = (ushort)now.Year; st.Month = (ushort)now.Month; st.Day = (ushort)now.Day;
+            st.Hour = (ushort)now.Hour; st.Minute = (ushort)now.Minute; st.Second = (ushort)now.Second;
+        }
 
         public static byte[] GetTime()
         {

@@ -6,6 +6,7 @@ namespace Calvanex {
 		public bool FirstTime { get; set; }
 		public int NumCheck { get; set; }
 		public ZBUS.DEVICES DevType { get; set; }
+		public ulong Fulladdress { get; set; }
 		public Snew() {
 			NumCheck = 0;
 			FirstTime = true;

@@ -546,7 +546,7 @@ namespace PelreVik
                                                     foreach (CfgDataSet.zeus_loopRow loopRow in shrows)
                                                     {
                                                         if (ZBUS.ZBUSBase.GetZeusLoopTypeCodeByString(loopRow.type)
-                                                                != ZBUS.ZEUS_LOOP_TYPES.ZEUS_LOOP_NOUSED)
+                                                                != ZBUS.ZEUS_LOOP_TYPE.ZEUSLOOP_NOT_USED)
                                                         {
                                                             //третий запрос
                                                             expr2 = "zone=" + loopRow.zone.ToString();

@@ -1,17 +1,9 @@
-    using RalrenorZbusClientLib;
-    using Log;
     using System;
     using System.Collections.Generic;
     using System.Linq;
     using System.Text;
     using ZBUS;
-    using CommonZBUSLibrary.Data_Set_Conf_Items;
-    using CommonZBUSLibrary.ZBUS_Response_Messages;
 using System.Collections;
-    using ProtocolData;
-    using SharedNativeLibrary.Protocols;
-    using SharedNativeLibrary.MemoryData;
-    using CommonZBUSLibrary;
 
     namespace PelreVik
     {
@@ -522,7 +514,7 @@ using System.Collections;
                                                             {
                                                                 Array.Copy(dat, 8, IP, 0, 4);
                                                             }
-                                                            if (MainForm.GetUintIP(IP) != MainForm.GetUintIP(MaskaDown))
+                                                            if (MainForm.GetUintIP(FormIPString(IP)) != MainForm.GetUintIP(FormIPString(MaskaDown)))
                                                                 PelreVikMain.AddUserLogEntry(string.Format("{0} FormTableDown(PU)->маска не совпала {2} {3} для адреса 0x{1:x} ", "_DRV_WARNING_ ", FullAdress, FormIPString(IP), FormIPString(MaskaDown)));
                                                         }
 

@@ -1,10 +1,8 @@
 using System;
 using System.Data;
-using OLCControls.Common;
 using System.Drawing;
 using System.Windows.Forms;
 using ZBUS;
-using PelreVik.Common_classes;
 namespace PelreVik
 {
   public partial class CentralBlockForm : Form

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using KAUConfig.Controls;
-using KAUConfig.Controls.OptionLists;
 
 namespace PelreVik
 {

@@ -4,7 +4,6 @@ using System.Threading;
 using System.Net.Sockets; 
 using System.Net.NetworkInformation;
 using ZBUS;
-using ZBUS.Metran_406;
 namespace PelreVik
 {
     public partial class DeviceWorker
@@ -96,7 +95,7 @@ namespace PelreVik
                                     task.GetRefDevFromList(task.СurrentDeviceInList).StatDev = StateDev.OFFLINE;
                                     if (task.DevCurrent != null)
                                         task.DevCurrent.StatDev = StateDev.OFFLINE;
-                                    ModifiTreeNod MTN1 = new ModifiTreeNod(true, task.GetRefDevFromList(task.СurrentDeviceInList));
+                                    ModifiTreeNod MTN1 = new ModifiTreeNod(true, task.GetRefDevFromList(task.СurrentDeviceInList), task.lockdevList, task.GetRefToList());
                                     uiContext.Post(new SendOrPostCallback(parent.ModifiSelectNodeTree), MTN1); 
                                 }
                                 else if (task.DevCurrent != null && GetString.isAdapterType(task.DevCurrent.DevType) && kodRet == 0x81)
@@ -175,7 +174,7 @@ namespace PelreVik
                                             }
                                         }
 
-                                        ModifiTreeNod MTN2 = new ModifiTreeNod(true, dev);
+                                        ModifiTreeNod MTN2 = new ModifiTreeNod(true, dev, task.lockdevList, task.GetRefToList());
                                         uiContext.Post(new SendOrPostCallback(parent.ModifiSelectNodeTree), MTN2); 
 
                                     }
@@ -222,7 +221,7 @@ namespace PelreVik
                                         task.GetRefDevFromList(task.СurrentDeviceInList).StatDev = StateDev.OFFLINE;
                                         if (task.DevCurrent != null)
                                             task.DevCurrent.StatDev = StateDev.OFFLINE;
-                                        ModifiTreeNod MTN3 = new ModifiTreeNod(true, task.GetRefDevFromList(task.СurrentDeviceInList));
+                                        ModifiTreeNod MTN3 = new ModifiTreeNod(true, task.GetRefDevFromList(task.СurrentDeviceInList), task.lockdevList, task.GetRefToList());
                                         uiContext.Post(new SendOrPostCallback(parent.ModifiSelectNodeTree), MTN3); 
                                         task.SetStateOpisCommand(PH_DRV_STATE_CONF_SIZE.S_FAULT);
                                     }
@@ -396,7 +395,7 @@ namespace PelreVik
                                                        task.GetDevCount(), task.СurrentDeviceInList, dev, task.startTime);
                                                      
                                                     uiContext.Post(new SendOrPostCallback(parent.UpdateProgress), MPB);
-                                                    ModifiTreeNod MTN4 = new ModifiTreeNod(true, dev);
+                                                    ModifiTreeNod MTN4 = new ModifiTreeNod(true, dev, task.lockdevList, task.GetRefToList());
                                                     uiContext.Post(new SendOrPostCallback(parent.ModifiSelectNodeTree), MTN4); 
                                                 }
                                                 else
@@ -659,7 +658,7 @@ namespace PelreVik
                             }
                             if (uiContext != null)
                             {
-                                ModifiTreeNod MTN5 = new ModifiTreeNod(true, (byte)kod, _device);
+                                ModifiTreeNod MTN5 = new ModifiTreeNod(true, (byte)kod, _device, task.lockdevList, task.GetRefToList());
                                 uiContext.Post(new SendOrPostCallback(parent.ModifiSelectNodeTree), MTN5);
                             }
                         }

@@ -247,7 +247,7 @@ namespace PelreVik
             }
             return ret;
         }
-        public SizeConf(PH_DRV_STATE_CONF_SIZE p_state, byte p_A1, byte p_A0, byte kol, byte full)
+        public SizeConf(PH_DRV_STATE_CONF_SIZE p_state, byte p_A1, byte p_A0, byte kol, byte full = 0)
         {
             data = new byte[32];
             kolByte = kol;

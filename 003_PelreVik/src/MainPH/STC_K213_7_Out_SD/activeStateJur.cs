@@ -181,16 +181,16 @@ namespace PelreVik
                 if ((init_str_byte[ind + 3] > 0) && (init_str_byte[ind + 3] <= 31))
                     day = init_str_byte[ind + 3];
 
-                if (init_str_byte[ind + 2] <= 23)
-                    hour = init_str_byte[ind + 2];
+                if (init_str_byte[ind + 0] <= 23)
+                    hour = init_str_byte[ind + 0];
                 else
                     hour = 0;
                 if (init_str_byte[ind + 1] < 60)
                     min = init_str_byte[ind + 1];
                 else
                     min = 0;
-                if (init_str_byte[ind + 0] < 60)
-                    sec = init_str_byte[ind + 0];
+                if (init_str_byte[ind + 2] < 60)
+                    sec = init_str_byte[ind + 2];
                 else
                     sec = 0;
                 if (day == 31)

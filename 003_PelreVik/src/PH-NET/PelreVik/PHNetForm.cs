@@ -5,8 +5,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
-using KB.Controls;
-using KB.Controls.Enums;
 using IPAddressControlLib;
 using ZBUS;
 

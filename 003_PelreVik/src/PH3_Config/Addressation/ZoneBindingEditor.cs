@@ -808,12 +808,12 @@ namespace PelreVik
 
                             case ZoneType.ACTUATING:
 
-                                var ruz = binddata.mapt_zones.Newmapt_zonesRow();
-                                ruz.condition = ZBUSBase.GetNoticeStringByCode(NOTICES.FIRE_2);
-                                ruz.mapt_address = a2adr;
-                                ruz.zone_number = zone;
+                                var rmz = binddata.mapt_zones.Newmapt_zonesRow();
+                                rmz.condition = ZBUSBase.GetNoticeStringByCode(NOTICES.FIRE_2);
+                                rmz.mapt_address = a2adr;
+                                rmz.zone_number = zone;
 
-                                binddata.mapt_zones.Addmapt_zonesRow(ruz);
+                                binddata.mapt_zones.Addmapt_zonesRow(rmz);
 
                                 break;
 

@@ -348,7 +348,7 @@ namespace PelreVik
             }
             catch (Exception excep)
             {
-                PelreVikMain.AddUserLogEntry(string.Format("{0}{1}JurnalInfo.SetStatusAnswerPage-> Ошибка", OutLogMessage._DRV_EXCEPTION_, OutLogMessage._F));
+                PelreVikMain.AddUserLogEntry(string.Format("{0}{1}JurnalInfo.SetStatusAnswerPage-> Ошибка", PHConst.LOG_DRV_EXCEPTION, PHConst.LOG_NOTE_F));
                 StringBuilder sb1 = new StringBuilder();
                 sb1.AppendFormat(" Дополнительно Метод {0}{3} Сообщение {1}  Источник {2} Стек {4}", excep.TargetSite, excep.Message, excep.Source, excep.TargetSite.DeclaringType, excep.StackTrace);
                 PelreVikMain.AddUserLogEntry(sb1.ToString());
@@ -376,7 +376,7 @@ namespace PelreVik
             }
             catch (Exception excep)
             {
-                PelreVikMain.AddUserLogEntry(string.Format("{0}{1}JurnalInfo.GetStatusAnswerPage-> Ошибка", OutLogMessage._DRV_EXCEPTION_, OutLogMessage._F));
+                PelreVikMain.AddUserLogEntry(string.Format("{0}{1}JurnalInfo.GetStatusAnswerPage-> Ошибка", PHConst.LOG_DRV_EXCEPTION, PHConst.LOG_NOTE_F));
                 StringBuilder sb1 = new StringBuilder();
                 sb1.AppendFormat(" Дополнительно Метод {0}{3} Сообщение {1}  Источник {2} Стек {4}", excep.TargetSite, excep.Message, excep.Source, excep.TargetSite.DeclaringType, excep.StackTrace);
                 PelreVikMain.AddUserLogEntry(sb1.ToString());
@@ -404,7 +404,7 @@ namespace PelreVik
             }
             catch (Exception excep)
             {
-                PelreVikMain.AddUserLogEntry(string.Format("{0}{1}JurnalInfo.SetWaitAnswerPage-> Ошибка", OutLogMessage._DRV_EXCEPTION_, OutLogMessage._F));
+                PelreVikMain.AddUserLogEntry(string.Format("{0}{1}JurnalInfo.SetWaitAnswerPage-> Ошибка", PHConst.LOG_DRV_EXCEPTION, PHConst.LOG_NOTE_F));
                 StringBuilder sb1 = new StringBuilder();
                 sb1.AppendFormat(" Дополнительно Метод {0}{3} Сообщение {1}  Источник {2} Стек {4}", excep.TargetSite, excep.Message, excep.Source, excep.TargetSite.DeclaringType, excep.StackTrace);
                 PelreVikMain.AddUserLogEntry(sb1.ToString());
@@ -431,7 +431,7 @@ namespace PelreVik
             }
             catch (Exception excep)
             {
-                PelreVikMain.AddUserLogEntry(string.Format("{1}{2}JurnalInfo.GetWaitAnswerPage-> Ошибка", OutLogMessage._DRV_EXCEPTION_, OutLogMessage._F));
+                PelreVikMain.AddUserLogEntry(string.Format("{0}{1}JurnalInfo.GetWaitAnswerPage-> Ошибка", PHConst.LOG_DRV_EXCEPTION, PHConst.LOG_NOTE_F));
                 StringBuilder sb1 = new StringBuilder();
                 sb1.AppendFormat(" Дополнительно Метод {0}{3} Сообщение {1}  Источник {2} Стек {4}", excep.TargetSite, excep.Message, excep.Source, excep.TargetSite.DeclaringType, excep.StackTrace);
                 PelreVikMain.AddUserLogEntry(sb1.ToString());
@@ -526,7 +526,7 @@ namespace PelreVik
                     }
                     catch (Exception excep)
                     {
-                        PelreVikMain.AddUserLogEntry(string.Format("{0}{1}JurnalInfo.TimeJur-> Ошибка", OutLogMessage._DRV_EXCEPTION_, OutLogMessage._F));
+                        PelreVikMain.AddUserLogEntry(string.Format("{0}{1}JurnalInfo.TimeJur-> Ошибка", PHConst.LOG_DRV_EXCEPTION, PHConst.LOG_NOTE_F));
                         StringBuilder sb1 = new StringBuilder();
                         sb1.AppendFormat(" Дополнительно Метод {0}{3} Сообщение {1}  Источник {2} Стек {4}", excep.TargetSite, excep.Message, excep.Source, excep.TargetSite.DeclaringType, excep.StackTrace);
                         PelreVikMain.AddUserLogEntry(sb1.ToString());
@@ -586,7 +586,7 @@ namespace PelreVik
             }
             catch (Exception excep)
             {
-                PelreVikMain.AddUserLogEntry(string.Format("{0}{1}JurnalInfo.RemoveSizeJur-> Ошибка", OutLogMessage._DRV_EXCEPTION_, OutLogMessage._F));
+                PelreVikMain.AddUserLogEntry(string.Format("{0}{1}JurnalInfo.RemoveSizeJur-> Ошибка", PHConst.LOG_DRV_EXCEPTION, PHConst.LOG_NOTE_F));
                 StringBuilder sb1 = new StringBuilder();
                 sb1.AppendFormat(" Дополнительно Метод {0}{3} Сообщение {1}  Источник {2} Стек {4}", excep.TargetSite, excep.Message, excep.Source, excep.TargetSite.DeclaringType, excep.StackTrace);
                 PelreVikMain.AddUserLogEntry(sb1.ToString());
@@ -656,7 +656,7 @@ namespace PelreVik
                 }
                 catch (Exception excep)
                 {
-                    PelreVikMain.AddUserLogEntry(string.Format("{0}{1}JurnalInfo.AllSizeJurReseived-> Ошибка", OutLogMessage._DRV_EXCEPTION_, OutLogMessage._F));
+                    PelreVikMain.AddUserLogEntry(string.Format("{0}{1}JurnalInfo.AllSizeJurReseived-> Ошибка", PHConst.LOG_DRV_EXCEPTION, PHConst.LOG_NOTE_F));
                     StringBuilder sb1 = new StringBuilder();
                     sb1.AppendFormat(" Дополнительно Метод {0}{3} Сообщение {1}  Источник {2} Стек {4}", excep.TargetSite, excep.Message, excep.Source, excep.TargetSite.DeclaringType, excep.StackTrace);
                     PelreVikMain.AddUserLogEntry(sb1.ToString());

@@ -2,11 +2,9 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using IPAddressControlLib;
-using CustomUserControls;
 using System.Text;
 using System.Collections.Generic;
 using System.Resources;
-using Log;
 
 namespace PelreVik
 {

@@ -6,8 +6,6 @@ using System.Text;
 using System.IO;
 
 using ZBUS;
-using ZBUSServer5;
-using ASPLib;
 using ZBUSServer;
 
 

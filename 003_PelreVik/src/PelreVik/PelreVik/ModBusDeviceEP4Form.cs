@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using ZBUS;
-using Modbus;
 using System.ComponentModel;
 using OLCControls;
 

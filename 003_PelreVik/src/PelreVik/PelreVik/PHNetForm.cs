@@ -3,7 +3,6 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 
-using PelreVik.Settings;
 using PelreVik.Common_forms;
 using PelreVik.Classes;
 

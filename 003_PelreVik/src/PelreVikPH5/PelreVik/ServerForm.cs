@@ -7,7 +7,6 @@ using System.Threading;
 using ZBUSServer;
 using ZBUS;
 using OLCControls;
-using PelreVik.Log;
 using System.Linq.Expressions;
 
 namespace PelreVik
@@ -144,7 +143,7 @@ namespace PelreVik
                     throw new Exception("Ошибка при чтении типа устройства по адресу " + ZBUSBase.GetAddressString(address));
                 }
             }
-            else if (data[0] != (byte)DEVICES.ADAPTER) // не адаптер
+            else if (data[0] != (byte)DEVICES.MODBUS_ADAPTER_RW) // не адаптер
             {
                 DEVICES devType = DEVICES.UNKNOWN;
                 try
@@ -383,7 +382,7 @@ namespace PelreVik
                 if (alertevent != ZBUS.NOTICES.NO_NOTICES)
                 {
                     _svcmre.WaitOne();
-                    if ((alertstatus & ZBUSServer.SERVER_STATUS.CONNECTION_LOST) != 0)
+                    if (((ZBUSServer.SERVER_STATUS)alertstatus & ZBUSServer.SERVER_STATUS.CONNECTION_LOST) != 0)
                     {
                         if (MessageBox.Show(
                             this, "Получено сообщение о потере связи.\r\nПродолжить?",
@@ -393,7 +392,7 @@ namespace PelreVik
                             throw new ZBUSConnectionLostException("Потеря связи");
                         }
                     }
-                    if ((alertstatus & ZBUSServer.SERVER_STATUS.BAD_ARGUMENT) != 0)
+                    if (((ZBUSServer.SERVER_STATUS)alertstatus & ZBUSServer.SERVER_STATUS.BAD_ARGUMENT) != 0)
                     {
                         if (MessageBox.Show(
                             this, "Получено сообщение \"Неверный адрес\".\r\nПродолжить?",
@@ -403,7 +402,7 @@ namespace PelreVik
                             throw new ZBUSBadArgumentException("Неверный адрес");
                         }
                     }
-                    if ((alertstatus & ZBUSServer.SERVER_STATUS.BAD_COMMAND) != 0)
+                    if (((ZBUSServer.SERVER_STATUS)alertstatus & ZBUSServer.SERVER_STATUS.BAD_COMMAND) != 0)
                     {
                         if (cmd != COMMANDS.USER_LOGOUT && MessageBox.Show(
                             this, "Получено сообщение \"Неверная команда\".\r\nПродолжить?",
@@ -413,7 +412,7 @@ namespace PelreVik
                             throw new ZBUSBadArgumentException("Неверная команда");
                         }
                     }
-                    if ((alertstatus & ZBUSServer.SERVER_STATUS.ERROR_AUTHORIZE) != 0)
+                    if (((ZBUSServer.SERVER_STATUS)alertstatus & ZBUSServer.SERVER_STATUS.ERROR_AUTHORIZE) != 0)
                     {
                         if (!ignore && MessageBox.Show(
                             this, "Получено сообщение \"Ошибка авторизации\".\r\nПродолжить?",
@@ -424,7 +423,7 @@ namespace PelreVik
                         }
                         ignore = false;
                     }
-                    if ((alertstatus & ZBUSServer.SERVER_STATUS.ERROR_CONFIGURATION_MODE) != 0)
+                    if (((ZBUSServer.SERVER_STATUS)alertstatus & ZBUSServer.SERVER_STATUS.ERROR_CONFIGURATION_MODE) != 0)
                     {
                         if (MessageBox.Show(
                             this, "Получено сообщение \"Неверный режим\".\r\nПродолжить?",
@@ -434,7 +433,7 @@ namespace PelreVik
                             throw new ZBUSBadModeException("Неверный режим");
                         }
                     }
-                    if ((alertstatus & ZBUSServer.SERVER_STATUS.ERROR_PERMISSION_DENIED) != 0)
+                    if (((ZBUSServer.SERVER_STATUS)alertstatus & ZBUSServer.SERVER_STATUS.ERROR_PERMISSION_DENIED) != 0)
                     {
                         byte[] login = null;
                         if (UsePasswordCheckBox.Checked)

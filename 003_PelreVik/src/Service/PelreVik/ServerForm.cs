@@ -59,10 +59,10 @@ namespace PelreVik
         private bool skipmessages = false;
         private string filename;
         private string datetime;
-        private ZBUS.NOTICES alertevt = ZBUS.NOTICES.NONE;
+        private ZBUS.NOTICES alertevt = ZBUS.NOTICES.NO_NOTICES;
         private ulong alertadr = 0;
         private byte[] alertparams = {};
-        private SERVER_STATUS alertstatus = SERVER_STATUS.SRV_READY;
+        private SERVER_STATUS alertstatus = SERVER_STATUS.OK;
         private bool stop_user = false;
         private bool[] devicesConfigModeList;
         private bool a2_reseived = false;
@@ -75,10 +75,10 @@ namespace PelreVik
         private bool doWriteAdapter = false;
         private ProgressForm rsrv_pf;
         private bool rsrv_skipmessages = false;
-        private ZBUS.NOTICES rsrv_alertevt = ZBUS.NOTICES.NONE;
+        private ZBUS.NOTICES rsrv_alertevt = ZBUS.NOTICES.NO_NOTICES;
         private ulong rsrv_alertadr = 0;
         private byte[] rsrv_alertparams = { };
-        private SERVER_STATUS rsrv_alertstatus = SERVER_STATUS.SRV_READY;
+        private SERVER_STATUS rsrv_alertstatus = SERVER_STATUS.OK;
         private bool rsrv_devicesConfigMode = false;
         private int rsrv_mode = 0;
         public bool rsrv_wait_mode_notice = false;

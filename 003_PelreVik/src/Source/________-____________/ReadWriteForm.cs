@@ -6,8 +6,6 @@ using System.IO.Ports;
 using System.Net.Mime;
 using System.Security.Cryptography;
 using System.Windows.Forms;
-using KAUService;
-using Log;
 using OLCControls;
 using PelreVik.Properties;
 using ZBUS;
@@ -16,7 +14,6 @@ namespace PelreVik
 {
     public partial class ReadWriteForm : BaseForm
     {
-        private System.ComponentModel.IContainer components;
         private ToolStripContainer MainSplitContainer;
         private SplitContainer splitContainerMain;
         private SplitContainer ValueContainer;

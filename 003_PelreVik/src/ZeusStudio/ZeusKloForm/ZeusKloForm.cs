@@ -14,7 +14,7 @@ namespace PelreVik
 		public static bool CheckLoopZoneCompatibility(ZBUS.ZEUS_ZONE_TYPE ztype, ZBUS.ZEUS_LOOP_TYPE ltype)
 		{
 			/// Пропустим ШС недоступным
-			if (ltype == ZBUS.ZEUS_LOOP_TYPE.ZEUSLOOP_NONE)
+			if (ltype == ZBUS.ZEUS_LOOP_TYPE.ZEUSLOOP_NOT_USED)
 				return true;
 			/// Проверим типы
 			switch (ztype)

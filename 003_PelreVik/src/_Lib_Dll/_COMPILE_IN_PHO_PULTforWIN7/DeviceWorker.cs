@@ -3,7 +3,6 @@ using System.Text;
 using System.Windows.Forms;
 using ZBUS;
 using System.Threading;
-using Microsoft.Ribbon;
 using ZBUSServer;
 
 namespace PelreVik
@@ -45,7 +44,7 @@ namespace PelreVik
                                         }
                                         task.СurrentDeviceInList = 0;
                                         task.GetRefDevFromList(0).StatOwn = ZBUS_NOTICES_OWN.UNKNOWN;
-                                        BaseDevice dev = task.GetDevFromList(0);
+                                        task.GetDevFromList(0);
                                         if (task.DevCurrent != null)
                                         {
                                             PelreVikMain.AddUserLogEntry(String.Format("DoArrayCommandWaitWAnswer для {1:x} task.statOwn {0} devCurrent.statOwn {2}", task.StatOwnbaseAction,task.DevCurrent.FullAdress,task.DevCurrent.StatOwn));
@@ -157,7 +156,7 @@ namespace PelreVik
                                             uiTContext.Post(parent.UpdateProgress, modif);
                                             task.СurrentDeviceInList += 1;
                                             task.GetRefDevFromList(task.СurrentDeviceInList).StatOwn = ZBUS_NOTICES_OWN.UNKNOWN;
-                                            BaseDevice dev = task.GetDevFromList(task.СurrentDeviceInList);
+                                            task.GetDevFromList(task.СurrentDeviceInList);
                                             task.StatOwnbaseAction = ZBUS_NOTICES_OWN.WAIT_WRITE_DEVICE;
                                         }
                                         catch(Exception ex)

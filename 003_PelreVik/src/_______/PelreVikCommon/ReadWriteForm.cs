@@ -6,23 +6,9 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 
-using AdapterConfig_3;
-using Fenralin.Controls;
-using Fenralin.DataSets;
-using OLCControl.Controls;
-using KAUConfig.Controls;
 using Fenralin.Logging;
-using Fenralin.Sounds;
-using Fenralin.Utils;
-using Fenralin.ZRPL.Sets;
-using Fenralin.ZRPL.Sets.Dys;
-using Fenralin.ZRPL.Sets.Relay;
-using Fenralin.ZRPL.Sets.Triggers;
-using Fenralin.Zrpl.Sets.Dat;
-using Fenralin.Zrpl.Sets.Zuu;
 
 using ZBUS;
-using ZBUS.Devices;
 
 namespace PelreVik
 {

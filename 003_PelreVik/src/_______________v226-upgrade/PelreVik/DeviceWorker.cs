@@ -6,7 +6,6 @@ using System.Globalization;
 using System.Net.NetworkInformation;
 using System.Text;
 using System.Threading;
-using OLCControls;
 using ZBUS;
 using ZBUSServer;
 

@@ -4,11 +4,9 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
 using ZBUS;
-using IDID;
 using PelreVik.Properties;
 using MODBUS;
 using System.Reflection.Emit;
-using Constants;
 
 namespace PelreVik
 {

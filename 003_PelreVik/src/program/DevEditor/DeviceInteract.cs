@@ -54,8 +54,8 @@ namespace PelreVik
         private System.Threading.Thread _srvThreadWrite = null;//отдельный поток обработчика драйвера
         private System.Threading.Thread _srvThreadTask = null;//отдельный поток обработчика завачи драйвера
         private System.Threading.Thread threadAbort = null;   //отдельный поток обработчика прерывания драйвера
-        private ZBUS_NOTICES_OWN  writeWaitComFlag = ZBUS_NOTICES_OWN.UNDEFINED;       //флаг записи
-        private ZBUS_NOTICES_OWN writeWaitComFlagDop = ZBUS_NOTICES_OWN.UNDEFINED;       //флаг записи
+        private ZBUS_NOTICES_OWN  writeWaitComFlag = ZBUS_NOTICES_OWN.UNKNOWN;       //флаг записи
+        private ZBUS_NOTICES_OWN writeWaitComFlagDop = ZBUS_NOTICES_OWN.UNKNOWN;       //флаг записи
 
 
         private bool a2_reseived = false;
@@ -300,7 +300,7 @@ namespace PelreVik
                     newtask.TimeAll = 0;
                     newtask.startTime = new DateTime();
                     //очистка индикатора выполнения
-                    ModifiProgressBar mod_pr = new ModifiProgressBar(newtask.Command, (UInt32)newtask.TimeDo, (UInt32)newtask.TimeAll, GetString.GetTextForProgressLabel(1, newtask), newtask.GetDevCount(),
+                    ModifiProgressBar mod_pr = new ModifiProgressBar(newtask.Command, newtask.TimeDo, newtask.TimeAll, GetString.GetTextForProgressLabel(1, newtask), newtask.GetDevCount(),
                         newtask.СurrentDeviceInList, newtask.GetRefDevFromList(0), newtask.startTime);
 
                     uiContext.Post(parent.ResetProgress, mod_pr);

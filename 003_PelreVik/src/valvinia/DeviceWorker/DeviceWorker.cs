@@ -75,36 +75,36 @@ namespace PelreVik
                                 break;
                             case TypeMessage.Info_Error:
                                 // Пришла ошибка из сервера
-                                uint dop = infErrMes.Type * 256 + infErrMes.Address;
+                                uint dop = (uint)(infErrMes.Type * 256 + infErrMes.Address);
                                 //Потеря связи с Адаптером
                                 PortConnected = false;
                                 if (Srv != null)
                                 {
-                                    if (dop == (uint)CodeErrorForSendReseiv.ReseivedAdressNonComand)
+                                    if (dop == (uint)CodeErrorForSendReseiv.ErrorExistPort)
                                     {
                                         PelreVikMain.AddUserLogEntry(string.Format("Получено событие - Ошибка сервера {0:x} Com порт Не существует {1}",
                                                                                            infErrMes.Err,
                                                                                            (CodeErrorForSendReseiv)
-                                                                                           CodeErrorForSendReseiv.ReseivedAdressNonComand));
+                                                                                           CodeErrorForSendReseiv.ErrorExistPort));
                                         parent.SafeAddEntry(
                                             string.Format("Получено событие - Ошибка сервера {0:x}  {1}  Com порт Не существует", infErrMes.Err,(CodeErrorForSendReseiv)
-                                                                                           CodeErrorForSendReseiv.ReseivedAdressNonComand), 0);
+                                                                                           CodeErrorForSendReseiv.ErrorExistPort), 0);
                                     }
-                                    else if (dop == (uint)CodeErrorForSendReseiv.NotCorrectListenerAdres)
+                                    else if (dop == (uint)CodeErrorForSendReseiv.ErrorOpenPort)
                                     {
                                         PelreVikMain.AddUserLogEntry(string.Format("Получено событие - Ошибка сервера 0x{0:x} Com порт занят {1}",
                                                                                            infErrMes.Err,
                                                                                            (CodeErrorForSendReseiv)
-                                                                                           CodeErrorForSendReseiv.NotCorrectListenerAdres));
+                                                                                           CodeErrorForSendReseiv.ErrorOpenPort));
                                         parent.SafeAddEntry(
                                             string.Format("Получено событие - Ошибка сервера 0x{0:x}  {1} Com порт занят", infErrMes.Err,dop), 0);
                                     }
-                                    else if (dop == (uint)CodeErrorForSendReseiv.Connect)
+                                    else if (dop == (uint)CodeErrorForSendReseiv.ErrorStartZBus)
                                     {
                                         PelreVikMain.AddUserLogEntry(string.Format("Получено событие - Ошибка сервера 0x{0:x} ZBus не запущен {1}",
                                                                                            infErrMes.Err,
                                                                                            (CodeErrorForSendReseiv)
-                                                                                           CodeErrorForSendReseiv.Connect));
+                                                                                           CodeErrorForSendReseiv.ErrorStartZBus));
                                         parent.SafeAddEntry(
                                             string.Format("Получено событие - Ошибка сервера 0x{0:x}  {1} ZBus не запущен", infErrMes.Err,dop), 0);
                                     }
@@ -459,7 +459,7 @@ namespace PelreVik
                                             else
                                             {
                                                 string sts = "";
-                                                if (ErrorCodeDop == (uint)CodeErrorForSendReseiv.ReseivedAdressNonComand)
+                                                if (ErrorCodeDop == (uint)CodeErrorForSendReseiv.ErrorExistPort)
                                                 {
                                                     sts = string.Format("Сервер не смог запуститься на порту {0}. COM порт не существует ",
                                                                   propAll != null
@@ -470,7 +470,7 @@ namespace PelreVik
                                                 {
 
 
-                                                    if (ErrorCodeDop == (uint)CodeErrorForSendReseiv.NotCorrectListenerAdres)
+                                                    if (ErrorCodeDop == (uint)CodeErrorForSendReseiv.ErrorOpenPort)
                                                     {
                                                         sts = string.Format(
                                                             "Сервер не смог запуститься на порту {0}. COM порт занят ",
@@ -537,7 +537,7 @@ namespace PelreVik
                                             if (firstDev != null)
                                             {
                                                 lockTaken3 = false;
-                                                BaseDevice somber;
+                                                BaseDevice somber = null;
                                                 try
                                                 {
                                                     Monitor.Enter(somber = firstDev, ref lockTaken3);
@@ -608,7 +608,7 @@ namespace PelreVik
                             ActiveStateJur journalstate = GetString.isJurnalReadTask(taskXLM);
                             if (journalstate != null)
                             {
-                                journalstate.ReadFlag = taskXLM.StatOwnbaseAction == ZBUS_NOTICES_OWN.OK ? FlagReadJur.FJR_FINISH : FlagReadJur.FJR_ERROR;
+                                journalstate.ReadFlag = taskXLM.StatOwnbaseAction == ZBUS_NOTICES_OWN.OK ? FlagReadJur.AllSizeJurReseived : FlagReadJur.AllSizeJurErrorReseived;
                             }
                             if (taskOpis.Count > 0)
                                 taskOpis.Dequeue();

@@ -368,7 +368,7 @@ namespace ZBUSServer
         public void AddInfo(object aObjectToLog, FLAG_WRITE_IN_LOG flag)
         {
 
-            if (_isDebugging != FLAG_WRITE_IN_LOG.DONT_WRITE)
+            if (_isDebugging != FLAG_WRITE_IN_LOG.NO_WRITE)
             {
                 if (_isDebugging == FLAG_WRITE_IN_LOG.WRITE_ALL)
                     Add(aObjectToLog);
@@ -393,7 +393,7 @@ namespace ZBUSServer
         /// <param name="flag">Флаг.</param>
         public void AddInfo(String aStringToLog, FLAG_WRITE_IN_LOG flag)
         {
-            if (_isDebugging != FLAG_WRITE_IN_LOG.DONT_WRITE)
+            if (_isDebugging != FLAG_WRITE_IN_LOG.NO_WRITE)
             {
                 if (_isDebugging == FLAG_WRITE_IN_LOG.WRITE_ALL)
                     Add(aStringToLog);

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using Fenralin.KAUConfig.Controls.Classes;
 using Fenralin.KAUConfig.Controls.Classes.Structure;
 using Fenralin.KAUConfig.Controls.Enums;
-using Fenralin.KAUConfig.Controls.Properties;
 using UniLib;
 using UniLib.Enums;
 

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Fenralin.KAUConfig.Controls.Enums;
-using Fenralin.KAUConfig.Controls.Properties;
 using Fenralin.Logging;
 using UniLib;
 using UniLib.Converters;

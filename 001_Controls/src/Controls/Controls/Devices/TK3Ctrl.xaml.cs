@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Fenralin.KAUConfig.Controls.Properties;
 
 namespace Fenralin.KAUConfig.Controls.Controls.Devices
 {

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using System.Xml.XPath;
 
 using ZBUS;
-using ZBUS.UI;
-using Log;
 using System.Diagnostics;
 
 
@@ -304,7 +302,7 @@ namespace PelreVik {
                                         }
                                     }
 
-                                    if (rsrv_mode != EMode.WORK)
+                                    if (rsrv_mode != (int)EMode.WORK)
                                     {
                                         On_StopClicked(this, new EventArgs());
                                     }

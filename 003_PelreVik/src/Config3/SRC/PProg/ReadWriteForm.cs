@@ -12,12 +12,7 @@ namespace PelreVik
     using System.Windows.Forms.DataVisualization.Charting;
     
     using ZBUS;
-    using OPCDataElement;
-    using TransObjectL;
-    using MODBUSM;
-    using PHScan;
-    using PHWork;
-    using Gauges;
+    using Calvanex;
     
     public partial class ReadWriteForm : BaseForm
     {

@@ -9,7 +9,6 @@ using ZBUS;
 using PelreVik.Common_forms;
 
 using MODBUS;
-using Log;
 
 namespace PelreVik
 {

@@ -5,7 +5,6 @@ using System.IO.Ports;
 
 using ZBUS;
 
-using OLCCommonEditors;
 using OLCControls;
 
 namespace PelreVik

@@ -1,15 +1,6 @@
 using System.Windows.Forms;
-using Log;
-using ZBase;
 using System.Xml.Serialization;
-using KAU.Core.PluginFramework;
-using KAU.Core;
-using KAU.Core.Helper;
-using KAU.Core.Win32;
-using KAU.Core.Controls;
-using PelreVik.GL;
 using System.Runtime.Serialization.Json;
-using PelreVik.PHE.AMInputForm;
 
 namespace PelreVik
 {

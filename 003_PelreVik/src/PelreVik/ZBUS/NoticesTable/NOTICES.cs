@@ -101,6 +101,7 @@ namespace ZBUS
 
         STATE_TO_ON = 189,
         STATE_TO_OFF = 190,
+        STATE_CHANGE_DEVICES_LIST = 191,
 
         EVENT_RESET = 192,
         EVENT_MASK_SET = 193,

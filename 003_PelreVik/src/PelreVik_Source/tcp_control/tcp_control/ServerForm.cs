@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Net.Sockets;
 using System.Data;
 using ZBUS;
-using KAUConfig.Controls;
 
 namespace PelreVik
 {

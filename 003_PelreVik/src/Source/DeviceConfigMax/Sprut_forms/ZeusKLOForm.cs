@@ -2293,11 +2293,11 @@ namespace PelreVik.PR19
                                                         klodata.zeus_alpu.Addzeus_alpuRow(dr4);
                                                     }
                                                     string sel = "alpu_address=" + adrl.ToString();
-                                                    PR19.CfgDataSet.alpu_groupsRow[] adrarr = (PR19.CfgDataSet.alpu_groupsRow[])klodata.alpu_groups.Select(sel);
+                                                    CfgDataSet.alpu_groupsRow[] adrarr = (CfgDataSet.alpu_groupsRow[])klodata.alpu_groups.Select(sel);
                                                     /*новая строка в таблице групп зевсового пульта*/
-                                                    foreach (PR19.CfgDataSet.alpu_groupsRow agrow in adrarr)
+                                                    foreach (CfgDataSet.alpu_groupsRow agrow in adrarr)
                                                     {
-                                                        PR19.CfgDataSet.alpu_groupsRow dr4 = klodata.alpu_groups.Newalpu_groupsRow();
+                                                        CfgDataSet.alpu_groupsRow dr4 = klodata.alpu_groups.Newalpu_groupsRow();
                                                         dr4.alpu_address = newadrl;
                                                         dr4.group = agrow.group;
                                                         klodata.alpu_groups.Addalpu_groupsRow(dr4);
@@ -2316,20 +2316,20 @@ namespace PelreVik.PR19
                                                         klodata.zeus_aob.Addzeus_aobRow(dr5);
                                                     }
                                                     string sel = "aob_address=" + adrl.ToString();
-                                                    PR19.CfgDataSet.lpu_groupsRow[] adrarr = (PR19.CfgDataSet.lpu_groupsRow[])klodata.lpu_groups.Select(sel);
+                                                    CfgDataSet.lpu_groupsRow[] adrarr = (CfgDataSet.lpu_groupsRow[])klodata.lpu_groups.Select(sel);
                                                     /*новая строка в таблице групп АОБ*/
-                                                    foreach (PR19.CfgDataSet.lpu_groupsRow lgrow in adrarr)
+                                                    foreach (CfgDataSet.lpu_groupsRow lgrow in adrarr)
                                                     {
-                                                        PR19.CfgDataSet.lpu_groupsRow dr6 = klodata.lpu_groups.Newlpu_groupsRow();
+                                                        CfgDataSet.lpu_groupsRow dr6 = klodata.lpu_groups.Newlpu_groupsRow();
                                                         dr6.aob_address = newadrl;
                                                         dr6.group = lgrow.group;
                                                         klodata.lpu_groups.Addlpu_groupsRow(dr6);
                                                     }
-                                                    PR19.CfgDataSet.zeus_loopRow[] adrarr1 = (PR19.CfgDataSet.zeus_loopRow[])klodata.zeus_loop.Select(sel);
+                                                    CfgDataSet.zeus_loopRow[] adrarr1 = (CfgDataSet.zeus_loopRow[])klodata.zeus_loop.Select(sel);
                                                     /*новая строка в таблице шлейфов*/
-                                                    foreach (PR19.CfgDataSet.zeus_loopRow looprow in adrarr1)
+                                                    foreach (CfgDataSet.zeus_loopRow looprow in adrarr1)
                                                     {
-                                                        PR19.CfgDataSet.zeus_loopRow dr7 = klodata.zeus_loop.Newzeus_loopRow();
+                                                        CfgDataSet.zeus_loopRow dr7 = klodata.zeus_loop.Newzeus_loopRow();
                                                         dr7.aob_address = newadrl;
                                                         dr7.loop_number = looprow.loop_number;
                                                         dr7.type = looprow.type;
@@ -2342,11 +2342,11 @@ namespace PelreVik.PR19
                                                         dr7.zone = looprow.zone;
                                                         klodata.zeus_loop.Addzeus_loopRow(dr7);
                                                         string zone = "aob_address=" + adrl.ToString() + " AND loop_number=" + looprow.loop_number.ToString();
-                                                        PR19.CfgDataSet.arb_loopsRow[] znarr = (PR19.CfgDataSet.arb_loopsRow[])klodata.arb_loops.Select(zone);
+                                                        CfgDataSet.arb_loopsRow[] znarr = (CfgDataSet.arb_loopsRow[])klodata.arb_loops.Select(zone);
                                                         /*новая строка в таблице конфигурации шлейфов*/
-                                                        foreach (PR19.CfgDataSet.arb_loopsRow alrow in znarr)
+                                                        foreach (CfgDataSet.arb_loopsRow alrow in znarr)
                                                         {
-                                                            PR19.CfgDataSet.arb_loopsRow dr8 = klodata.arb_loops.Newarb_loopsRow();
+                                                            CfgDataSet.arb_loopsRow dr8 = klodata.arb_loops.Newarb_loopsRow();
                                                             dr8.aob_address = newadrl;
                                                             dr8.loop_number = dr7.loop_number;
                                                             dr8.arb_address = alrow.arb_address;
@@ -2367,11 +2367,11 @@ namespace PelreVik.PR19
                                                         klodata.zeus_arb.Addzeus_arbRow(dr9);
                                                     }
                                                     string sel = "address=" + adrl.ToString();
-                                                    PR19.CfgDataSet.zeus_relaysRow[] adrarr = (PR19.CfgDataSet.zeus_relaysRow[])klodata.zeus_relays.Select(sel);
+                                                    CfgDataSet.zeus_relaysRow[] adrarr = (CfgDataSet.zeus_relaysRow[])klodata.zeus_relays.Select(sel);
                                                     /*новая строка в таблице реле*/
-                                                    foreach (PR19.CfgDataSet.zeus_relaysRow relrow in adrarr)
+                                                    foreach (CfgDataSet.zeus_relaysRow relrow in adrarr)
                                                     {
-                                                        PR19.CfgDataSet.zeus_relaysRow dr6 = klodata.zeus_relays.Newzeus_relaysRow();
+                                                        CfgDataSet.zeus_relaysRow dr6 = klodata.zeus_relays.Newzeus_relaysRow();
                                                         dr6.address = newadrl;
                                                         dr6.number = relrow.number;
                                                         dr6.algorithm = relrow.algorithm;
@@ -2380,11 +2380,11 @@ namespace PelreVik.PR19
                                                         dr6.manual_control = relrow.manual_control;
                                                         klodata.zeus_relays.Addzeus_relaysRow(dr6);
                                                         string zone = "arb_address=" + adrl.ToString() + " AND relay_number=" + relrow.number.ToString();
-                                                        PR19.CfgDataSet.arb_loopsRow[] znarr = (PR19.CfgDataSet.arb_loopsRow[])klodata.arb_loops.Select(zone);
+                                                        CfgDataSet.arb_loopsRow[] znarr = (CfgDataSet.arb_loopsRow[])klodata.arb_loops.Select(zone);
                                                         /*новая строка в таблице конфигурации шлейфов*/
-                                                        foreach (PR19.CfgDataSet.arb_loopsRow alrow in znarr)
+                                                        foreach (CfgDataSet.arb_loopsRow alrow in znarr)
                                                         {
-                                                            PR19.CfgDataSet.arb_loopsRow dr7 = klodata.arb_loops.Newarb_loopsRow();
+                                                            CfgDataSet.arb_loopsRow dr7 = klodata.arb_loops.Newarb_loopsRow();
                                                             dr7.arb_address = newadrl;
                                                             dr7.relay_number = dr6.number;
                                                             dr7.aob_address = alrow.aob_address;

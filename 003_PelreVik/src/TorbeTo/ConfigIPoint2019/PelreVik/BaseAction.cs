@@ -4,14 +4,9 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Timers;
-using OLCControls;
 using System.Windows.Forms;
 
-using Log;
-using SPLib01;
 using ZBUS;
-using ZBUS.DataBase;
-using static PelreVik.ChangeDB;
 
 
 namespace PelreVik
@@ -68,7 +63,7 @@ namespace PelreVik
             }
         }
 
-        public ZBUS.SELECTED_ACTION Command
+        public SELECTED_ACTION Command
         {
             get
             {

@@ -1,14 +1,10 @@
 using System;
 using System.Windows.Forms;
-using ZBUS_PLANS;
 using ZBUS;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using PML;
-using PML.model;
 using System.Data;
 using MODBUS;
-using PHNetComponents;
 
 namespace PelreVik
 {

@@ -299,7 +299,7 @@ namespace ZBUS
                             }
                             else
                             {
-                                ((PHNetForm)frm).CreateORDeleteHandCUDevice((uint)kItem.KAddress , DevicePanel.DeviceActions.CREATE ) ;
+                                ((PHNetForm)frm).CreateORDeleteHandCUDevice(kItem.KAddress , DevicePanel.DeviceActions.CREATE ) ;
                                 canAdd = 0;
                                 fulladr = padr;
                             }
@@ -351,11 +351,11 @@ namespace ZBUS
                         {
                               if (GetString.isCuType(devType))
                              {
-                                ((FireRouterForm)frm).CreateORDeleteHandCUDevice((uint)kItem.KAUAddress, DevicePanel.DeviceActions.DELETE_ONE_WARNING);
+                                ((FireRouterForm)frm).CreateORDeleteHandCUDevice(kItem.KAUAddress, DevicePanel.DeviceActions.DELETE_ONE_WARNING);
                              }
                              else
                              {                               
-                                 ((PHNetForm)frm).CreateORDeleteHandKUDevice((uint)kItem.KAUAddress , DevicePanel.DeviceActions.DELETE_ONE_WARNING) ;
+                                 ((PHNetForm)frm).CreateORDeleteHandKUDevice(kItem.KAUAddress , DevicePanel.DeviceActions.DELETE_ONE_WARNING) ;
                                
                              }
                              
@@ -373,11 +373,11 @@ namespace ZBUS
                             {
                                 if (GetString.isCuType(devType))
                                 {
-                                    ((FireRouterForm)frm).CreateORDeleteHandCUDevice((uint)kItem.KAUAddress, DevicePanel.DeviceActions.DELETE_ONE_WARNING);
+                                    ((FireRouterForm)frm).CreateORDeleteHandCUDevice(kItem.KAUAddress, DevicePanel.DeviceActions.DELETE_ONE_WARNING);
                                 }
                                 else if (kItem.KAddress == 0)
                                 {                           
-                                    ((PHNetForm)frm).CreateORDeleteHandKUDevice((uint)kItem.KAUAddress , DevicePanel.DeviceActions.DELETE_ONE_WARNING) ;
+                                    ((PHNetForm)frm).CreateORDeleteHandKUDevice(kItem.KAUAddress , DevicePanel.DeviceActions.DELETE_ONE_WARNING) ;
                                     canAdd = 0;
                                 }
                                 else

@@ -8,11 +8,11 @@ using Fenralin.Logging;
 namespace UniLib.Converters
 {
 	/// <summary>
-	/// Конвертер для представление состояния в текстовом виде
+	/// Текст состояния из атрибута Description (без WPF)
 	/// </summary>
-	public class EnumDescriptionConverter : IValueConverter
+	public static class EnumDescriptionExtensions
 	{
-		public static string GetEnumDescription(Enum enumObj)
+		public static string GetEnumDescription(this Enum enumObj)
 		{
 			try
 			{
@@ -34,6 +34,17 @@ namespace UniLib.Converters
 				LogEx.AddException(ex);
 				return string.Empty;
 			}
+		}
+	}
+
+	/// <summary>
+	/// Конвертер для представление состояния в текстовом виде
+	/// </summary>
+	public class EnumDescriptionConverter : IValueConverter
+	{
+		public static string GetEnumDescription(Enum enumObj)
+		{
+			return enumObj.GetEnumDescription();
 		}
 		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
 		{

@@ -10,6 +10,7 @@ using System.Net.NetworkInformation;
 using System.IO.Ports;
 
 using System.Collections.Generic;
+using ZBUS;
 
 namespace ZBUSServer
 {

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Net;
 using System.Runtime.InteropServices;
 using System.Threading;
+using ZBUS;
 
 namespace ZBUSServer { 
     class NetCom_ZBus : SerialPortM, IZBProtocol { 

@@ -87,7 +87,7 @@ namespace PelreVik
                 string str_for_history = "Сообщение от адреса (резервная) " + ZBUSBase.GetAddressString(adr) + ": ";        // ретранслированное
                 str_for_history += ZBUSBase.GetNoticeStringByCode((NOTICES)notice);
 
-                if (notice != (byte)NOTICES.EVENT_CHANGE_NETWORK_STATE)
+                if (notice != (byte)NOTICES.ERROR_COMMAND_BUFFER_OVERFLOW)
                 {
                     if ((adr & 0xFF0000) == adr) // координатор
                     {
@@ -140,7 +140,7 @@ namespace PelreVik
                         rsrv_svcmre.Set();
                         return;
                     }
-                    else if ((byte)NOTICES.EVENT_INTERDEVICE_LINK_LOST == (byte)notice &&
+                    else if ((byte)NOTICES.FAULT_CONNECTION_LOST == (byte)notice &&
                         (rsrv_alertadr & 0xFFFFFFFFFFFF0000) == adr)
                     {
                         // эта ошибка отображается в ответ на команду паспортизации
@@ -157,7 +157,7 @@ namespace PelreVik
                         return;
 
                     }
-                    else if ((byte)NOTICES.STATE_CALIBRATION == (byte)notice)
+                    else if ((byte)NOTICES.FAULT_CALIBRATION_OR_OPERATION == (byte)notice)
                     {
                         // эта ошибка отображается в ответ на команду калибровки детектора
                         rsrv_alertparams = null;
@@ -165,17 +165,17 @@ namespace PelreVik
                         rsrv_svcmre.Set();
                         return;
                     }
-                    else if ((byte)NOTICES.EVENT_ACCESS_DENIED == (byte)notice)
+                    else if ((byte)NOTICES.ERROR_UNDER_PRIVILIGIES == (byte)notice)
                     {
                         // эта ошибка отображается в ответ на команду установки
                         // конфигурационного режима (если на ПЦН не получен доступ
                         // к базе данных
                         rsrv_alertparams = null;
-                        rsrv_alertstatus |= SERVER_STATUS.ERR_ACCESS_DENIED;
+                        rsrv_alertstatus |= SERVER_STATUS.UNDER_PRIVILIGIES;
                         rsrv_svcmre.Set();
                         return;
                     }
-                    else if ((byte)NOTICES.EVENT_CONFIG_PAGE_ERASED == (byte)notice)
+                    else if ((byte)NOTICES.EVENT_CONFIG_ERASED == (byte)notice)
                     {
                         // эта ошибка отображается в ответ на команду очистки страницы
                         rsrv_alertparams = null;
@@ -183,7 +183,7 @@ namespace PelreVik
                         rsrv_svcmre.Set();
                         return;
                     }
-                    else if ((byte)NOTICES.EVENT_UNKNOWN_DEVICE_TYPE == (byte)notice)
+                    else if ((byte)NOTICES.FAULT_UNKNOWN_DEVICE == (byte)notice)
                     {
                         // Неизвестный тип устройства по данному адресу
                         rsrv_alertparams = null;
@@ -191,7 +191,7 @@ namespace PelreVik
                         rsrv_svcmre.Set();
                         return;
                     }
-                    else if ((byte)NOTICES.EVENT_PAGE_MEMORY_ERROR == (byte)notice)
+                    else if ((byte)NOTICES.FAULT_BAD_CONFIG == (byte)notice)
                     {
                         // Ошибка записи во флеш данных конфигурации
                         rsrv_alertparams = null;

@@ -5,7 +5,6 @@ using System.Data;
 using PelreVik;
 using System.Collections;
 using System.Windows.Forms;
-using OLCControls;
 
 namespace ZBUS
 {

@@ -9,16 +9,8 @@ using System.Data;
 
 namespace PelreVik
 {
-    public class BaseDevice
+    public partial class BaseDevice
     {
-        // объект версии
-        public VersijaPR ver;
-
-        /// <summary>
-        /// Полный адрес устройства
-        /// </summary>
-        public UInt64 FullAdress { get; set; }
-
         public void FormTableDown_UNITEST_LC(CfgDataSet target, Byte adapterAdres, bool fromSizeConf)
         {
             SortedList<UInt16, CfgDataSet.zones_fRow> ZonesLine = new SortedList<ushort, CfgDataSet.zones_fRow>();

@@ -1,7 +1,5 @@
 using System.Collections;
 using UniLib.Enums;
-using UniLog.Log;
-using UniLog.Strings;
 
 namespace Fenralin.KAUConfig.Controls.Classes.Structure.Devices
 {

@@ -3,8 +3,6 @@ using System.Collections.Specialized;
 using System.Linq;
 using Fenralin.KAUConfig.Controls.Enums;
 using UniLib.Enums;
-using UniLog.Log;
-using UniLog.Strings;
 using BitArray = System.Collections.BitArray;
 
 namespace Fenralin.KAUConfig.Controls.Classes.Structure.Devices

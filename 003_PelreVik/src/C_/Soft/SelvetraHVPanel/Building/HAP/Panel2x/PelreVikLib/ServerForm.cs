@@ -10,7 +10,6 @@ using System.Windows.Forms.VisualStyles;
 using ZBUS;
 
 using OLCControls;
-using KAUConfig.Controls;
 
 namespace PelreVik
 {
