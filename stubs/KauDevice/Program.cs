@@ -191,7 +191,9 @@ namespace KauDevice
                 {
                     var w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                     if (w.Length < 2) continue;
-                    var b = w.Skip(1).Select(H).ToArray();
+                    byte[] b;
+                    try { b = w.Skip(1).Select(H).ToArray(); }
+                    catch (FormatException) { Console.WriteLine("? hex bytes expected"); continue; }
                     switch (w[0])
                     {
                         case "kau": if (b.Length > 1) kau.SetKauState(b[0], b[1]); break;

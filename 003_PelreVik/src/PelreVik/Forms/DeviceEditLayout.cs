@@ -273,7 +273,8 @@ namespace PelreVik
         }
 
         /// <summary>
-        /// Добавляет строку: пары "столбец, значение"; обязательные столбцы без значения получают значение по умолчанию их типа
+        /// Добавляет строку: пары "столбец, значение"; остальные столбцы получают значение по умолчанию своего типа
+        /// (0, false, пустая строка), чтобы редакторы могли читать их без проверки на DBNull
         /// </summary>
         public static DataRow AddRow(DataTable table, params object[] values)
         {
@@ -284,10 +285,14 @@ namespace PelreVik
             }
             foreach (DataColumn col in table.Columns)
             {
-                if (!col.AllowDBNull && !col.AutoIncrement && row.IsNull(col))
-                {
-                    row[col] = col.DataType == typeof(string) ? (object)"" : Activator.CreateInstance(col.DataType);
-                }
+                if (col.AutoIncrement || !row.IsNull(col))
+                    continue;
+                if (col.DataType == typeof(string))
+                    row[col] = "";
+                else if (col.DataType.IsValueType)
+                    row[col] = Activator.CreateInstance(col.DataType);
+                else if (col.DataType.IsArray && !col.AllowDBNull)
+                    row[col] = Array.CreateInstance(col.DataType.GetElementType(), 0);
             }
             table.Rows.Add(row);
             return row;

@@ -663,7 +663,7 @@ namespace PelreVik
             WarningLabel.ForeColor = Color.Red;
             WarningLabel.Name = "WarningLabel";
             WarningLabel.Size = new Size(680, 20);
-            WarningLabel.Text = "Изменения вступят в силу после нажатия кнопки \"ОК\"";
+            WarningLabel.Text = "";
             WarningLabel.TextAlign = ContentAlignment.MiddleLeft;
             //
             // ZonesListView
