@@ -181,7 +181,8 @@ namespace PelreVik
     {
         UNKNOWN = 0,
         ABSENT = 1,
-        OK = 2
+        OK = 2,
+        OFF = 3
     }
 
     public enum REMOTE_TABLE_MODES_Z1
@@ -229,7 +230,12 @@ namespace PelreVik
         READ_JURNAL_FIRE,
         READ_JURNAL_MASK,
         READ_JURNAL_A,
-        READ_VOLT_TEMP
+        READ_VOLT_TEMP,
+
+        //задачи без обработчика в DeviceWorker
+        CLEAR_EVENT = 48,
+        ADRESACIA,
+        SET_ADRESS_FIRST
     }
     public enum SELECTED_REPORT : ushort
     {

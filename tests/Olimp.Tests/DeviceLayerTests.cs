@@ -33,6 +33,9 @@ namespace Olimp.Tests
                 io.delay = 0x0102; io.duration = 0x0304; io.control_overload = true; io.offZone = 9;
                 ds.ph_amout_io.Addph_amout_ioRow(io);
             }
+            var zf = ds.zones_f.Newzones_fRow();
+            zf.number = 10;
+            ds.zones_f.Addzones_fRow(zf);
             var z = ds.modules_zones.Newmodules_zonesRow();
             z.address = 0x0105; z.io_num = 1; z.zone_number = 10;
             ds.modules_zones.Addmodules_zonesRow(z);

@@ -2089,6 +2089,7 @@ namespace PelreVik {
             private void InitClass() {
                 this.columnDescription = new global::System.Data.DataColumn("Description", typeof(string), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnDescription);
+                this.columnDescription.DefaultValue = ((string)(""));
                 this.columnNumPR = new global::System.Data.DataColumn("NumPR", typeof(uint), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnNumPR);
                 this.columnadapter_address = new global::System.Data.DataColumn("adapter_address", typeof(ulong), null, global::System.Data.MappingType.Element);

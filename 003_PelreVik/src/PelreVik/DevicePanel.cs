@@ -146,7 +146,7 @@ namespace PelreVik
                     devpb.Name = num.ToString();
                     devpb.ContextMenuStrip = DevicesContextMenuStrip;
                     devpb.MouseClick += new MouseEventHandler(devpb_MouseClick);
-                    Controls.Add(devpb);
+                    Controls.Add(devpb, j, i);
                 }
             }
         }

@@ -1,25 +1,16 @@
 namespace PelreVik
 {
     using Fenralin.Logging;
-    using PelreVik.Properties;
     using System;
-    using System.IO;
 
     /// <summary>
-    /// Журнал программы: все записи идут в файл через Fenralin.Logging,
-    /// в каталог Settings.LogPath (файлы log.001, log.002 ...).
+    /// Журнал программы: все записи идут в файл через Fenralin.Logging
+    /// (файлы log.001, log.002 ... в каталоге Settings.LogPath, его задает Program.Main).
     /// </summary>
     internal static class PelreVikMain
     {
         /// <summary>Первый элемент списков зон контроля: зона не задана</summary>
         public static readonly string ZeroZone = "Нет";
-
-        static PelreVikMain()
-        {
-            Log.SetWorkDir(Settings.Default.LogPath + Path.DirectorySeparatorChar);
-            Log.SetmaxFile((int)Settings.Default.LogFilesCount);
-            Log.SetMAX_LOG_SIZE((int)(Settings.Default.LogFileSize * 1024));
-        }
 
         /// <summary>Запись о действии пользователя или ходе работы</summary>
         public static void AddUserLogEntry(string entry)

@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Windows.Forms;
+using Fenralin.Logging;
 
 namespace PelreVik
 {
@@ -13,6 +15,7 @@ namespace PelreVik
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            Log.SetWorkDir(Properties.Settings.Default.LogPath + Path.DirectorySeparatorChar);
             Application.Run(new MainForm());
         }
     }

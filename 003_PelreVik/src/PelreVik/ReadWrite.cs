@@ -77,12 +77,12 @@ namespace PelreVik
             if (osn_pl.PortConnected == false)
             {
                 osn_pl.Port = portNumber;
-                osn_pl.DoTask(SELECTED_ACTION.OPEN_PORT, true);
-                osn_pl.DoTask(SELECTED_ACTION.ZOND, true);
+                osn_pl.DoTask(SELECTED_ACTION.START_ZBUSSERVER, true);
+                osn_pl.DoTask(SELECTED_ACTION.CHANGE_LISTENERADRES, true);
             }
             else
             {
-                osn_pl.DoTask(SELECTED_ACTION.ZOND, true);
+                osn_pl.DoTask(SELECTED_ACTION.CHANGE_LISTENERADRES, true);
             }
             //резервная плата
             if ((rezPLExist == true) && (rezPLTwoPort == true) && (rez_pl != null))
@@ -94,12 +94,12 @@ namespace PelreVik
                 if (rez_pl.PortConnected == false)
                 {
                     rez_pl.Port = portNumberRes;
-                    rez_pl.DoTask(SELECTED_ACTION.OPEN_PORT, true);
-                    rez_pl.DoTask(SELECTED_ACTION.ZOND, true);
+                    rez_pl.DoTask(SELECTED_ACTION.START_ZBUSSERVER, true);
+                    rez_pl.DoTask(SELECTED_ACTION.CHANGE_LISTENERADRES, true);
                 }
                 else
                 {
-                    rez_pl.DoTask(SELECTED_ACTION.ZOND, true);
+                    rez_pl.DoTask(SELECTED_ACTION.CHANGE_LISTENERADRES, true);
                 }
             }
             btnDeviceDisconnect.Enabled = true;
@@ -142,11 +142,11 @@ namespace PelreVik
                 }
                 if (flag_confirm == true)
                 {
-                    osn_pl.DoTask(SELECTED_ACTION.OPEN_PORT, false);
+                    osn_pl.DoTask(SELECTED_ACTION.START_ZBUSSERVER, false);
                     //резервная плата
                     if ((rezPLExist == true) && (rezPLTwoPort == true) && (rez_pl != null))
                     {
-                        rez_pl.DoTask(SELECTED_ACTION.OPEN_PORT, false);
+                        rez_pl.DoTask(SELECTED_ACTION.START_ZBUSSERVER, false);
                     }
 
                     btnDeviceConnect.Enabled = true;

@@ -348,13 +348,13 @@ namespace PelreVik
                         PelreVikMain.AddUserLogEntry(string.Format("EndComPortConnected-> не смогли подключиться к порту  COM{0} ошибка создания объекта ZBUSServer {1} cстатус {2} флаг {3} ", portNumberRes, rez_pl.ErrorCreate, rez_pl.PortConnected, rez_pl.StateDriveProg));
                     }
                 }
-                osn_pl.DoTask(SELECTED_ACTION.EXIT, false);
+                osn_pl.DoTask(SELECTED_ACTION.START_ZBUSSERVER, false);
                 osn_pl.PortConnected = false;
                 currentCommand = SELECTED_ACTION.NOT_SELECTED;
                 this.cmbTasks.SelectedValue = GetString.GetStringBySELECTED_ACTION(SELECTED_ACTION.NOT_SELECTED);
                 if (bWorkTwo == true && (rez_pl!=null))
                 {
-                    rez_pl.DoTask(SELECTED_ACTION.EXIT, false);
+                    rez_pl.DoTask(SELECTED_ACTION.START_ZBUSSERVER, false);
                 }
                 btnDeviceConnect.Enabled = true;
                 btnDeviceDisconnect.Enabled = false;
@@ -379,9 +379,9 @@ namespace PelreVik
             //для всех
 
 
-            lstTask.Add(1, SELECTED_ACTION.DOWNLAD);
-            lstTask.Add(2, SELECTED_ACTION.UPLOAD);
-            lstTask.Add(3, SELECTED_ACTION.UPLOAD_ALL_EVENT);
+            lstTask.Add(1, SELECTED_ACTION.WRITE_CONFIG);
+            lstTask.Add(2, SELECTED_ACTION.READ_CONFIG_ALL);
+            lstTask.Add(3, SELECTED_ACTION.READ_JURNAL);
             lstTask.Add(4 , SELECTED_ACTION.CLEAR_EVENT);			
 
 
@@ -413,8 +413,8 @@ namespace PelreVik
         {
             //для всех
             
-            lstReport.Add(1 , SELECTED_REPORT.LIST_PROGRAM);
-            lstReport.Add(2 , SELECTED_REPORT.ADRESES);
+            lstReport.Add(1 , SELECTED_REPORT.WRITE_TreeDevice);
+            lstReport.Add(2 , SELECTED_REPORT.READ_TrereDevice);
 
             if ((oneFileAdres == false) && (homeNodeOsnPHTree != null))
             {

@@ -836,7 +836,7 @@ namespace PelreVik
                             {
                                 dev.StatProg = StateProg.NEW_DEVICE_READER_ERROR;
                             }
-                            if (dev.StatProg == StateProg.UNRECOGNIZED)
+                            if (dev.StatProg == StateProg.NOT_READED)
                             {
                                 dev.StatProg = StateProg.NEW_DEVICE_NOT_READER;
                             }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using PelreVik.Common_forms;
@@ -83,57 +82,65 @@ namespace PelreVik
         private void OpenToolStripMenuItem_Click(object sender, EventArgs e)
         {
             string file = GetSourceFileNameFromUser();
-            if (file == null)
-                return;
+            if (file != null)
+                OpenProject(file);
+        }
+
+        /// <summary>Открывает проект из файла в окне его устройства верхнего уровня</summary>
+        private void OpenProject(string file)
+        {
+            CfgDataSet loaded = new CfgDataSet();
+            DataRow[] roots = null;
             try
             {
-                CfgDataSet loaded = new CfgDataSet();
                 loaded.ReadXml(file);
-                DataRow[] roots = loaded.devices.Select("address < 256", "address ASC");
-                if (roots.Length == 0)
-                    throw new InvalidDataException("нет устройства верхнего уровня");
-                CfgDataSet.devicesRow root = (CfgDataSet.devicesRow)roots[0];
-                CfgDataSet data;
-                Form frm = ZBUSDevice.CreateDevice(true, ZBUSBase.GetCodeByTypeString(root.type), this, root.address, root.NumPR, out data);
-                if (frm == null)
-                    return;
-                data.Merge(loaded);
-                data.AcceptChanges();
-                projects[frm] = data;
-                files[frm] = file;
-                System.Reflection.PropertyInfo target = frm.GetType().GetProperty("TargetFile");
-                if (target != null)
-                    target.SetValue(frm, file, null);
-                frm.Show();
-                PelreVikMain.AddUserLogEntry("MainForm: открыт файл " + file);
+                roots = loaded.devices.Select("address < 256", "address ASC");
             }
             catch (Exception ex)
             {
                 PelreVikMain.AddException(ex);
+            }
+            if (roots == null || roots.Length == 0)
+            {
                 MessageBox.Show(this, "Не удалось распознать структуру файла.\r\nФайл поврежден или не является файлом \"Олимп-конфигуратор\".",
                                 "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
             }
+            CfgDataSet.devicesRow root = (CfgDataSet.devicesRow)roots[0];
+            CfgDataSet data;
+            Form frm = ZBUSDevice.CreateDevice(true, ZBUSBase.GetCodeByTypeString(root.type), this, root.address, root.IsNull("NumPR") ? 0 : root.NumPR, out data);
+            if (frm == null)
+                return;
+            data.Merge(loaded);
+            data.AcceptChanges();
+            projects[frm] = data;
+            files[frm] = file;
+            System.Reflection.PropertyInfo target = frm.GetType().GetProperty("TargetFile");
+            if (target != null)
+                target.SetValue(frm, file, null);
+            PelreVikMain.AddUserLogEntry("MainForm: открыт файл " + file);
+            frm.Show();
         }
 
         private void SaveToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            SaveProject(sender == SaveAsToolStripMenuItem);
-        }
-
-        private void SaveProject(bool askName)
-        {
-            Form frm = ActiveMdiChild;
-            CfgDataSet data;
-            if (frm == null || !projects.TryGetValue(frm, out data) || data == null)
+            if (ActiveMdiChild == null || !projects.ContainsKey(ActiveMdiChild))
             {
                 MessageBox.Show(this, "Выберите окно устройства верхнего уровня (проекта)", "Сохранение", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
+            SaveProject(ActiveMdiChild, sender == SaveAsToolStripMenuItem);
+        }
+
+        /// <summary>Сохраняет проект окна frm в его файл (или в файл, выбранный пользователем)</summary>
+        private bool SaveProject(Form frm, bool askName)
+        {
+            CfgDataSet data = projects[frm];
             string file;
             if (askName || !files.TryGetValue(frm, out file))
                 file = GetTargetFileNameFromUser("xml");
             if (file == null)
-                return;
+                return false;
             try
             {
                 AddVersionString(data, data);
@@ -143,13 +150,16 @@ namespace PelreVik
                 data.AcceptChanges();
                 data.WriteXml(file);
                 files[frm] = file;
+                frm.Text = frm.Text.TrimEnd('*');
                 PelreVikMain.AddUserLogEntry("MainForm: проект сохранен в файл " + file);
+                return true;
             }
             catch (Exception ex)
             {
                 PelreVikMain.AddException(ex);
                 MessageBox.Show(this, "Не удается сохранить данные конфигурации в файл.\nВозможно доступ на запись в указанный каталог запрещен.",
                                 "Внимание", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
             }
         }
 
@@ -223,16 +233,23 @@ namespace PelreVik
             }
         }
 
-        /// <summary>Закрытие окна устройства: освобождаем его место</summary>
+        /// <summary>Закрытие окна устройства: несохраненный проект (заголовок с "*") можно сохранить, место окна освобождается</summary>
         public void MainForm_ChildFormClosing(object sender, FormClosingEventArgs e)
         {
+            Form frm = (Form)sender;
+            if (!e.Cancel && projects.ContainsKey(frm) && frm.Text.EndsWith("*"))
+            {
+                DialogResult res = MessageBox.Show(this, "Сохранить изменения проекта \"" + frm.Text.TrimEnd('*') + "\"?", "Закрытие",
+                                                   MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+                e.Cancel = res == DialogResult.Cancel || (res == DialogResult.Yes && !SaveProject(frm, false));
+            }
             if (e.Cancel)
                 return;
             if (sender == PHWindow) PHWindow = null;
             if (sender == CBWindow) CBWindow = null;
             if (sender == KloWindow) KloWindow = null;
-            projects.Remove((Form)sender);
-            files.Remove((Form)sender);
+            projects.Remove(frm);
+            files.Remove(frm);
         }
 
         private void MainForm_FormClosed(object sender, FormClosedEventArgs e)
