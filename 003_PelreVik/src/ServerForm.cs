@@ -19,6 +19,11 @@ namespace PelreVik
 
         private byte[] RsrvSend(ZBUS.ABONENTS ab, ulong adr, ZBUS.COMMANDS cmd, byte[] data, ZBUS.NOTICES alertevent, ulong alertadr)
         {
+            rsrv_alertevt = alertevent;
+            rsrv_alertadr = alertadr;
+            rsrv_svcmre.Reset();
+            rsrv_putdequeemptymre.Reset();
+            rsrv_alertstatus = (SERVER_STATUS)0;
             rsrv_srv.Send((byte)ab, adr, (byte)cmd, data);
             string msg = "Прошла команда (в резервное) ";
             msg = msg + "\"" + ZBUS.ZBUSBase.GetCommandStringByCode(cmd) + "\"";
@@ -30,11 +35,6 @@ namespace PelreVik
             }
             SafeAddEntry(msg, 0);
             PelreVikMain.AddUserLogEntry("RsrvSend->" + msg.ToString());
-            rsrv_alertevt = alertevent;
-            rsrv_alertadr = alertadr;
-            rsrv_svcmre.Reset();
-            rsrv_putdequeemptymre.Reset();
-            rsrv_alertstatus = (SERVER_STATUS)0;
             if (alertevent != ZBUS.NOTICES.NO_NOTICES)
             {
                 rsrv_svcmre.WaitOne();
@@ -513,7 +513,7 @@ namespace PelreVik
                     {
                         srvdata.ReadXml(xmlReader);
                     }
-                    string[] s = patch.Split("\\".ToCharArray());
+                    string[] s = patch.Split("\\/".ToCharArray());
 
                     filename = s[s.Length - 1];
                     if (filename.Length > 20)

@@ -2,7 +2,7 @@
 // the device side of the wire protocol (AA-framed requests with 88-escaping, MACK, ZONEACK, the CCRC checksum of 006)
 // and, per device, only what the program's own commands ask for, kept in memory: its own events, repeated until
 // MACK; type and serial number; configuration pages as written, the erase before a write and the reset after it;
-// user pages; a journal of the events it sent; a login refused until the right 6-character password, and logout.
+// users (page 1, page 2, deletion by password; the password list); a journal of the events it sent; a login refused until the right 6-character password (none needed where no password is set), and logout.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,12 +16,12 @@ namespace ZbusDevice
     {
         public readonly byte Adr;
         public bool Online = true;                      // false: it does not answer at all
-        public readonly Queue<byte[]> Events = new Queue<byte[]>();   // own events: code, data…; the head repeats until MACK
+        public readonly Queue<byte[]> Events = new Queue<byte[]>();   // own messages: code, A1, A0, data…; the head repeats until MACK
         public bool EventSent;                          // the head event went out and waits for MACK
         public bool ZonePending;                        // a zone broadcast came: ZONEACK on the next reply
         public bool LoggedIn, ConfigMode;
         public readonly Dictionary<int, byte[]> ConfigPages = new Dictionary<int, byte[]>();  // key A1<<8|A0
-        public readonly Dictionary<int, byte[]> UserPages = new Dictionary<int, byte[]>();
+        public readonly List<byte[]> Users = new List<byte[]>();      // 61 bytes: name 14, password 6, access, groups
         public readonly List<byte[]> Journal = new List<byte[]>();   // 18-byte records, index 1..Count
 
         public Device(byte adr) { Adr = adr; }
@@ -58,10 +58,7 @@ namespace ZbusDevice
         {
             lock (this)
             {
-                var ev = new byte[1 + data.Length];
-                ev[0] = code;
-                Array.Copy(data, 0, ev, 1, data.Length);
-                devices[adr].Events.Enqueue(ev);
+                devices[adr].Events.Enqueue(new[] { code, (byte)0, (byte)0 }.Concat(data).ToArray());
             }
         }
 
@@ -107,11 +104,9 @@ namespace ZbusDevice
                     if (dev.Events.Count > 0)
                     {
                         var ev = dev.Events.Peek();
-                        var evData = new byte[ev.Length - 1];
-                        Array.Copy(ev, 1, evData, 0, evData.Length);
-                        if (!dev.EventSent) Record(dev, ev[0], 0, 0);
+                        if (!dev.EventSent && (ev[0] & 0xF0) != 0xB0) Record(dev, ev[0], ev[1], ev[2]);   // states are no events
                         dev.EventSent = true;
-                        reply = Reply(dev, ev[0], evData, 0, 0);
+                        reply = Reply(dev, ev[0], ev.Skip(3).ToArray(), ev[1], ev[2]);
                     }
                     else
                         reply = Reply(dev, 0, null, 0, 0);
@@ -142,26 +137,31 @@ namespace ZbusDevice
                         dev.ConfigPages[page] = data;
                         return Reply(dev, 0, null, 0, 0);
                     }
-                    if (!dev.LoggedIn)
+                    if (!dev.LoggedIn && password.Length > 0)   // a device with no password set needs no login
                         return Reply(dev, ERROR_UNDER_PRIVILIGIES, null, a1, a0);
                     dev.ConfigPages.Clear();            // the erase that begins a write
                     return Event(dev, EVENT_CONFIG_ERASED, a1, a0);
                 case CMD_GET_CONFIG_PAGE:
                     dev.ConfigPages.TryGetValue(page, out held);
                     return Reply(dev, STATE_CONFIG_PAGE, held, a1, a0);
-                case CMD_SET_USER_PAGE:
-                    dev.UserPages[page] = data;
+                case CMD_SET_USER_PAGE:                 // A1 = 1: page 1 of a user, 2: its page 2, 3: delete by password
+                    SetUser(dev, a1, data);
                     return Reply(dev, 0, null, 0, 0);
                 case CMD_GET_USER_PAGE:
-                    dev.UserPages.TryGetValue(page, out held);
-                    return Reply(dev, STATE_USER_PAGE, held, a1, a0);
+                    if (a1 == 3)                        // the passwords, 6 bytes each, 0 ends the list
+                        return Reply(dev, STATE_USER_PAGE, dev.Users.SelectMany(u => u.Skip(14).Take(6)).Concat(new byte[1]).ToArray(), a1, a0);
+                    held = dev.Users.FirstOrDefault(u => u.Skip(14).Take(6).SequenceEqual(data));
+                    if (held == null)
+                        return Reply(dev, STATE_USER_PAGE, null, a1, a0);
+                    dev.Events.Enqueue(new byte[] { STATE_USER_PAGE, 2, 0 }.Concat(held.Skip(32)).ToArray());   // page 2 follows
+                    return Reply(dev, STATE_USER_PAGE, held.Take(32).ToArray(), 1, 0);
                 case CMD_LOG_POS:
                     return Reply(dev, STATE_LOG, BitConverter.GetBytes((ushort)dev.Journal.Count), a1, a0);
                 case CMD_LOG_PAGE:
                     int index = data.Length >= 2 ? BitConverter.ToUInt16(data, 0) : 0;
-                    if (index < 1 || index > dev.Journal.Count)
+                    if (index < 1)
                         return Reply(dev, ERROR_BAD_ADDRESS, null, a1, a0);
-                    return Reply(dev, STATE_LOG_PAGE, dev.Journal[index - 1], a1, a0);
+                    return Reply(dev, STATE_LOG_PAGE, index <= dev.Journal.Count ? dev.Journal[index - 1] : Enumerable.Repeat((byte)0xFF, 18).ToArray(), a1, a0);   // a page not written yet is blank (erased: 0xFF)
                 case CMD_LOGIN:
                     if (password.Length != 6 || !data.SequenceEqual(password))
                         return Reply(dev, ERROR_LOGIN, null, a1, a0);
@@ -179,6 +179,21 @@ namespace ZbusDevice
             }
         }
 
+        /// <summary>Users as the program writes them: page 1 (name, password, access, groups) replaces the user with
+        /// that password or adds one, page 2 (the rest of the groups) completes it, a password alone deletes its user.</summary>
+        public void SetUser(Device dev, byte page, byte[] data)
+        {
+            var pwd = (page == 1 ? data.Skip(14) : data).Take(6).ToArray();
+            int i = dev.Users.FindIndex(u => u.Skip(14).Take(6).SequenceEqual(pwd));
+            if (page == 3 || page == 1)
+            {
+                if (i >= 0) dev.Users.RemoveAt(i);
+                if (page == 1) dev.Users.Add(data.Concat(new byte[61]).Take(61).ToArray());
+            }
+            else if (page == 2 && dev.Users.Count > 0)
+                Array.Copy(data, 0, dev.Users[dev.Users.Count - 1], 32, Math.Min(data.Length, 29));
+        }
+
         /// <summary>An answer that is an event of the device: it goes into its journal too.</summary>
         byte[] Event(Device dev, byte code, byte a1, byte a0)
         {
@@ -186,13 +201,14 @@ namespace ZbusDevice
             return Reply(dev, code, null, a1, a0);
         }
 
-        /// <summary>Journal record: index, notice, address, time and date (as 003's journal reader takes them).</summary>
+        /// <summary>Journal record: index, notice, device type, address, time and date (as 003's journal reader takes them).</summary>
         void Record(Device dev, byte code, byte a1, byte a0)
         {
             var r = new byte[18];
             var now = DateTime.Now;
             BitConverter.GetBytes((ushort)(dev.Journal.Count + 1)).CopyTo(r, 0);
-            BitConverter.GetBytes((ushort)code).CopyTo(r, 5);
+            r[2] = code;
+            r[3] = type[0];
             r[7] = dev.Adr; r[8] = a1; r[9] = a0;
             r[12] = (byte)now.Hour; r[13] = (byte)now.Minute; r[14] = (byte)now.Second;
             r[15] = (byte)now.Day; r[16] = (byte)now.Month; r[17] = (byte)(now.Year % 100);

@@ -3,6 +3,7 @@
 // master's local port), and on a serial port: a pseudo-terminal linked as COM<n> in the working directory, which is
 // where Mono opens "COM<n>" (start the program there, with ioctlshim.so preloaded, see README).
 //   mono ZbusDevice.exe --adr 5[,6…] [--tcp P] [--udp P:L] [--com N] [--type 21-01-07] [--sn 01-05] [--password 123456]
+//     [--users Инсталлятор:123456,Администратор:654321] (the users every device holds at the start)
 // Console commands: "event <adr> <code> [data…]" (hex) raises an event of the device's own,
 // "off <adr>" / "on <adr>" stops / resumes its answers, "quit".
 using System;
@@ -155,7 +156,18 @@ namespace ZbusDevice
             string v;
             var bus = new Bus(Hex(opt.TryGetValue("--type", out v) ? v : "00"), Hex(opt.TryGetValue("--sn", out v) ? v : "00"),
                 opt.TryGetValue("--password", out v) ? v : "000000");
-            foreach (var a in opt["--adr"].Split(',')) bus.Add(byte.Parse(a));
+            foreach (var a in opt["--adr"].Split(','))
+            {
+                bus.Add(byte.Parse(a));
+                foreach (var u in (opt.TryGetValue("--users", out v) ? v : "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    var page = new byte[32];
+                    var enc = System.Text.Encoding.GetEncoding(1251);
+                    enc.GetBytes(u.Split(':')[0]).CopyTo(page, 0);
+                    enc.GetBytes(u.Split(':')[1]).CopyTo(page, 14);
+                    bus.SetUser(bus[byte.Parse(a)], 1, page);
+                }
+            }
             var srv = new Server(bus);
             if (opt.TryGetValue("--tcp", out v)) srv.StartTcp(int.Parse(v));
             if (opt.TryGetValue("--udp", out v)) srv.StartUdp(int.Parse(v.Split(':')[0]), int.Parse(v.Split(':')[1]));

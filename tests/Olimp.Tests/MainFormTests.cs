@@ -1,7 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
 using PelreVik;
+using PelreVik.Common_forms;
 using Xunit;
 using ZBUS;
 
@@ -114,6 +119,159 @@ namespace Olimp.Tests
             finally
             {
                 File.Delete(file);
+            }
+        }
+
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+        static object Call(object o, string name, params object[] args)
+        {
+            return o.GetType().GetMethods(Any).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(o, args);
+        }
+        static object Field(object o, string name)
+        {
+            for (var t = o.GetType(); t != null; t = t.BaseType)
+                if (t.GetField(name, Any) != null) return t.GetField(name, Any).GetValue(o);
+            return null;
+        }
+
+        /// <summary>Шаги на STA потоке; модальные окна устройств получают ответ answer, MessageBox - "Да", их тексты - в boxes</summary>
+        static void OnSta(Action steps, Action<Form> answer, List<string> boxes)
+        {
+            Exception error = null;
+            var t = new Thread(() =>
+            {
+                var seen = new HashSet<Form>();
+                var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    var f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.Visible);
+                    if (f == null || !seen.Add(f)) return;
+                    if (f.GetType().Name.Contains("MessageBox"))
+                    {
+                        boxes.Add((string)f.GetType().GetField("msgbox_text", Any).GetValue(f));
+                        f.DialogResult = DialogResult.Yes;
+                    }
+                    else
+                        f.BeginInvoke(new Action(() => answer(f)));
+                };
+                timer.Start();
+                try { steps(); }
+                catch (Exception e) { error = e; }
+                timer.Stop();
+            });
+            t.SetApartmentState(ApartmentState.STA);
+            t.Start();
+            Assert.True(t.Join(60000));
+            if (error != null) throw new Exception("STA", error);
+        }
+
+        [Fact]
+        public void ProjectWithLineControllerDeviceIsSavedAndReopened()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "olimp-prj-" + Guid.NewGuid().ToString("N") + ".xml");
+            var boxes = new List<string>();
+            OnSta(() =>
+            {
+                var mf = new MainForm();
+                mf.Show();
+                // Файл -> Создать -> Сеть прибора: ПЧ; контроллер линии HOCHIKI на адресе 1, его устройство добавлено в окне контроллера
+                Call(mf, "NewPHToolStripMenuItem_Click", mf, EventArgs.Empty);
+                var ph = (PHNetForm)mf.MdiChildren[0];
+                ((ToolStripButton)Field(ph, "HOCHIKIToolStripButton")).PerformClick();
+                var panel = (DevicePanel)Field(ph, "SlaveDevicePanel");
+                panel.devpb_MouseClick(panel.Controls["1"], new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                Call(ph, "RemoveToolStripSelection");
+                panel.devpb_MouseClick(panel.Controls["1"], new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                Assert.Single(ph.DeviceData.hochiki_devices);
+
+                ((Dictionary<Form, string>)Field(mf, "files"))[ph] = file;
+                Assert.True((bool)Call(mf, "SaveProject", ph, false));
+                Call(mf, "OpenProject", file);
+                var reopened = (PHNetForm)mf.MdiChildren.Last();
+                Assert.NotSame(ph, reopened);
+                Assert.Equal(ZBUSBase.GetTypeStringByCode(DEVICES.HOCHIKI_LC), reopened.DeviceData.devices.FindByaddress(0x101).type);
+                Assert.Single(reopened.DeviceData.hochiki_devices);
+                mf.Dispose();
+            }, f =>
+            {
+                if (f is HOCHIKILCForm) { Call(f, "AddButton_Click", null, EventArgs.Empty); Call(f, "OKBtn_Click", null, EventArgs.Empty); }
+                else f.DialogResult = DialogResult.OK;
+            }, boxes);
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void RouterEditorRefusesDuplicateAndBroadcastIP()
+        {
+            // концентратор 1.1 без интерфейса (его строку создает окно), у БУНС 1.2 - адрес 192.168.1.11
+            var ds = MakeNet();
+            ds.tcp_ip.FindByaddress(0x101).Delete();
+            ds.AcceptChanges();
+            var boxes = new List<string>();
+            OnSta(() =>
+            {
+                var frf = new FireRouterForm(0x101, false) { IsEForm = true, DeviceType = DEVICES.PH_E_ROUTER };
+                frf.DeviceData.Merge(ds);
+                frf.Show();
+                Application.DoEvents();
+                var ip = (Control)Field(frf, "ipAddressControl1");
+                foreach (var addr in new[] { "192.168.1.11", "192.168.1.255" })
+                {
+                    ip.Text = addr;
+                    Call(frf, "ipAddressControl1_Leave", ip, EventArgs.Empty);
+                    frf.DialogResult = DialogResult.None;
+                    Call(frf, "OKBtn_Click", null, EventArgs.Empty);
+                    Assert.Equal(DialogResult.None, frf.DialogResult);
+                }
+                frf.Dispose();
+            }, f => f.Close(), boxes);
+            Assert.Contains("уже назначен другому прибору", boxes[0]);
+            Assert.Contains("широковещательным", boxes[1]);
+        }
+
+        [Fact]
+        public void UserPropChecksOldPasswordThreeTimesAndConfirmation()
+        {
+            var configXml = typeof(MainForm).Assembly.GetType("PelreVik.ConfigXML");
+            var cfg = Activator.CreateInstance(configXml, true);
+            Call(cfg, "WriteDataConfig", new DataProperties { Login = "admin", Password = "1111" });
+            var boxes = new List<string>();
+            try
+            {
+                OnSta(() =>
+                {
+                    var dp = (DataProperties)Call(cfg, "ReadDataConfig");
+                    Assert.Equal("1111", dp.Password);
+                    var form = new FormUserProp(dp);
+                    Action<string, string, string> ok = (old, p1, p2) =>
+                    {
+                        ((TextBox)Field(form, "PasswordOld")).Text = old;
+                        ((TextBox)Field(form, "PasswordBox1")).Text = p1;
+                        ((TextBox)Field(form, "PasswordBox2")).Text = p2;
+                        Call(form, "button1_Click", null, EventArgs.Empty);
+                    };
+                    // подтверждение не совпадает
+                    ok("1111", "2222", "3333");
+                    Assert.Equal(DialogResult.None, form.DialogResult);
+                    Assert.Contains("не совпадают", boxes.Last());
+                    // новый пароль записан в файл настроек
+                    ok("1111", "2222", "2222");
+                    Assert.Equal(DialogResult.OK, form.DialogResult);
+                    Assert.Equal("2222", ((DataProperties)Call(cfg, "ReadDataConfig")).Password);
+                    // три неверных старых пароля: отказ
+                    form = new FormUserProp((DataProperties)Call(cfg, "ReadDataConfig"));
+                    ok("1111", "5555", "5555");
+                    ok("1111", "5555", "5555");
+                    Assert.Equal(DialogResult.None, form.DialogResult);
+                    ok("1111", "5555", "5555");
+                    Assert.Equal(DialogResult.Cancel, form.DialogResult);
+                    Assert.Contains("введено неправильно", boxes.Last());
+                    Assert.Equal("2222", ((DataProperties)Call(cfg, "ReadDataConfig")).Password);
+                }, f => f.Close(), boxes);
+            }
+            finally
+            {
+                File.Delete(Path.Combine(Directory.GetCurrentDirectory(), "PelreVikSetting.xml"));
             }
         }
     }

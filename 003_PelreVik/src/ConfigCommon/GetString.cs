@@ -2390,13 +2390,13 @@ namespace PelreVik
 
             if (defpath.Length > 0)
             {
-                if (defpath[defpath.Length - 1] == '\\')
+                if (defpath[defpath.Length - 1] == Path.DirectorySeparatorChar)
                 {
                     path = defpath;
                 }
                 else
                 {
-                    path = defpath + "\\";
+                    path = defpath + Path.DirectorySeparatorChar;
                 }
             }
 

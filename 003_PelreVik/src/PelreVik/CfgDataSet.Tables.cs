@@ -2092,8 +2092,10 @@ namespace PelreVik {
                 this.columnDescription.DefaultValue = ((string)(""));
                 this.columnNumPR = new global::System.Data.DataColumn("NumPR", typeof(uint), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnNumPR);
+                this.columnNumPR.DefaultValue = ((uint)(0));
                 this.columnadapter_address = new global::System.Data.DataColumn("adapter_address", typeof(ulong), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnadapter_address);
+                this.columnadapter_address.DefaultValue = ((ulong)(0));
                 this.columnaddress = new global::System.Data.DataColumn("address", typeof(ulong), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnaddress);
                 this.columnlevel_id = new global::System.Data.DataColumn("level_id", typeof(string), null, global::System.Data.MappingType.Element);
@@ -5572,6 +5574,7 @@ namespace PelreVik {
                 base.Columns.Add(this.columnwait_start_confirm_time);
                 this.columnzone = new global::System.Data.DataColumn("zone", typeof(ushort), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnzone);
+                this.columnzone.DefaultValue = ((ushort)(0));
                 this.Constraints.Add(new global::System.Data.UniqueConstraint("Constraint1", new global::System.Data.DataColumn[] {
                                 this.columnaddress}, true));
                 this.columnaddress.AllowDBNull = false;
@@ -7186,6 +7189,7 @@ namespace PelreVik {
                 base.Columns.Add(this.columnwait_start_confirm_time);
                 this.columnzone = new global::System.Data.DataColumn("zone", typeof(ushort), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnzone);
+                this.columnzone.DefaultValue = ((ushort)(0));
                 this.Constraints.Add(new global::System.Data.UniqueConstraint("Constraint1", new global::System.Data.DataColumn[] {
                                 this.columnaddress}, true));
                 this.columnaddress.AllowDBNull = false;
@@ -9680,14 +9684,18 @@ namespace PelreVik {
                 base.Columns.Add(this.columnport);
                 this.columnstate_address_table = new global::System.Data.DataColumn("state_address_table", typeof(ushort), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnstate_address_table);
+                this.columnstate_address_table.DefaultValue = ((ushort)(0));
                 this.columnstate_numreg_table = new global::System.Data.DataColumn("state_numreg_table", typeof(ushort), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnstate_numreg_table);
+                this.columnstate_numreg_table.DefaultValue = ((ushort)(0));
                 this.columntype = new global::System.Data.DataColumn("type", typeof(string), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columntype);
                 this.columnzone_address_table = new global::System.Data.DataColumn("zone_address_table", typeof(ushort), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnzone_address_table);
+                this.columnzone_address_table.DefaultValue = ((ushort)(0));
                 this.columnzone_numreg_table = new global::System.Data.DataColumn("zone_numreg_table", typeof(byte), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnzone_numreg_table);
+                this.columnzone_numreg_table.DefaultValue = ((byte)(0));
                 this.Constraints.Add(new global::System.Data.UniqueConstraint("Constraint1", new global::System.Data.DataColumn[] {
                                 this.columnaddress,
                                 this.columnadapter_address,

@@ -9,7 +9,7 @@ namespace PelreVik
     internal class ConfigXML
     {
         private const short KEY = 0x2d7;
-        private readonly string _aplname = Assembly.GetEntryAssembly().GetName().Name;
+        private readonly string _aplname = Assembly.GetExecutingAssembly().GetName().Name;
 
         internal DataProperties ReadDataConfig()
         {
@@ -18,12 +18,12 @@ namespace PelreVik
             {
                 LogEx.AddInfo("Чтение XML файла конфигурации.");
                 string currentDirectory = Directory.GetCurrentDirectory();
-                if (!File.Exists(string.Format(@"{0}\{1}Setting.xml", currentDirectory, this._aplname)))
+                if (!File.Exists(Path.Combine(currentDirectory, this._aplname + "Setting.xml")))
                 {
                     return null;
                 }
                 XmlDocument document = new XmlDocument();
-                document.Load(string.Format(@"{0}\{1}Setting.xml", currentDirectory, this._aplname));
+                document.Load(Path.Combine(currentDirectory, this._aplname + "Setting.xml"));
                 XmlNode node = document.DocumentElement;
                 if (node != null)
                 {
@@ -75,7 +75,7 @@ namespace PelreVik
                 {
                     newChild.AppendChild(element3);
                 }
-                document.Save(string.Format(@"{0}\{1}Setting.xml", currentDirectory, this._aplname));
+                document.Save(Path.Combine(currentDirectory, this._aplname + "Setting.xml"));
                 LogEx.AddInfo("Сохранение настроек подключения. УСПЕХ!!!!");
             }
             catch (Exception exception)

@@ -95,7 +95,7 @@ namespace PelreVik
                         }
                         jur.Clear();
                         task.FormWaitCommand(task.DevCurrent, false, (byte)ZBUS_COMMANDS.CMD_J_VOLUME_PAGE_NUM, (byte)ZBUS_NOTICES.STATE_J_CURRENT_PAGE,
-                            255, 0, (byte)jur.TJur, null, ZBUS_NOTICES_OWN.WAIT_SEND_BLOK);
+                            255, 0, (byte)jur.TJur, null, ZBUS_NOTICES_OWN.WAIT_QUERY);
                         jur.ReadFlag = FlagReadJur.WaitReseivedQueryKolPageJur;
                         task.StatOwnbaseAction = ZBUS_NOTICES_OWN.WAIT_QUERY;
                         uiContext.Post(new SendOrPostCallback(parent.ResetProgress), new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll,
@@ -153,6 +153,13 @@ namespace PelreVik
                             GetString.GetTextForProgressLabel(5, task), task.GetDevCount(), task.СurrentDeviceInList, task.DevCurrent, task.startTime));
                         task.StatOwnbaseAction = ZBUS_NOTICES_OWN.OK;
                         break;
+                }
+                if (task.DevCurrent != null)
+                {
+                    lock (task.lockCommandList)
+                    {
+                        task.NewCommandCanOrNotCanSend(task.DevCurrent);     //отправка команды из очереди, как при чтении конфигурации
+                    }
                 }
             }
             catch (Exception E)

@@ -383,6 +383,8 @@ namespace PelreVik
             lstTask.Add(2, SELECTED_ACTION.READ_CONFIG_ALL);
             lstTask.Add(3, SELECTED_ACTION.READ_JURNAL);
             lstTask.Add(4 , SELECTED_ACTION.CLEAR_EVENT);			
+            lstTask.Add(12, SELECTED_ACTION.WRITE_CONFIG_AND_VERIFI);
+            lstTask.Add(13, SELECTED_ACTION.READ_CONFIG_CHECKED_OBJECT);
 
 
             //если нет подчиенных это либо PO PH PHE

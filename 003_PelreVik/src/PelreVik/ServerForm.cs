@@ -389,6 +389,8 @@ namespace PelreVik
             try
             {
                 uint err = evt.ErrorCode;
+                if (err == 0)
+                    return; // сервер ZBUS сообщает так о завершении запуска
                 if (err != 0)
                 {
                     SafeAddEntry("Сервер вернул ошибку с кодом " + err.ToString(), 0);

@@ -51,7 +51,7 @@ namespace PelreVik
                     srvdataW.ReadXml(filePathName);
 
 
-                    string[] s = filePathName.Split("\\".ToCharArray());
+                    string[] s = filePathName.Split("\\/".ToCharArray());
                     filename = s[s.Length - 1];
                     if (filename.Length > 20)
                     {
@@ -563,7 +563,7 @@ namespace PelreVik
                             srvdataW.ReadXml(filePathName);
 
 
-                            string[] s = filePathName.Split("\\".ToCharArray());
+                            string[] s = filePathName.Split("\\/".ToCharArray());
                             filename = s[s.Length - 1];
                             if (filename.Length > 20)
                             {

@@ -642,6 +642,7 @@ namespace PelreVik
                     else if (temp_state == PH_DRV_STATE_CONF_SIZE.S_NOT_)
                     {
                         PelreVikMain.AddUserLogEntry(string.Format("AllSizeJurReseived->temp_state != PH_DRV_STATE_CONF_SIZE.S_SUCCESS"));
+                        RemoveSizeJur();    //пустая страница: строка запроса не заполнена
                         SetWaitAnswerPage(lstPage.Count);
                     }
                     else

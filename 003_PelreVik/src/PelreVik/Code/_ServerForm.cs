@@ -229,10 +229,10 @@ namespace PelreVik
 			string sp_path = PelreVik.Properties.Settings.Default.ReportPathTextBox;
 			string j_name = PelreVik.Properties.Settings.Default.BeginNameReport;
 			
-			if (sp_path.Length > 0 && sp_path[sp_path.Length-1] == '\\')
+			if (sp_path.Length > 0 && sp_path[sp_path.Length-1] == Path.DirectorySeparatorChar)
 				rep_path = sp_path;
 			else if (sp_path.Length > 0)
-				rep_path = sp_path + @"\";
+				rep_path = sp_path + Path.DirectorySeparatorChar;
 
 
 			if (j_name.Length > 0)

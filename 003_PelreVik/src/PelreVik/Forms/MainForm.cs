@@ -135,7 +135,8 @@ namespace PelreVik
         /// <summary>Сохраняет проект окна frm в его файл (или в файл, выбранный пользователем)</summary>
         private bool SaveProject(Form frm, bool askName)
         {
-            CfgDataSet data = projects[frm];
+            // окно заменяет свои данные копией после правки подчиненного устройства: сохраняются текущие
+            CfgDataSet data = projects[frm] = (CfgDataSet)frm.GetType().GetProperty("DeviceData").GetValue(frm, null);
             string file;
             if (askName || !files.TryGetValue(frm, out file))
                 file = GetTargetFileNameFromUser("xml");
@@ -180,11 +181,7 @@ namespace PelreVik
 
         private void ReadWriteToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            int port = AskPort("Работа с устройствами");
-            if (port > 0)
-            {
-                new ReadWriteForm(port).Show(this);
-            }
+            new ReadWriteForm(0).Show(this);    // соединение (COM, TCP, UDP) задается в окне: SelectComAndAdressForm
         }
 
         private void UserPropToolStripMenuItem_Click(object sender, EventArgs e)

@@ -351,6 +351,12 @@ namespace PelreVik
         }
         byte[] Send(ZBUS.ABONENTS ab, ulong adr, ZBUS.COMMANDS cmd, byte[] data, ZBUS.NOTICES alertevent, ulong alertadr)
         {
+            // ожидание ответа готовится до отправки: ответ может прийти раньше, чем закончится запись в журнал
+            alertevt = alertevent;
+            this.alertadr = alertadr;
+            _svcmre.Reset();
+            _putdequeemptymre.Reset();
+            alertstatus = 0;
             lock (lockSrv)
             {
                 if (_srv != null)
@@ -374,11 +380,6 @@ namespace PelreVik
                     PelreVikMain.AddUserLogEntry("Send->" + s);
                 }
 
-                alertevt = alertevent;
-                this.alertadr = alertadr;
-                _svcmre.Reset();
-                _putdequeemptymre.Reset();
-                alertstatus = 0;
                 if (alertevent != ZBUS.NOTICES.NO_NOTICES)
                 {
                     _svcmre.WaitOne();

@@ -24,8 +24,8 @@ namespace ZBUSServer
             _portPropertie.CType = ConnectType.COM;
             _portPropertie.IPName = "";
             _portPropertie.PortName = numPort;
-            if (workDir[workDir.Length - 1] != '\\')
-                Init(workDir + '\\', numPort.ToString());
+            if (workDir[workDir.Length - 1] != System.IO.Path.DirectorySeparatorChar)
+                Init(workDir + System.IO.Path.DirectorySeparatorChar, numPort.ToString());
             else
                 Init(workDir, numPort.ToString());
         }
@@ -39,16 +39,16 @@ namespace ZBUSServer
             _portPropertie = new PortPropertie(source);
             if (_portPropertie.CType == ConnectType.COM)
             {
-                if (workDir[workDir.Length - 1] != '\\')
-                    Init(workDir + '\\', _portPropertie.PortName.ToString());
+                if (workDir[workDir.Length - 1] != System.IO.Path.DirectorySeparatorChar)
+                    Init(workDir + System.IO.Path.DirectorySeparatorChar, _portPropertie.PortName.ToString());
                 else
                     Init(workDir, _portPropertie.PortName.ToString());
             }
             else
             {
                 string CType = _portPropertie.CType.ToString();
-                if (workDir[workDir.Length - 1] != '\\')
-                    Init(workDir + '\\', CType + " " + _portPropertie.IPName);
+                if (workDir[workDir.Length - 1] != System.IO.Path.DirectorySeparatorChar)
+                    Init(workDir + System.IO.Path.DirectorySeparatorChar, CType + " " + _portPropertie.IPName);
                 else
                     Init(workDir, CType + " " + _portPropertie.IPName);
 

@@ -574,8 +574,8 @@ namespace PelreVik
                 HOCHIKIToolStripButton, RemoteTableToolStripButton, BUToolStripButton, toolStripSeparator2,
                 HermesHSBIToolStripButton, PoseidonHSBIToolStripButton, FoamHSBIToolStripButton, EPHSBToolStripButton, toolStripSeparator3,
                 AMOutVoltageToolStripButton, AMOutRelayToolStripButton, AMInputToolStripButton, toolStripSeparator4,
-                BUNSToolStripButton, toolStripSeparator1,
-                PHToolStripButton, ZeusToolStripButton, AdapterKStripButton, AdapterNStripButton, AdapterMBStripButton, toolStripSeparator7 });
+                BUNSToolStripButton, AdapterKStripButton, AdapterNStripButton, AdapterMBStripButton, toolStripSeparator1,
+                PHToolStripButton, ZeusToolStripButton, toolStripSeparator7 });
             DeviceToolStrip.Location = new Point(0, 0);
             DeviceToolStrip.Name = "DeviceToolStrip";
             DeviceToolStrip.Size = new Size(680, 25);

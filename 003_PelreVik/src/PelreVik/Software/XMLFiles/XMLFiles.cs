@@ -19,7 +19,7 @@ namespace SpReports
             try
             {
                 string execPath = Assembly.GetExecutingAssembly().Location;// Путь к файлу с настройками запущенного приложения   
-                execPath = execPath.Substring(0, execPath.LastIndexOf("\\") + 1) + nameFil;
+                execPath = execPath.Substring(0, execPath.LastIndexOf(Path.DirectorySeparatorChar) + 1) + nameFil;
                 if (File.Exists(execPath))
                 {
                     XmlDocument doc = new XmlDocument();
@@ -203,12 +203,12 @@ namespace SpReports
         public static void UpdateSettingsFile(SelectComAndAdressForm dlg)
         {
                 string execPath = Assembly.GetExecutingAssembly().Location;// Путь к файлу с настройками запущенного приложения   
-                execPath = execPath.Substring(0, execPath.LastIndexOf("\\") + 1) + nameFil;
+                execPath = execPath.Substring(0, execPath.LastIndexOf(Path.DirectorySeparatorChar) + 1) + nameFil;
 
             if (!File.Exists(execPath))
             {
                 execPath = Assembly.GetExecutingAssembly().Location;
-                execPath = execPath.Substring(0, execPath.LastIndexOf("\\") + 1);
+                execPath = execPath.Substring(0, execPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                 CreateSettingsFile(execPath);
                 execPath += nameFil;
             }

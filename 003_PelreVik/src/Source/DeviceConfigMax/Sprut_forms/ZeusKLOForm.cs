@@ -611,11 +611,11 @@ namespace PelreVik.PR19
             }
             if (sendbtn.Checked)
             {
-                VerticalNetTableLayoutPanel.Cursor = Cursors.UpArrow;
+                VerticalNetTableLayoutPanel.SelectionMode = true;
             }
             else
             {
-                VerticalNetTableLayoutPanel.Cursor = Cursors.Default;
+                VerticalNetTableLayoutPanel.SelectionMode = false;
             }
         }
 

@@ -237,7 +237,7 @@ namespace PelreVik
                 rsrv_srv.LogMaxCount = 1;
                 rsrv_srv.LogMaxSize = (int)(Properties.Settings.Default.LogFileSize * 1024);
                 rsrv_srv.LogNameTemplate = Properties.Settings.Default.LogNameTemplate + "_rsrv";
-                rsrv_srv.LogPath = Properties.Settings.Default.LogPath + "\\";
+                rsrv_srv.LogPath = Properties.Settings.Default.LogPath + System.IO.Path.DirectorySeparatorChar;
                 rsrv_srv.TrafficLog = PelreVik.Properties.Settings.Default.DoLog;
 
                 rsrv_srv.OneLevelNetwork = false;

@@ -344,7 +344,7 @@ namespace PelreVik
                     _srv.LogMaxCount = (int)Settings.Default.LogFilesCount;
                     _srv.LogMaxSize = (int)(Settings.Default.LogFileSize * 1024);
                     _srv.LogNameTemplate = Settings.Default.LogNameTemplate;
-                    _srv.LogPath = Settings.Default.LogPath + "\\";
+                    _srv.LogPath = Settings.Default.LogPath + System.IO.Path.DirectorySeparatorChar;
                     _srv.TrafficLog = Settings.Default.DoLog;
                     _srv.OneLevelNetwork = false;
                     _srv.NewAddress += new EventHandler<ZBUSServer.NewAddressEventArgs>(_srv_NewAddress);
