@@ -584,7 +584,7 @@ namespace PelreVik
                             if (AdapterAddress == 0)
                             {
 
-                                rsrv_port = Byte.Parse(ResDevComboBox.SelectedItem.ToString().TrimStart("COM".ToCharArray()));
+                                rsrv_port = Byte.Parse(ResDevComboBox.Text.TrimStart("COM".ToCharArray()));
                             }
                         }
                         catch

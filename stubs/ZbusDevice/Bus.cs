@@ -20,6 +20,7 @@ namespace ZbusDevice
         public bool EventSent;                          // the head event went out and waits for MACK
         public bool ZonePending;                        // a zone broadcast came: ZONEACK on the next reply
         public bool LoggedIn, ConfigMode;
+        public bool Reserve;                            // works as the reserve mate of a panel (not in the main mode)
         public readonly Dictionary<int, byte[]> ConfigPages = new Dictionary<int, byte[]>();  // key A1<<8|A0
         public readonly List<byte[]> Users = new List<byte[]>();      // 61 bytes: name 14, password 6, access, groups
         public readonly List<byte[]> Journal = new List<byte[]>();   // 18-byte records, index 1..Count
@@ -33,11 +34,13 @@ namespace ZbusDevice
         // command and notice codes (003's ZBUS.COMMANDS / ZBUS.NOTICES)
         const byte CMD_POLL = 0x00, CMD_GET_CONFIG_PAGE = 0x01, CMD_LOG_PAGE = 0x08, CMD_GET_TYPE = 0x0A,
             CMD_GET_SN = 0x0D, CMD_LOG_POS = 0x10, CMD_LOGIN = 0x15, CMD_LOGOUT = 0x16, CMD_GET_USER_PAGE = 0x17,
-            CMD_SET_USER_PAGE = 0x18, CMD_SET_CONFIG_PAGE = 0x81, CMD_CONFIG_MODE = 0x8C, CMD_RESET_FULL = 0xD0;
+            CMD_SET_USER_PAGE = 0x18, CMD_SET_CONFIG_PAGE = 0x81, CMD_CONFIG_MODE = 0x8C, CMD_RESET_FULL = 0xD0,
+            CMD_STATE_READ_ADDRESS = 0x0E, CMD_CHANGE_RESERVE_MODE = 0x19;
         const byte EVENT_CONFIG_ERASED = 0x40, ERROR_BAD_COMMAND = 0xA1, ERROR_LOGIN = 0xA4, ERROR_BAD_ADDRESS = 0xA5,
             ERROR_UNDER_PRIVILIGIES = 0xA7, STATE_CONFIG_PAGE = 0xB2, STATE_LOG_PAGE = 0xB4, STATE_LOG = 0xB7,
             STATE_USER_PAGE = 0xB8, STATE_TYPE = 0xBB, STATE_SERIAL_NUMBER = 0xBC, EVENT_RESET = 0xC0,
-            EVENT_CONFIG_MODE_SET = 0xCC, EVENT_USER_LOGIN = 0xEF, EVENT_USER_LOGOUT = 0xF0;
+            EVENT_CONFIG_MODE_SET = 0xCC, EVENT_USER_LOGIN = 0xEF, EVENT_USER_LOGOUT = 0xF0,
+            STATE_ADDRESS = 0xB1, EVENT_RESERVE_MODE_CHANGED = 0x41;
 
         readonly Dictionary<byte, Device> devices = new Dictionary<byte, Device>();
         readonly byte[] type, serial, password;
@@ -170,6 +173,12 @@ namespace ZbusDevice
                 case CMD_LOGOUT:
                     dev.LoggedIn = false;
                     return Event(dev, EVENT_USER_LOGOUT, a1, a0);
+                case CMD_STATE_READ_ADDRESS:            // [2] internal fault, [3] 1: main mode, [4] link to the mate lost
+                    return Reply(dev, STATE_ADDRESS, new byte[] { 0, 0, 0, (byte)(dev.Reserve ? 0 : 1), 0 }, a1, a0);
+                case CMD_CHANGE_RESERVE_MODE:           // main <-> reserve; [0] 1: now in the main mode
+                    dev.Reserve = !dev.Reserve;
+                    Record(dev, EVENT_RESERVE_MODE_CHANGED, a1, a0);
+                    return Reply(dev, EVENT_RESERVE_MODE_CHANGED, new byte[] { (byte)(dev.Reserve ? 0 : 1) }, a1, a0);
                 case CMD_RESET_FULL:                    // the reset that ends a write: the device restarts
                     dev.LoggedIn = false;
                     dev.ConfigMode = false;

@@ -427,7 +427,7 @@ namespace PelreVik
             //
             // ResDevComboBox
             //
-            ResDevComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+            ResDevComboBox.DropDownStyle = ComboBoxStyle.DropDown;
             ResDevComboBox.FormattingEnabled = true;
             ResDevComboBox.Location = new Point(303, 42);
             ResDevComboBox.Name = "ResDevComboBox";

@@ -101,7 +101,7 @@ namespace PelreVik
 
 		private void RsrvSafeCloseProgressForm()
 		{
-			if (this.rsrv_pf != null)
+			if (this.rsrv_pf != null && !this.rsrv_pf.IsDisposed)
 			{
 				if (this.rsrv_pf.InvokeRequired)
 				{

@@ -417,7 +417,7 @@ namespace PelreVik {
                             Thread.Sleep(50);
                     }
 
-                    if ((ZBUS.ZBUSBase.GetCodeByTypeString(m.type) == DEVICES.PH_PANEL) || (ZBUS.ZBUSBase.GetCodeByTypeString(m.type) == DEVICES.PHE_PANEL) || (ZBUS.ZBUSBase.GetCodeByTypeString(m.type) == DEVICES.PH_C_PANEL) || (ZBUS.ZBUSBase.GetCodeByTypeString(m.type) == DEVICES.PHE_C_PANEL) || ((ZBUS.ZBUSBase.GetCodeByTypeString(m.type) == DEVICES.PH_E_PANEL) || (ZBUS.ZBUSBase.GetCodeByTypeString(m.type) == DEVICES.PHE_E_PANEL)) && (this.AdapterAddress > 0))
+                    if (((ZBUS.ZBUSBase.GetCodeByTypeString(m.type) == DEVICES.PH_PANEL) || (ZBUS.ZBUSBase.GetCodeByTypeString(m.type) == DEVICES.PHE_PANEL) || (ZBUS.ZBUSBase.GetCodeByTypeString(m.type) == DEVICES.PH_C_PANEL) || (ZBUS.ZBUSBase.GetCodeByTypeString(m.type) == DEVICES.PHE_C_PANEL) || (ZBUS.ZBUSBase.GetCodeByTypeString(m.type) == DEVICES.PH_E_PANEL) || (ZBUS.ZBUSBase.GetCodeByTypeString(m.type) == DEVICES.PHE_E_PANEL)) && (this.AdapterAddress > 0))
                     {
                         if ((this.ResDevCheckBox.Visible) && (this.ResDevCheckBox.Checked))
                         {
@@ -436,7 +436,7 @@ namespace PelreVik {
                     // сброс конфигурационного файла
                     _pf.LabelText = "Удаление конфигурационного файла по адресу " + ZBUS.ZBUSBase.GetAddressString(address) + "...";
                     Send(ABONENTS.ABONENT_ADDRESS, address << 16, COMMANDS.CONFIG_SET_CONFIGURATION_PAGE, null, NOTICES.EVENT_CONFIG_ERASED, address << 16);
-                    if ((ZBUS.ZBUSBase.GetCodeByTypeString(m.type) == DEVICES.PH_PANEL) || (ZBUS.ZBUSBase.GetCodeByTypeString(m.type) == DEVICES.PHE_PANEL) || (ZBUS.ZBUSBase.GetCodeByTypeString(m.type) == DEVICES.PH_C_PANEL) || (ZBUS.ZBUSBase.GetCodeByTypeString(m.type) == DEVICES.PHE_C_PANEL) || ((ZBUS.ZBUSBase.GetCodeByTypeString(m.type) == DEVICES.PH_E_PANEL) || (ZBUS.ZBUSBase.GetCodeByTypeString(m.type) == DEVICES.PHE_E_PANEL)) && (this.AdapterAddress > 0))
+                    if (((ZBUS.ZBUSBase.GetCodeByTypeString(m.type) == DEVICES.PH_PANEL) || (ZBUS.ZBUSBase.GetCodeByTypeString(m.type) == DEVICES.PHE_PANEL) || (ZBUS.ZBUSBase.GetCodeByTypeString(m.type) == DEVICES.PH_C_PANEL) || (ZBUS.ZBUSBase.GetCodeByTypeString(m.type) == DEVICES.PHE_C_PANEL) || (ZBUS.ZBUSBase.GetCodeByTypeString(m.type) == DEVICES.PH_E_PANEL) || (ZBUS.ZBUSBase.GetCodeByTypeString(m.type) == DEVICES.PHE_E_PANEL)) && (this.AdapterAddress > 0))
                     {
                         if ((this.ResDevCheckBox.Visible) && (this.ResDevCheckBox.Checked))
                         {
