@@ -234,7 +234,8 @@ namespace Olimp.Tests
         {
             var configXml = typeof(MainForm).Assembly.GetType("PelreVik.ConfigXML");
             var cfg = Activator.CreateInstance(configXml, true);
-            Call(cfg, "WriteDataConfig", new DataProperties { Login = "admin", Password = "1111" });
+            string file = Path.Combine(Directory.GetCurrentDirectory(), "PelreVikSetting.xml");
+            byte[] shipped = File.ReadAllBytes(file);       // файл настроек, поставляемый с программой: admin, 1111
             var boxes = new List<string>();
             try
             {
@@ -271,7 +272,7 @@ namespace Olimp.Tests
             }
             finally
             {
-                File.Delete(Path.Combine(Directory.GetCurrentDirectory(), "PelreVikSetting.xml"));
+                File.WriteAllBytes(file, shipped);
             }
         }
     }
