@@ -1,7 +1,8 @@
 // ZbusDevice: a stand-in for the ZBUS bus devices of a PH / Зевс panel, for running the program (and the tests)
 // with no panel attached. It serves the bus on 127.0.0.1 over TCP (006 connects to it) and UDP (it replies to the
 // master's local port), and on a serial port: a pseudo-terminal linked as COM<n> in the working directory, which is
-// where Mono opens "COM<n>" (start the program there, with ioctlshim.so preloaded, see README).
+// where Mono opens "COM<n>" (start the program there, with ioctlshim.so preloaded, see README); while it serves the
+// port, "COM<n>" stands in the registry's list of serial ports (HKLM\HARDWARE\DEVICEMAP\SERIALCOMM), as on Windows.
 //   mono ZbusDevice.exe --adr 5[,6…] [--tcp P] [--udp P:L] [--com N] [--type 21-01-07] [--sn 01-05] [--password 123456]
 //     [--users Инсталлятор:123456,Администратор:654321] (the users every device holds at the start)
 // Console commands: "event <adr> <code> [data…]" (hex) raises an event of the device's own,
@@ -14,6 +15,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using System.Threading;
+using Microsoft.Win32;
 
 namespace ZbusDevice
 {
@@ -69,7 +71,7 @@ namespace ZbusDevice
             });
         }
 
-        /// <summary>A pseudo-terminal linked as COM&lt;n&gt; in the working directory.</summary>
+        /// <summary>A pseudo-terminal linked as COM&lt;n&gt; in the working directory, listed as a serial port while it is served.</summary>
         public void StartCom(int n)
         {
             int master = posix_openpt(O_RDWR | O_NOCTTY);
@@ -84,7 +86,11 @@ namespace ZbusDevice
             string link = "COM" + n;
             unlink(link);
             symlink(slave, link);
-            open.Add(new Closer(() => { unlink(link); close(keep); close(master); }));
+            // listed where Windows' serial driver lists its ports, and where the program looks for them (Mono's registry)
+            var ports = Registry.LocalMachine.CreateSubKey(@"HARDWARE\DEVICEMAP\SERIALCOMM");
+            ports.SetValue(@"\Device\ZbusDevice" + n, link);
+            ports.Flush();
+            open.Add(new Closer(() => { ports.DeleteValue(@"\Device\ZbusDevice" + n, false); ports.Flush(); unlink(link); close(keep); close(master); }));
             Console.WriteLine("{0} -> {1}", link, slave);
             Run(() => Serve((b, o, c) => (int)read(master, b, (IntPtr)c), (b) => write(master, b, (IntPtr)b.Length)));
         }
@@ -172,6 +178,7 @@ namespace ZbusDevice
             if (opt.TryGetValue("--tcp", out v)) srv.StartTcp(int.Parse(v));
             if (opt.TryGetValue("--udp", out v)) srv.StartUdp(int.Parse(v.Split(':')[0]), int.Parse(v.Split(':')[1]));
             if (opt.TryGetValue("--com", out v)) srv.StartCom(int.Parse(v));
+            Console.CancelKeyPress += delegate { srv.Stop(); };     // Ctrl+C ends it as "quit" does
             Console.WriteLine("ZbusDevice: devices {0} ready", opt["--adr"]);
             string line;
             while ((line = Console.ReadLine()) != null)

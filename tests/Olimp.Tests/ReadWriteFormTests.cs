@@ -20,7 +20,7 @@ namespace Olimp.Tests
     [CollectionDefinition("ReadWriteForm", DisableParallelization = true)]
     public class ReadWriteFormCollection { }
 
-    /// <summary>Окно "Работа с устройствами" (ReadWriteForm) с устройствами-заменителями по TCP (резерв по UDP):
+    /// <summary>Окно "Работа с устройствами" (ReadWriteForm) с устройствами-заменителями по TCP и COM (резерв по UDP):
     /// кнопки ленты, диалог подключения, задачи, отчеты - как их нажимает пользователь.
     /// Одни, без других тестов рядом: папка отчетов в настройках общая на процесс.</summary>
     [Collection("ReadWriteForm")]
@@ -35,6 +35,7 @@ namespace Olimp.Tests
         readonly object settings = typeof(ReadWriteForm).Assembly.GetType("PelreVik.Properties.Settings").GetProperty("Default").GetValue(null);
         readonly object reportFolder;
         ReadWriteForm form;
+        int com;                                    // не 0: основное соединение - этот COM порт
 
         public ReadWriteFormTests()
         {
@@ -156,7 +157,8 @@ namespace Olimp.Tests
                         var dlg = d as SelectComAndAdressForm;
                         if (dlg != null)
                         {
-                            dlg.SetCType(true, ConnectType.TCP); dlg.SetIPAdr(true, 0x7F000001); dlg.SetNumPOrt(true, 2, (uint)tcp);
+                            dlg.SetCType(true, com != 0 ? ConnectType.COM : ConnectType.TCP); dlg.SetNumPOrt(true, 1, (uint)com);
+                            dlg.SetIPAdr(true, 0x7F000001); dlg.SetNumPOrt(true, 2, (uint)tcp);
                             dlg.SetCType(false, ConnectType.UDP); dlg.SetIPAdr(false, 0x7F000001);
                             dlg.SetNumPOrt(false, 2, (uint)udp); dlg.SetNumPOrt(false, 3, (uint)local);
                             dlg.setRezExist(reserve);
@@ -218,8 +220,9 @@ namespace Olimp.Tests
         }
 
         [Fact]
-        public void WriteWithVerification_PutsTheImageIntoTheDeviceAndChecksIt()
+        public void WriteWithVerification_OverCom_PutsTheImageIntoTheDeviceAndChecksIt()
         {
+            device.StartCom(com = 44);      // заменитель - в списке последовательных портов, как драйвер порта в Windows
             OnForm(Project(false), false, () =>
             {
                 Connect();

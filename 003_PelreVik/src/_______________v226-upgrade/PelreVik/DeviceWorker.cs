@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Net.NetworkInformation;
 using System.Text;
 using System.Threading;
@@ -363,13 +364,13 @@ namespace PelreVik
                     string.Format("Поток инициализации ZBusServer запущен на порту COM{0}", port));
                 parent.SafeAddEntry(
                     string.Format("Поток инициализации ZBusServer запущен на порту COM{0}", port), 0);
-                zbusLogPath = Properties.Settings.Default.LogPath + "\\";
+                zbusLogPath = Properties.Settings.Default.LogPath + Path.DirectorySeparatorChar;
                 _srv = new SrvObjClass(zbusLogPath, propAll){
                     // Set configuration properties
                     LogMaxCount = (int)Properties.Settings.Default.LogFilesCount,
                     LogMaxSize = (int)(Properties.Settings.Default.LogFileSize * 1024),
                     LogNameTemplate = Properties.Settings.Default.LogNameTemplate,
-                    LogPath = Properties.Settings.Default.LogPath + "\\",
+                    LogPath = Properties.Settings.Default.LogPath + Path.DirectorySeparatorChar,
                     TrafficLog = Properties.Settings.Default.DoLog,
                     OneLevelNetwork = false
                 };
