@@ -225,7 +225,6 @@ namespace PelreVik
             Port2CheckBox.Name = "Port2CheckBox";
             Port2CheckBox.TabIndex = 0;
             Port2CheckBox.Text = "Включен";
-            Port2CheckBox.CheckedChanged += Port2CheckBox_CheckedChanged;
             Port2RateLabel.AutoSize = true;
             Port2RateLabel.Location = new Point(6, 46);
             Port2RateLabel.Name = "Port2RateLabel";
@@ -403,6 +402,7 @@ namespace PelreVik
             DescriptionTextBox.Name = "DescriptionTextBox";
             DescriptionTextBox.Size = new Size(171, 20);
             DescriptionTextBox.TabIndex = 1;
+            DescriptionTextBox.TextChanged += DescriptionTextBox_TextChanged;
             //
             // OKBtn
             //
@@ -441,6 +441,8 @@ namespace PelreVik
             StartPosition = FormStartPosition.CenterScreen;
             Text = "Адаптер ModBus";
             Load += ModBusAdapterForm_Load;
+            // флажок порта 2 меняет и конструктор (до данных формы): обработчик - после загрузки данных
+            Load += delegate { Port2CheckBox.CheckedChanged += Port2CheckBox_CheckedChanged; };
             ResizeBegin += ModBusAdapterForm_ResizeBegin;
             ResizeEnd += ModBusAdapterForm_ResizeEnd;
             TaskPanel.ResumeLayout(false);

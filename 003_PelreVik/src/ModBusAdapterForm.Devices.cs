@@ -18,6 +18,20 @@ namespace PelreVik
         }
 
         /// <summary>
+        /// Описание адаптера (modbus_adapter.Description)
+        /// </summary>
+        private void DescriptionTextBox_TextChanged(object sender, EventArgs e)
+        {
+            CfgDataSet.modbus_adapterRow md = bd_data.modbus_adapter.FindByaddress(fulladr);
+            if (md != null && md.Description != DescriptionTextBox.Text)
+            {
+                md.Description = DescriptionTextBox.Text;
+                SetChanges();
+                PelreVikMain.AddUserLogEntry("ModBusAdapterForm: изменилось описание на " + md.Description);
+            }
+        }
+
+        /// <summary>
         /// Просмотр и редактирование прибора вертикали адаптера (ПХ или ЦБ "Зевс")
         /// </summary>
         private void UpdateDeviceData(DEVICES type, ulong fadr, uint NumPR)

@@ -200,6 +200,86 @@ namespace Olimp.Tests
             File.Delete(file);
         }
 
+        static readonly MouseEventArgs LeftClick = new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0);
+
+        [Fact]
+        public void ModBusAdapterProjectIsReopenedInAdapterWindow()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "olimp-mb-" + Guid.NewGuid().ToString("N") + ".xml");
+            var boxes = new List<string>();
+            OnSta(() =>
+            {
+                var mf = new MainForm();
+                mf.Show();
+                // Файл -> Создать -> Адаптер ModBus; прибор ПХ в вертикали адаптера на адресе 1, служебная строка devices - на адресе 0
+                Call(mf, "NewModBusToolStripMenuItem_Click", mf, EventArgs.Empty);
+                var mba = (ModBusAdapterForm)mf.MdiChildren[0];
+                ((ToolStripButton)Field(mba, "FireToolStripButton")).PerformClick();
+                var panel = (DevicePanel)Field(mba, "VerticalNetTableLayoutPanel");
+                panel.devpb_MouseClick(panel.Controls["1"], LeftClick);
+                Assert.NotNull(mba.DeviceData.devices.FindByaddress(0));
+
+                ((Dictionary<Form, string>)Field(mf, "files"))[mba] = file;
+                Assert.True((bool)Call(mf, "SaveProject", mba, false));
+                Call(mf, "OpenProject", file);
+                var reopened = (ModBusAdapterForm)mf.MdiChildren.Last();
+                Assert.NotSame(mba, reopened);
+                Assert.Equal(ZBUSBase.GetTypeStringByCode(DEVICES.PHE_PANEL), reopened.DeviceData.devices.FindByaddress(1).type);
+                mf.Dispose();
+            }, f => f.Close(), boxes);
+            Assert.Empty(boxes);
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void StateTableOfModBusDeviceUnderPHAdapterIsSavedAndReopened()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "olimp-phmb-" + Guid.NewGuid().ToString("N") + ".xml");
+            var boxes = new List<string>();
+            OnSta(() =>
+            {
+                var mf = new MainForm();
+                mf.Show();
+                // ПХ с адаптером ModBus 1.2; в окне адаптера - система АСУТП на порту 2, в ее таблице состояния - строка с событием
+                Call(mf, "NewPHToolStripMenuItem_Click", mf, EventArgs.Empty);
+                var ph = (PHNetForm)mf.MdiChildren[0];
+                ((ToolStripButton)Field(ph, "AdapterKStripButton")).PerformClick();
+                var panel = (DevicePanel)Field(ph, "SlaveDevicePanel");
+                panel.devpb_MouseClick(panel.Controls["2"], LeftClick);
+                Call(ph, "RemoveToolStripSelection");
+                panel.devpb_MouseClick(panel.Controls["2"], LeftClick);
+                Assert.Single(ph.DeviceData.modbus_state_event);
+
+                ((Dictionary<Form, string>)Field(mf, "files"))[ph] = file;
+                Assert.True((bool)Call(mf, "SaveProject", ph, false));
+                Call(mf, "OpenProject", file);
+                var reopened = (PHNetForm)mf.MdiChildren.Last();
+                Assert.NotSame(ph, reopened);
+                Assert.Equal(0x102UL, reopened.DeviceData.modbus_state_event[0].adapter_address);
+                mf.Dispose();
+            }, f =>
+            {
+                if (f is ModBusAdapterForm)
+                {
+                    ((ToolStripButton)Field(f, "AddAcypButton")).PerformClick();
+                    var port2 = (DevicePanel)Field(f, "Port2NetTableLayoutPanel");
+                    port2.devpb_MouseClick(port2.Controls["5"], LeftClick);
+                    ((ToolStripButton)Field(f, "AddAcypButton")).PerformClick();
+                    port2.devpb_MouseClick(port2.Controls["5"], LeftClick);
+                    f.DialogResult = DialogResult.OK;
+                }
+                else if (f is ModBusDeviceSForm)
+                {
+                    var grid = (DataGridView)Field(f, "StateEventsDataGridView");
+                    var events = (DataGridViewComboBoxColumn)Field(f, "StateEventsColumn");
+                    grid.Rows[0].Cells[events.Index].Value = events.Items[1];
+                    Call(f, "OkButton_Click", null, EventArgs.Empty);
+                }
+                else f.Close();
+            }, boxes);
+            File.Delete(file);
+        }
+
         [Fact]
         public void RouterEditorRefusesDuplicateAndBroadcastIP()
         {

@@ -94,7 +94,10 @@ namespace PelreVik
             try
             {
                 loaded.ReadXml(file);
-                roots = loaded.devices.Select("address < 256", "address ASC");
+                // корневой адаптер ModBus есть только в modbus_adapter; служебная строка devices адреса 0 - не прибор
+                roots = loaded.modbus_adapter.Select("address > 0 AND address < 256");
+                if (roots.Length == 0)
+                    roots = loaded.devices.Select("address > 0 AND address < 256", "address ASC");
             }
             catch (Exception ex)
             {
@@ -106,9 +109,10 @@ namespace PelreVik
                                 "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            CfgDataSet.devicesRow root = (CfgDataSet.devicesRow)roots[0];
+            DataRow root = roots[0];
             CfgDataSet data;
-            Form frm = ZBUSDevice.CreateDevice(true, ZBUSBase.GetCodeByTypeString(root.type), this, root.address, root.IsNull("NumPR") ? 0 : root.NumPR, out data);
+            Form frm = ZBUSDevice.CreateDevice(true, ZBUSBase.GetCodeByTypeString((string)root["type"]), this, (ulong)root["address"],
+                                               root.Table.Columns.Contains("NumPR") && !root.IsNull("NumPR") ? (uint)root["NumPR"] : 0, out data);
             if (frm == null)
                 return;
             data.Merge(loaded);

@@ -1557,7 +1557,7 @@ namespace PelreVik
                         return;
 
                     uint numeric = uint.Parse(StateEventsDataGridView.Rows[e.RowIndex].Cells[0].Value.ToString());
-                    CfgDataSet.modbus_state_eventRow row = bd_data.modbus_state_event.FindBymodbus_device_addressadapter_addressportNumber((byte)DeviceAddress, AdapterAddress, Port, numeric);
+                    CfgDataSet.modbus_state_eventRow row = bd_data.modbus_state_event.FindBymodbus_device_addressadapter_addressportNumber((byte)DeviceAddress, fulladr, Port, numeric);
 
                     if (e.ColumnIndex == colD)
                     {

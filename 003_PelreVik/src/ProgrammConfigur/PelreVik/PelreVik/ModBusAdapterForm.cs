@@ -122,7 +122,8 @@ namespace PelreVik
 
                 CfgDataSet.devicesRow[] raz = (CfgDataSet.devicesRow[])bd_data.devices.Select(sq);
 
-                if (raz != null && raz.Length > 0 && !GetString.isPoType(ZBUS.ZBUSBase.GetCodeByTypeString(raz[0].type)))
+                // (адаптер прямо на ЦБ Зевс: плата - сам ЦБ, а не адаптер)
+                if (raz != null && raz.Length > 0 && !GetString.isPoType(ZBUS.ZBUSBase.GetCodeByTypeString(raz[0].type)) && sOldAdr != fulladr)
                     BoardAddress = sOldAdr;
             }
             
@@ -130,7 +131,7 @@ namespace PelreVik
             // если адрес меньше 255 и верхний адрес отсутствует в списке адресов устройств второго уровня
             // на него идет ретранслирование
 
-            if (fulladr < 255)
+            // служебная строка адреса 0 нужна и адаптеру в сети ПХ или Зевс: на нее ссылаются строки таблицы состояния
             {
                 string sq = "(address = 0) ";
 
