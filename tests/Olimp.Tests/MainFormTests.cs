@@ -208,23 +208,30 @@ namespace Olimp.Tests
             ds.tcp_ip.FindByaddress(0x101).Delete();
             ds.AcceptChanges();
             var boxes = new List<string>();
+            var open = new List<bool>();
+            var result = DialogResult.None;
             OnSta(() =>
             {
                 var frf = new FireRouterForm(0x101, false) { IsEForm = true, DeviceType = DEVICES.PH_E_ROUTER };
                 frf.DeviceData.Merge(ds);
-                frf.Show();
-                Application.DoEvents();
-                var ip = (Control)Field(frf, "ipAddressControl1");
-                foreach (var addr in new[] { "192.168.1.11", "192.168.1.255" })
+                result = frf.ShowDialog();
+            }, f =>
+            {
+                // отказ по кнопке ОК оставляет окно открытым, верный адрес закрывает его с OK
+                var ip = (Control)Field(f, "ipAddressControl1");
+                var gw = (Control)Field(f, "ipMaskrdControl3");
+                gw.Text = "192.168.1.1";
+                Call(f, "ipMaskrdControl3_Leave", gw, EventArgs.Empty);
+                foreach (var addr in new[] { "192.168.1.11", "192.168.1.255", "192.168.1.12" })
                 {
                     ip.Text = addr;
-                    Call(frf, "ipAddressControl1_Leave", ip, EventArgs.Empty);
-                    frf.DialogResult = DialogResult.None;
-                    Call(frf, "OKBtn_Click", null, EventArgs.Empty);
-                    Assert.Equal(DialogResult.None, frf.DialogResult);
+                    Call(f, "ipAddressControl1_Leave", ip, EventArgs.Empty);
+                    ((Button)Field(f, "OKBtn")).PerformClick();
+                    open.Add(f.Visible && !f.IsDisposed && f.DialogResult == DialogResult.None);
                 }
-                frf.Dispose();
-            }, f => f.Close(), boxes);
+            }, boxes);
+            Assert.Equal(new[] { true, true, false }, open);
+            Assert.Equal(DialogResult.OK, result);
             Assert.Contains("уже назначен другому прибору", boxes[0]);
             Assert.Contains("широковещательным", boxes[1]);
         }

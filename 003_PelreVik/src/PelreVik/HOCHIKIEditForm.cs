@@ -394,6 +394,7 @@ namespace PelreVik
                     break;
             }
 
+            foreach (TabPage page in IOTabControl.TabPages) page.BindingContext = BindingContext; //страницы добавлены после привязки списка типов: их списки заполняются и под Mono
             iodata = new CfgDataSet();
             PelreVikMain.AddUserLogEntry(@"HOCHIKIEditForm: создание в режиме " + ZBUS.HOCHIKIBase.GetTypeStringByCode(type));
         }

@@ -102,6 +102,7 @@ namespace PelreVik
                     IOTabControl.TabPages.Add(pu_);
                     break;
             }
+            foreach (TabPage page in IOTabControl.TabPages) page.BindingContext = BindingContext; //страницы добавлены после привязки списка типов: их списки заполняются и под Mono
             iodata = new CfgDataSet();
             PelreVikMain.AddUserLogEntry("UNITESTEditForm: создание в режиме " + UNITESTBase.GetTypeStringByCode(type));
         }     

@@ -36,7 +36,7 @@ namespace PelreVik
 
             Panel top = new Panel();
             top.Dock = DockStyle.Top;
-            top.Height = 34;
+            top.Size = new Size(form.ClientSize.Width, 34);
             Label adrLabel = new Label();
             adrLabel.Text = "Адрес:";
             adrLabel.AutoSize = true;
@@ -60,7 +60,7 @@ namespace PelreVik
             TablesTabControl.Dock = DockStyle.Fill;
 
             ButtonsPanel.Dock = DockStyle.Bottom;
-            ButtonsPanel.Height = 38;
+            ButtonsPanel.Size = new Size(form.ClientSize.Width, 38);
             OKBtn.Text = "ОК";
             OKBtn.Size = new Size(80, 26);
             OKBtn.Location = new Point(form.ClientSize.Width - 180, 6);

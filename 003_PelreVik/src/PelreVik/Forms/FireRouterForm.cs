@@ -761,7 +761,6 @@ namespace PelreVik
       // 
       // OKBtn
       // 
-      this.OKBtn.DialogResult = System.Windows.Forms.DialogResult.OK;
       this.OKBtn.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
       this.OKBtn.Location = new System.Drawing.Point(659, 401);
       this.OKBtn.Name = "OKBtn";

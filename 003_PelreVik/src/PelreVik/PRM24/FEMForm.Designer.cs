@@ -1572,7 +1572,6 @@ namespace PelreVik.PRM24
             // 
             // OKBtn
             // 
-            this.OKBtn.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.OKBtn.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.OKBtn.Location = new System.Drawing.Point(627, 683);
             this.OKBtn.Name = "OKBtn";
