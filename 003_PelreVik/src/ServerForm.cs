@@ -131,7 +131,7 @@ namespace PelreVik
         {
             ConfigWaitForm waitForm = new ConfigWaitForm();
             waitForm.timermre = _pausemre;
-            if (waitForm.ShowDialog() == DialogResult.OK)
+            if ((DialogResult)Invoke(new Func<DialogResult>(waitForm.ShowDialog)) == DialogResult.OK)
             {
                 rsrv_mode = 0;
             }
@@ -632,7 +632,6 @@ namespace PelreVik
                     {
                         _srvThread = new Thread(new ThreadStart(SrvConfigThread));
                         _srvThread.Name = "OLIMPCFG_SERVER_THREAD";
-                        _srvThread.Start();
                         dowait = true;
                         srvThread_canStart = false;
                         _pf.Show();
@@ -645,6 +644,7 @@ namespace PelreVik
                             rsrv_pf.Show();
                             rsrv_pf.Location = new Point(rsrv_pf.Location.X, rsrv_pf.Location.Y + rsrv_pf.Height + 20);
                         }
+                        _srvThread.Start();     // окна прогресса уже показаны: поток пишет в них через их поток
                         PelreVikMain.AddUserLogEntry("ServerForm: запущен поток записи в режиме конфигурирования основного оборудования");
                     }
                 }

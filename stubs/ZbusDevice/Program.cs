@@ -4,6 +4,7 @@
 // where Mono opens "COM<n>" (start the program there, with ioctlshim.so preloaded, see README).
 //   mono ZbusDevice.exe --adr 5[,6…] [--tcp P] [--udp P:L] [--com N] [--type 21-01-07] [--sn 01-05] [--password 123456]
 //     [--users Инсталлятор:123456,Администратор:654321] (the users every device holds at the start)
+//     [--reserve 31[,…]] (the devices that start as the reserve panel of their pair, as after the command 0x19)
 // Console commands: "event <adr> <code> [data…]" (hex) raises an event of the device's own,
 // "off <adr>" / "on <adr>" stops / resumes its answers, "quit".
 using System;
@@ -168,6 +169,8 @@ namespace ZbusDevice
                     bus.SetUser(bus[byte.Parse(a)], 1, page);
                 }
             }
+            foreach (var a in (opt.TryGetValue("--reserve", out v) ? v : "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                bus[byte.Parse(a)].Reserve = true;
             var srv = new Server(bus);
             if (opt.TryGetValue("--tcp", out v)) srv.StartTcp(int.Parse(v));
             if (opt.TryGetValue("--udp", out v)) srv.StartUdp(int.Parse(v.Split(':')[0]), int.Parse(v.Split(':')[1]));

@@ -120,6 +120,22 @@ namespace PelreVik
 			}
 		}
 
+		/// <summary>
+		/// Окна сообщений окна и его потоков показывает поток окна (под Mono окно сообщения из другого потока
+		/// останавливает X11 вместе с окном соединения)
+		/// </summary>
+		private static class MessageBox
+		{
+			public static DialogResult Show(IWin32Window owner, string text, string caption = "", MessageBoxButtons buttons = MessageBoxButtons.OK, MessageBoxIcon icon = MessageBoxIcon.None)
+			{
+				if (((Control)owner).InvokeRequired)
+				{
+					return (DialogResult)((Control)owner).Invoke(new Func<IWin32Window, string, string, MessageBoxButtons, MessageBoxIcon, DialogResult>(Show), owner, text, caption, buttons, icon);
+				}
+				return System.Windows.Forms.MessageBox.Show(owner, text, caption, buttons, icon);
+			}
+		}
+
 		private byte[] SafeGetLogin()
 		{
 			if (base.InvokeRequired)

@@ -260,7 +260,7 @@ namespace PelreVik
             catch (Exception ex)
             {
                 rsrv_srv_load = false;
-                System.Windows.Forms.MessageBox.Show(ex.ToString());
+                MessageBox.Show(this, ex.ToString());
 
 
             }

@@ -360,7 +360,7 @@ namespace PelreVik
             }
             catch (Exception ee)
             {
-                MessageBox.Show(ee.ToString());
+                MessageBox.Show(this, ee.ToString());
                 srvThread_canStart = true;
                 this.Close();
             }
