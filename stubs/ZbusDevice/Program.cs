@@ -87,13 +87,21 @@ namespace ZbusDevice
             string link = "COM" + n;
             unlink(link);
             symlink(slave, link);
-            // listed where Windows' serial driver lists its ports, and where the program looks for them (Mono's registry)
-            var ports = Registry.LocalMachine.CreateSubKey(@"HARDWARE\DEVICEMAP\SERIALCOMM");
-            ports.SetValue(@"\Device\ZbusDevice" + n, link);
-            ports.Flush();
-            open.Add(new Closer(() => { ports.DeleteValue(@"\Device\ZbusDevice" + n, false); ports.Flush(); unlink(link); close(keep); close(master); }));
+            SerialList(@"\Device\ZbusDevice" + n, link);
+            open.Add(new Closer(() => { SerialList(@"\Device\ZbusDevice" + n, null); unlink(link); close(keep); close(master); }));
             Console.WriteLine("{0} -> {1}", link, slave);
             Run(() => Serve((b, o, c) => (int)read(master, b, (IntPtr)c), (b) => write(master, b, (IntPtr)b.Length)));
+        }
+
+        /// <summary>Enters (or, with null, takes out) a port in the list of serial ports where Windows' serial driver lists them
+        /// and the program reads them: Mono's registry. Stand-ins started together take turns, each reading the list afresh.</summary>
+        static void SerialList(string name, string port)
+        {
+            int turn = open_(typeof(Server).Assembly.Location, 0);
+            flock(turn, LOCK_EX);
+            using (var ports = Registry.LocalMachine.CreateSubKey(@"HARDWARE\DEVICEMAP\SERIALCOMM"))
+                if (port != null) ports.SetValue(name, port); else ports.DeleteValue(name, false);
+            close(turn);
         }
 
         void Serve(Func<byte[], int, int, int> rd, Action<byte[]> wr)
@@ -127,7 +135,8 @@ namespace ZbusDevice
             public void Dispose() { a(); }
         }
 
-        const int O_RDWR = 2, O_NOCTTY = 0x100;
+        const int O_RDWR = 2, O_NOCTTY = 0x100, LOCK_EX = 2;
+        [DllImport("libc")] static extern int flock(int fd, int operation);
         [DllImport("libc")] static extern int posix_openpt(int flags);
         [DllImport("libc")] static extern int grantpt(int fd);
         [DllImport("libc")] static extern int unlockpt(int fd);
