@@ -135,6 +135,19 @@ namespace Olimp.Tests
         }
 
         /// <summary>Шаги на STA потоке; модальные окна устройств получают ответ answer, MessageBox - "Да", их тексты - в boxes</summary>
+        static readonly MouseEventArgs LeftClick = new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0);
+
+        /// <summary>Файл -> Сохранить окна в file, Файл -> Открыть его: новое окно того же вида.</summary>
+        static T SaveAndReopen<T>(MainForm mf, T form, string file) where T : Form
+        {
+            ((Dictionary<Form, string>)Field(mf, "files"))[form] = file;
+            Assert.True((bool)Call(mf, "SaveProject", form, false));
+            Call(mf, "OpenProject", file);
+            var reopened = (T)mf.MdiChildren.Last();
+            Assert.NotSame(form, reopened);
+            return reopened;
+        }
+
         static void OnSta(Action steps, Action<Form> answer, List<string> boxes)
         {
             Exception error = null;
@@ -179,16 +192,12 @@ namespace Olimp.Tests
                 var ph = (PHNetForm)mf.MdiChildren[0];
                 ((ToolStripButton)Field(ph, "HOCHIKIToolStripButton")).PerformClick();
                 var panel = (DevicePanel)Field(ph, "SlaveDevicePanel");
-                panel.devpb_MouseClick(panel.Controls["1"], new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                panel.devpb_MouseClick(panel.Controls["1"], LeftClick);
                 Call(ph, "RemoveToolStripSelection");
-                panel.devpb_MouseClick(panel.Controls["1"], new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                panel.devpb_MouseClick(panel.Controls["1"], LeftClick);
                 Assert.Single(ph.DeviceData.hochiki_devices);
 
-                ((Dictionary<Form, string>)Field(mf, "files"))[ph] = file;
-                Assert.True((bool)Call(mf, "SaveProject", ph, false));
-                Call(mf, "OpenProject", file);
-                var reopened = (PHNetForm)mf.MdiChildren.Last();
-                Assert.NotSame(ph, reopened);
+                var reopened = SaveAndReopen(mf, ph, file);
                 Assert.Equal(ZBUSBase.GetTypeStringByCode(DEVICES.HOCHIKI_LC), reopened.DeviceData.devices.FindByaddress(0x101).type);
                 Assert.Single(reopened.DeviceData.hochiki_devices);
                 mf.Dispose();
@@ -199,8 +208,6 @@ namespace Olimp.Tests
             }, boxes);
             File.Delete(file);
         }
-
-        static readonly MouseEventArgs LeftClick = new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0);
 
         [Fact]
         public void ModBusAdapterProjectIsReopenedInAdapterWindow()
@@ -219,11 +226,7 @@ namespace Olimp.Tests
                 panel.devpb_MouseClick(panel.Controls["1"], LeftClick);
                 Assert.NotNull(mba.DeviceData.devices.FindByaddress(0));
 
-                ((Dictionary<Form, string>)Field(mf, "files"))[mba] = file;
-                Assert.True((bool)Call(mf, "SaveProject", mba, false));
-                Call(mf, "OpenProject", file);
-                var reopened = (ModBusAdapterForm)mf.MdiChildren.Last();
-                Assert.NotSame(mba, reopened);
+                var reopened = SaveAndReopen(mf, mba, file);
                 Assert.Equal(ZBUSBase.GetTypeStringByCode(DEVICES.PHE_PANEL), reopened.DeviceData.devices.FindByaddress(1).type);
                 mf.Dispose();
             }, f => f.Close(), boxes);
@@ -250,11 +253,7 @@ namespace Olimp.Tests
                 panel.devpb_MouseClick(panel.Controls["2"], LeftClick);
                 Assert.Single(ph.DeviceData.modbus_state_event);
 
-                ((Dictionary<Form, string>)Field(mf, "files"))[ph] = file;
-                Assert.True((bool)Call(mf, "SaveProject", ph, false));
-                Call(mf, "OpenProject", file);
-                var reopened = (PHNetForm)mf.MdiChildren.Last();
-                Assert.NotSame(ph, reopened);
+                var reopened = SaveAndReopen(mf, ph, file);
                 Assert.Equal(0x102UL, reopened.DeviceData.modbus_state_event[0].adapter_address);
                 mf.Dispose();
             }, f =>

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -29,7 +27,7 @@ namespace Olimp.Tests
         const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
         readonly Bus bus = new Bus(new byte[] { 0x21, 1, 7 }, new byte[] { 1, 5 }, "");    // без пароля: окно пишет без входа
         readonly Server device;
-        readonly int tcp = FreePort(), udp = FreePort(), local = FreePort();
+        readonly int tcp = ZbusServerTests.FreePort(), udp = ZbusServerTests.FreePort(), local = ZbusServerTests.FreePort();
         readonly string dir = Path.Combine(Path.GetTempPath(), "rw-tests-" + Guid.NewGuid().ToString("N"));
         readonly List<string> boxes = new List<string>();
         readonly object settings = typeof(ReadWriteForm).Assembly.GetType("PelreVik.Properties.Settings").GetProperty("Default").GetValue(null);
@@ -53,15 +51,6 @@ namespace Olimp.Tests
             ReportFolder(reportFolder);
             device.Stop();
             try { Directory.Delete(dir, true); } catch (Exception) { }
-        }
-
-        static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
         }
 
         /// <summary>Проект: ПЧ-С по адресу 5 и, если задан, его резервный прибор 35.</summary>

@@ -35,7 +35,7 @@ namespace Olimp.Tests
             try { Directory.Delete(logDir, true); } catch (Exception) { }
         }
 
-        static int FreePort()
+        internal static int FreePort()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
