@@ -665,10 +665,10 @@ namespace PelreVik
                 {
                     _srvThread = new Thread(new ThreadStart(SrvUsersEditThread));
                     _srvThread.Name = "OLIMPCFG_USERSEDIT_THREAD";
-                    _srvThread.Start();
                     dowait = true;
                     srvThread_canStart = false;
                     _pf.Show();
+                    _srvThread.Start();     // окно прогресса уже показано: поток пишет в него через его поток
                     PelreVikMain.AddUserLogEntry("ServerForm: запущен поток записи в режиме конфигурирования пользователей");
                 }
             }

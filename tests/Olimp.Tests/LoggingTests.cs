@@ -7,6 +7,10 @@ using Xunit;
 
 namespace Olimp.Tests
 {
+    [CollectionDefinition("Logging", DisableParallelization = true)]
+    public class LoggingCollection { }
+
+    [Collection("Logging")]      // Log is the process's: no other test may log into this test's folder
     public class LoggingTests
     {
         static string ReadAll(string dir) =>

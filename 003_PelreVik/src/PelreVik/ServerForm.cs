@@ -35,10 +35,10 @@ namespace PelreVik
                 {
                     _srvThread = new Thread(new ThreadStart(SrvJurnalThread));
                     _srvThread.Name = "OLIMPCFG_JURNAL_THREAD";
-                    _srvThread.Start();
                     srvStartOK = true;
                     srvThread_canStart = false;
                     _pf.Show();
+                    _srvThread.Start();     // окно прогресса уже показано: поток пишет в него через его поток
                     PelreVikMain.AddUserLogEntry("ServerForm: запущен поток чтения журналов");
                 }
             }
@@ -80,7 +80,7 @@ namespace PelreVik
                 _pf.StopClicked += new EventHandler(On_StopClicked);
                 _srvThread = new Thread(new ThreadStart(SrvLogOutUserThread));
                 _srvThread.Name = "OLIMPCFG_SERVER_THREAD";
-                _srvThread.Start();
+                _pf.Shown += delegate { _srvThread.Start(); };     // поток пишет в окно прогресса, когда оно уже показано
                 _pf.ShowDialog();
                 UpdateData();
                 inst_pswd = "";
@@ -182,7 +182,7 @@ namespace PelreVik
                     _pf.StopClicked += new EventHandler(On_StopClicked);
                     _srvThread = new Thread(new ThreadStart(SrvGetUserThread));
                     _srvThread.Name = "OLIMPCFG_SERVER_THREAD";
-                    _srvThread.Start();
+                    _pf.Shown += delegate { _srvThread.Start(); };     // поток пишет в окно прогресса, когда оно уже показано
                     _pf.ShowDialog();
                     inst_pswd = "";
                     admin_pswd = "";
@@ -238,7 +238,7 @@ namespace PelreVik
                 _pf.StopClicked += new EventHandler(On_StopClicked);
                 _srvThread = new Thread(new ThreadStart(SrvGetUserThread));
                 _srvThread.Name = "OLIMPCFG_SERVER_THREAD";
-                _srvThread.Start();
+                _pf.Shown += delegate { _srvThread.Start(); };     // поток пишет в окно прогресса, когда оно уже показано
                 _pf.ShowDialog();
             }
             PelreVikMain.AddUserLogEntry("ServerForm: запущено обновление списка пользователей");
@@ -290,7 +290,7 @@ namespace PelreVik
                     srvThread_canStart = false;
                     _srvThread = new Thread(new ThreadStart(SrvUserDeleteThread));
                     _srvThread.Name = "OLIMPCFG_SERVER_THREAD";
-                    _srvThread.Start();
+                    _pf.Shown += delegate { _srvThread.Start(); };     // поток пишет в окно прогресса, когда оно уже показано
                     _pf.ShowDialog();
                 }
                 PelreVikMain.AddUserLogEntry("ServerForm: удален пользователь " + del_usr);
@@ -376,7 +376,7 @@ namespace PelreVik
                 _pf.StopClicked += new EventHandler(On_StopClicked);
                 _srvThread = new Thread(new ThreadStart(SrvGetUserThread));
                 _srvThread.Name = "OLIMPCFG_SERVER_THREAD";
-                _srvThread.Start();
+                _pf.Shown += delegate { _srvThread.Start(); };     // поток пишет в окно прогресса, когда оно уже показано
                 _pf.ShowDialog();
             }
             PelreVikMain.AddUserLogEntry("ServerForm: обновление списка пользователей");
