@@ -134,7 +134,6 @@ namespace Olimp.Tests
             return null;
         }
 
-        /// <summary>Шаги на STA потоке; модальные окна устройств получают ответ answer, MessageBox - "Да", их тексты - в boxes</summary>
         static readonly MouseEventArgs LeftClick = new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0);
 
         /// <summary>Файл -> Сохранить окна в file, Файл -> Открыть его: новое окно того же вида.</summary>
@@ -148,6 +147,7 @@ namespace Olimp.Tests
             return reopened;
         }
 
+        /// <summary>Шаги на STA потоке; модальные окна устройств получают ответ answer, MessageBox - "Да", их тексты - в boxes</summary>
         static void OnSta(Action steps, Action<Form> answer, List<string> boxes)
         {
             Exception error = null;
