@@ -34,6 +34,8 @@ namespace Fenralin.KAUConfig.Controls.Controls {
             // Обработка введённых коротких данных
             string hex = Text.Trim();
             if (string.IsNullOrEmpty(hex)) {
+                this.Data = new List<byte>();
+                base.OnTextChanged(e);
                 return;
             }
 
@@ -41,6 +43,7 @@ namespace Fenralin.KAUConfig.Controls.Controls {
             string val = string.Empty;
 
             foreach (var sym in hex) {
+                if (!Uri.IsHexDigit(sym)) continue;
                 val += sym;
                 if (val.Length == 2) {
                     splitval.Add(val);
