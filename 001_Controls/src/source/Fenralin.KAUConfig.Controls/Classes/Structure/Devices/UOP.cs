@@ -83,7 +83,11 @@ namespace Fenralin.KAUConfig.Controls.Classes.Structure.Devices
             if (a[6])
             {
                 SetExternalPowerStatus(false);
-                if (!a[5]) Loops[0].States.Add(EState.CircuitOrBreak);
+                if (!a[5])
+                {
+                    Loops[0].States.Remove(EState.OK);
+                    Loops[0].States.Add(EState.CircuitOrBreak);
+                }
             }
             else SetExternalPowerStatus(true);
             if (a[5] && a[6] && !(Loops[0].States.Any())) Loops[0].States.Add(EState.OK);
