@@ -460,10 +460,8 @@ namespace Fenralin.Logging
             {
                 using (TextWriterTraceListener writer = new TextWriterTraceListener(_workDir + _pathString))
                 {
-                    Trace.Listeners.Add(writer);
-                    Trace.WriteLine(DateTime.Now.ToShortDateString() + " " + aLogMessage);
-                    Trace.Flush();
-                    Trace.Listeners.Clear();
+                    writer.WriteLine(DateTime.Now.ToShortDateString() + " " + aLogMessage);
+                    writer.Flush();
                 }
             }
             catch (Exception) { }
