@@ -106,10 +106,10 @@ namespace PelreVik {
                             {
                                 PelreVikMain.AddUserLogEntry(String.Format("WriteConfig->Произошла ошибка при чтении типа устройства ((answer == null) || (answer.Length == 0) адаптер или плата неизвестного тьипа) по адресу {0:x} ", ZBUS.ZBUSBase.GetAddressString(address)));
 
+                                throw new Exception("Ошибка при чтении типа устройства по адресу " + ZBUS.ZBUSBase.GetAddressString(address));
                             }
-                            throw new Exception("Ошибка при чтении типа устройства по адресу " + ZBUS.ZBUSBase.GetAddressString(address));
                         }
-                        if (((!isadapter) && (ConfigData[0] != (byte)ZBUS.ZBUSBase.GetCodeByTypeString(m.type))) || ((isadapter) && (ConfigData[0] != (byte)DEVICES.MODBUS_ADAPTER_RW)))
+                        if ((ConfigData != null) && (ConfigData.Length > 0) && (((!isadapter) && (ConfigData[0] != (byte)ZBUS.ZBUSBase.GetCodeByTypeString(m.type))) || ((isadapter) && (ConfigData[0] != (byte)DEVICES.MODBUS_ADAPTER_RW))))
                         {
                             DEVICES devType = DEVICES.UNKNOWN;
                             try
@@ -152,9 +152,11 @@ namespace PelreVik {
                                         {
                                             PelreVikMain.AddUserLogEntry(String.Format("Произошла ошибка при запросе состояния основного устройства по адресу {0}", ZBUS.ZBUSBase.GetAddressString(address)));
 
+                                            throw new Exception("Ошибка при чтении состояния основного устройства по адресу " + ZBUS.ZBUSBase.GetAddressString(address));
                                         }
 
-                                        throw new Exception("Ошибка при чтении состояния основного устройства по адресу " + ZBUS.ZBUSBase.GetAddressString(address));
+                                        skipReserveSetup = true;
+                                        break;
                                     }
                                     
                                     if (ConfigData.Length <= 4)
@@ -317,6 +319,7 @@ namespace PelreVik {
                                         if (MessageBox.Show(this, "Связь между основным и резервным прибором отсутствует.\nПродолжить конфигурирование только основного прибора ?", "Запрос", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) != DialogResult.OK)
                                         {
                                             On_StopClicked(this, new EventArgs());
+                                            return;
                                         }
                                         else
                                         {
