@@ -231,7 +231,7 @@ namespace PelreVik
                                                 data = Send(ABONENTS.ABONENT_ADDRESS, (ulong)(rows[0].address | hsh_addr) << 16, COMMANDS.CONFIG_GET_USER_PAGE, delbuf,
                                                 NOTICES.STATE_USER_PAGE, ((ulong)(rows[0].address | hsh_addr) << 16));
 
-                                                if (data.Length > 0)
+                                                if (data != null && data.Length > 0)
                                                 {
                                                     if (MessageBox.Show(this, "Не удается изменить учетную запись пользователя '" + parts[0].Trim() + "'." +
                                                     "\nПовторить ?", "Предупреждение",
