@@ -313,7 +313,6 @@ namespace PelreVik
                                 {
                                     modAdpRow.port3_parity = MODBUSBase.GetParityStringByCode(ParityInd.ODD);
                                 }
-                                modAdpRow.port2_StopBits = size[5];
                                 sb.AppendFormat(" UART3  enable {0}, rate {1}, parity {2}, mode {3} ,",
                                     modAdpRow.port3_enable, modAdpRow.port3_rate, modAdpRow.port3_parity, modAdpRow.port3_mode);
                             }
@@ -537,7 +536,7 @@ namespace PelreVik
 
                                                     modStateRow.adapter_address = this.FullAdress;
                                                     modStateRow.address = (size[npos + 10] + size[npos + 9] * 256ul);
-                                                    if (n_tom >= beg_tom_u2 && n_tom <= end_tom_u2)
+                                                    if (n_tom >= beg_tom_u2 && n_tom <= end_tom_u2 && n_tom != beg_tom_u3)
                                                     {
                                                         modStateRow.modbus_device_address = uart2_factAdres;
                                                     }
@@ -546,7 +545,7 @@ namespace PelreVik
                                                         modStateRow.modbus_device_address = uart3_factAdres;
                                                     }
 
-                                                    if (n_tom >= beg_tom_u2 && n_tom <= end_tom_u2)
+                                                    if (n_tom >= beg_tom_u2 && n_tom <= end_tom_u2 && n_tom != beg_tom_u3)
                                                     {
                                                         modStateRow.port = md_port2;
                                                     }
