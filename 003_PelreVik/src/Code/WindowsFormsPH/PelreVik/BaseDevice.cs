@@ -267,7 +267,7 @@ namespace PelreVik
                                         srvdataR.ph_CommutatorID.AcceptChanges();
                                         for (int z = 0; z < 5; z++)
                                         {
-                                            if (A[(z * 0x5) + 0x5] != 0x00 && A[(z * 0x5) + 0x5] != 0xFF)
+                                            if (B[(z * 0x5) + 0x5] != 0x00 && B[(z * 0x5) + 0x5] != 0xFF)
                                             {
                                                 rowCommE = srvdataR.ph_CommutatorEvent.Newph_CommutatorEventRow();
                                                 rowCommE.address = FullAdress;
