@@ -433,7 +433,7 @@ namespace PelreVik
                             //ConfigVol_220B_SX_Route - Программируемый выход реле - проектная информация ОшС
                             key = 0x301;// 769
                             arrByteRSize = GetOneReadConfSize(key);
-                            if (arrByteRSize[1] != 0)
+                            if (arrByteRSize != null && arrByteRSize.Length > 1 && arrByteRSize[1] != 0)
                             {
                                 AddToLstRow(lstZ, adrPlat, arrByteRSize[1], "");
                             }
@@ -460,7 +460,7 @@ namespace PelreVik
                             //ConfigVol_12B_SX_Route - Программируемый выход реле - проектная информация ОшС
                             key = 0x401;// 1025
                             arrByteRSize = GetOneReadConfSize(key);
-                            if (arrByteRSize[1] != 0)
+                            if (arrByteRSize != null && arrByteRSize.Length > 1 && arrByteRSize[1] != 0)
                             {
                                 AddToLstRow(lstZ, adrPlat, arrByteRSize[1], "");
                             }
