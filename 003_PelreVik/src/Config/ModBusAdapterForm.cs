@@ -117,7 +117,7 @@ namespace PelreVik
 
                         //ДОБАВЛЕНИЕ НОВОГО УСТРОЙСТВА
                         CfgDataSet.modbus_devicesRow newPortRow = bd_data.modbus_devices.Newmodbus_devicesRow();
-                        newPortRow.adapter_address = AdapterAddress;
+                        newPortRow.adapter_address = fulladr;
                         newPortRow.address = iAddr;
                         newPortRow.port = "Порт3";
                         if (Port3ModeComboBox.SelectedItem.ToString() == default_modeN)
