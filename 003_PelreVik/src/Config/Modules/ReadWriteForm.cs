@@ -692,13 +692,19 @@ namespace PelreVik
                                 if (!GetString.isPoType(bdv.DevType))
                                 {
                                     bdv = FindOsnPHDeviceInTree(true);
+                                    if (bdv == null)
+                                    {
+                                        PelreVikMain.AddUserLogEntry("ReadWriteForm: Устройство не выбрано");
+                                        resultC = false;
+                                        break;
+                                    }
                                 }
                                 isNotDef = NotAddDevInDoTaskList(taskOpis, bdv);
                             }
                             // резервный - берем только указанный порт
                             else
                             {
-                                if (bdv.FullAdress != osn_or_rez.DeviceLinkToCom.FullAdress)
+                                if ((osn_or_rez.DeviceLinkToCom == null) || (bdv.FullAdress != osn_or_rez.DeviceLinkToCom.FullAdress))
                                 {
                                     isNotDef = true;
                                 }
