@@ -47,7 +47,7 @@ namespace ZBUS
                             res[1][0][0] += 64;
 
                         if (maptrow.modification == DEVSTR_FEM_GAS)
-                            res[1][0][0] += 16;
+                            res[1][0][0] += 32;
 
                         res[1][0][1] = maptrow.equipment_duration;
                         res[1][0][2] = maptrow.wait_start_confirm_time;
@@ -373,7 +373,7 @@ namespace ZBUS
                             res[1][0][0] += 64;
 
                         if (maptrow.modification == DEVSTR_FEM_GAS)
-                            res[1][0][0] += 16;
+                            res[1][0][0] += 32;
 
                         res[1][0][1] = maptrow.equipment_duration;
                         res[1][0][2] = maptrow.wait_start_confirm_time;
