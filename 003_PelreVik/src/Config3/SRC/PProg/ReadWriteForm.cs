@@ -761,7 +761,7 @@ namespace PelreVik
 							{
 								foreach(TreeNode mncontrol in firstParentRoot.Nodes)
 								{
-									RecursijaForWriteNodeTree(task, firstParentRoot, mncontrol, sp, null);
+									RecursijaForWriteNodeTree(task, firstParentRoot, mncontrol, sp, new List<byte>());
 									
 									Snew sdevAdress = (Snew)mncontrol.Tag;
 								}
