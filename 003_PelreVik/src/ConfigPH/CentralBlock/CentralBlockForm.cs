@@ -550,6 +550,7 @@ namespace PelreVik
                                                         {
                                                             //третий запрос
                                                             expr2 = "zone=" + loopRow.zone.ToString();
+                                                            group = "-";
                                                             CfgDataSet.group_zones_gRow[] gr_zones;
                                                             gr_zones =
                                                                 (CfgDataSet.group_zones_gRow[])_cbdata.group_zones_g.Select(expr2);
