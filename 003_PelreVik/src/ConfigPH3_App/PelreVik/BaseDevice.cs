@@ -52,7 +52,7 @@ using System.Collections;
                             if (modbusFilterCommadRow != null)
                             {
                                 modbusFilterCommadRow.OutCommandModBus = true;
-                                modbusFilterCommadRow.ZBusCommand = ZBUSBase.GetNoticeStringByCode((NOTICES)numComItem);
+                                modbusFilterCommadRow.ZBusCommand = ZBUSBase.GetCommandStringByCode((COMMANDS)data[i]);
                             }
                             else
                             {
@@ -675,7 +675,7 @@ using System.Collections;
 
                                                                 for (int hh = 0; hh < 5; hh++)
                                                                 {
-                                                                    if (dat[hh * 5 + 5] != 0 && dat[hh * 5 + 5] != 255)
+                                                                    if (dat2[hh * 5 + 5] != 0 && dat2[hh * 5 + 5] != 255)
                                                                     {
                                                                         ph_commutatoreventrow = srvdataR.ph_CommutatorEvent.Newph_CommutatorEventRow();
                                                                         ph_commutatoreventrow.address = FullAdress;
