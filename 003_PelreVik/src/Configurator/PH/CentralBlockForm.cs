@@ -41,7 +41,7 @@ namespace PelreVik
                 }
                 if (adr > MAX_KLO_COUNT)
                 {
-                  q = "address > " + ((curadr << 8) + MAX_BT_COUNT).ToString() + " AND type = '" + ZBUSBase.GetTypeStringByCode(DEVICES.REMOTE_TABLE) + "'";
+                  q = "address > " + ((curadr << 8) + MAX_BT_COUNT).ToString() + " AND address < " + ((curadr + 1) << 8).ToString() + " AND type = '" + ZBUSBase.GetTypeStringByCode(DEVICES.REMOTE_TABLE) + "'";
                   if (_cbdata.devices.Select(q).Length != 0)
                   {
                     MessageBox.Show("На адресе > 30 есть ВТ\r\nНевозможно перенести Кло во 2 линию", "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -75,7 +75,7 @@ namespace PelreVik
                 }
                 if (adr > MAX_KLO_COUNT)
                 {
-                  q = "address > " + ((curadr << 8) + MAX_KLO_COUNT).ToString() + " AND type = '" + ZBUSBase.GetTypeStringByCode(DEVICES.ZEUS_LC) + "'";
+                  q = "address > " + ((curadr << 8) + MAX_KLO_COUNT).ToString() + " AND address < " + ((curadr + 1) << 8).ToString() + " AND type = '" + ZBUSBase.GetTypeStringByCode(DEVICES.ZEUS_LC) + "'";
                   int maxcount = 0;
                   if (_cbdata.devices.Select(q).Length != 0)
                   {
@@ -85,7 +85,7 @@ namespace PelreVik
                   {
                     maxcount = MAX_BT_COUNT;
                   }
-                  q = string.Format("(address > {0}) AND (address < {1})", ((curadr << 8) + MAX_KLO_COUNT), (curadr << 8 << 8));
+                  q = string.Format("(address > {0}) AND (address < {1})", ((curadr << 8) + MAX_KLO_COUNT), ((curadr + 1) << 8));
                   if (_cbdata.devices.Select(q).Length >= maxcount)
                   {
                     MessageBox.Show("Достигнут лимит устройств в линии.\r\nНевозможно добавить новое устройство", "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -211,9 +211,9 @@ namespace PelreVik
             if (fnum.ShowDialog() != DialogResult.OK) break;
 
             bool flagadr = true;
-            if (devicetype == DEVICES.ZEUS_LC && fnum.NewAdres > MAX_KLO_COUNT && adr < MAX_KLO_COUNT)
+            if (devicetype == DEVICES.ZEUS_LC && fnum.NewAdres > MAX_KLO_COUNT && adr <= MAX_KLO_COUNT)
             {
-              String q = string.Format("(address <= {0}) AND (address > {1})", (curadr << 8) + MAX_KLO_COUNT, curadr << 8);
+              String q = string.Format("(address <= {0}) AND (address > {1}) AND type = '{2}'", (curadr << 8) + MAX_KLO_COUNT, curadr << 8, ZBUSBase.GetTypeStringByCode(DEVICES.ZEUS_LC));
               if (_cbdata.devices.Select(q).Length == 1)
               {
                 MessageBox.Show("В 1 линии должен быть хотя бы 1 КЛО.\r\nНевозможно перенести Кло во 2 линию", "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -221,9 +221,9 @@ namespace PelreVik
                 flagadr = false;
               }
             }
-            if (devicetype == DEVICES.ZEUS_LC && fnum.NewAdres > MAX_KLO_COUNT && adr < MAX_KLO_COUNT)
+            if (devicetype == DEVICES.ZEUS_LC && fnum.NewAdres > MAX_KLO_COUNT && adr <= MAX_KLO_COUNT)
             {
-              String q = string.Format("(address > {0}) AND (address < {1})", ((curadr << 8) + MAX_KLO_COUNT), (curadr << 8 << 8));
+              String q = string.Format("(address > {0}) AND (address < {1})", ((curadr << 8) + MAX_KLO_COUNT), ((curadr + 1) << 8));
               if (_cbdata.devices.Select(q).Length > MAX_KLO_COUNT)
               {
                 MessageBox.Show("Достигнут лимит устройств в линии.\r\nНевозможно перенести Кло во 2 линию", "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
