@@ -248,7 +248,7 @@ namespace ZBUS
 
                     for (int n = 0; n < ports.Count; n++)
                     {
-                        filter = String.Format("address={0} AND adapter_address={1} AND port='{2}'", (n == 0 ? address_2 : address_3), address, ports[n]);
+                        filter = String.Format("address={0} AND adapter_address={1} AND port='{2}'", (ports[n] == "Порт2" ? address_2 : address_3), address, ports[n]);
                         PelreVik.CfgDataSet.modbus_filter_zoneRow[] zones = (PelreVik.CfgDataSet.modbus_filter_zoneRow[])srvdata.modbus_filter_zone.Select(filter, "number ASC");
 
                         result[2][10 + n] = new byte[32];
@@ -584,7 +584,7 @@ namespace ZBUS
                                 }
                                 for (int k = 0; k < devrows.Length; k++)
                                 {
-                                    if ((devrows[k].address > 30) && (devrows[k].address <= 61))
+                                    if ((devrows[k].address > 30) && (devrows[k].address <= 60))
                                     {
                                         result[1][4][devrows[k].address + 1 - 30] = (byte)GetCodeByTypeString(devrows[k].type);
                                     }
