@@ -95,10 +95,10 @@ namespace PelreVik
             this.ShortCircuitComboBox.ValueMember = "Notice";
 
             //дефолтные значения
-            OpenCircuitComboBox.SelectedValue = ZBUS.NOTICES.FAULT_OPEN_CIRCUIT;
-            Threshold1ComboBox.SelectedValue = ZBUS.NOTICES.EVENT_INPUT_ACTIVE;
-            Threshold2ComboBox.SelectedValue = ZBUS.NOTICES.EVENT_INPUT_ACTIVE;
-            ShortCircuitComboBox.SelectedValue = ZBUS.NOTICES.FAULT_SHORT_CIRCUIT;
+            OpenCircuitComboBox.SelectedValue = (ZBUS.FIRE_EVENTABLE_NOTICES_IN)ZBUS.NOTICES.FAULT_OPEN_CIRCUIT;
+            Threshold1ComboBox.SelectedValue = (ZBUS.FIRE_EVENTABLE_NOTICES_IN)ZBUS.NOTICES.EVENT_INPUT_ACTIVE;
+            Threshold2ComboBox.SelectedValue = (ZBUS.FIRE_EVENTABLE_NOTICES_IN)ZBUS.NOTICES.EVENT_INPUT_ACTIVE;
+            ShortCircuitComboBox.SelectedValue = (ZBUS.FIRE_EVENTABLE_NOTICES_IN)ZBUS.NOTICES.FAULT_SHORT_CIRCUIT;
 
             //Отключение MouseWheel на ComboBox'ах
             OpenCircuitComboBox.MouseWheel += new MouseEventHandler(MainForm.DisableAddresMouseWheel);
