@@ -536,6 +536,9 @@ namespace ZBUS
 				case DEVICES.HOCHIKI_LC:
 					return ZBUSBase.SDEVSTR_HOCHIKI_LC;
 
+				case DEVICES.UNITEST_LC:
+					return ZBUSBase.SDEVSTR_UNITEST_LC;
+
 				case DEVICES.PDP8_PANEL:
 					return "ПДП8";
 
