@@ -261,30 +261,30 @@ namespace PelreVik
                             {
                                 inzInMT = false;
                                 if (task != null && task.Command == SELECTED_ACTION.READ_JURNAL_FAULT && task.GetDevCount() == 1
-                                    && GetString.isPoType(task.DevCurrent.DevType))
+                                    && GetString.isPoType(dev.DevType))
                                 {
-                                    devJur = task.DevCurrent.MJur;
+                                    devJur = dev.MJur;
                                 }
 
                                 if (task != null && task.Command == SELECTED_ACTION.READ_JURNAL_MASK && task.GetDevCount() == 1
-                                    && GetString.isPoType(task.DevCurrent.DevType))
+                                    && GetString.isPoType(dev.DevType))
                                 {
-                                    devJur = task.DevCurrent.MaskJurr;
+                                    devJur = dev.MaskJurr;
                                 }
                                 if (task != null && task.Command == SELECTED_ACTION.READ_JURNAL_FIRE && task.GetDevCount() == 1
-                                    && GetString.isPoType(task.DevCurrent.DevType))
+                                    && GetString.isPoType(dev.DevType))
                                 {
-                                    devJur = task.DevCurrent.FJur;
+                                    devJur = dev.FJur;
                                 }
                                 if (task != null && task.Command == SELECTED_ACTION.READ_JURNAL_A && task.GetDevCount() == 1
-                                    && GetString.isPoType(task.DevCurrent.DevType))
+                                    && GetString.isPoType(dev.DevType))
                                 {
-                                    devJur = task.DevCurrent.AbJur;
+                                    devJur = dev.AbJur;
                                 }
                                 if (task != null && task.Command == SELECTED_ACTION.READ_JURNAL && task.GetDevCount() == 1
-                                     && GetString.isPoType(task.DevCurrent.DevType))
+                                     && GetString.isPoType(dev.DevType))
                                 {
-                                    devJur = task.DevCurrent.CommonJur;
+                                    devJur = dev.CommonJur;
                                 }
 
                                 switch (kod)
@@ -294,17 +294,17 @@ namespace PelreVik
                                             if (A1 != 0) break;
                                             if (A0 != 0) break;
                                             if (task != null && task.DevCurrent != null &&
-                                                task.DevCurrent.FullAdress == _device.FullAdress && task.DevCurrent.DevType == _device.DevType)
+                                                task.DevCurrent.FullAdress == (_device ?? dev).FullAdress && task.DevCurrent.DevType == (_device ?? dev).DevType)
                                                 task.DevCurrent.StatDev = StateDev.OFFLINE;
-                                            _device.StatDev = StateDev.OFFLINE;
-                                            PelreVikMain.AddUserLogEntry(String.Format("Потеря связи с {0} {1} ", _device.FullAdress, _device.DevType));
+                                            (_device ?? dev).StatDev = StateDev.OFFLINE;
+                                            PelreVikMain.AddUserLogEntry(String.Format("Потеря связи с {0} {1} ", (_device ?? dev).FullAdress, (_device ?? dev).DevType));
 
                                             break;
                                         }
                                     case ZBUS_NOTICES.ERR_CMD_NOT_CFGMODE:
                                         {
                                             task.ListCommandSendClear();
-                                            task.DevCurrent.StatOwn = ZBUS_NOTICES_OWN.ERROR_INITCOMPLETE;
+                                            dev.StatOwn = ZBUS_NOTICES_OWN.ERROR_INITCOMPLETE;
                                             break;
                                         }
                                     case ZBUS_NOTICES.ERR_NOT_DO:
@@ -634,7 +634,8 @@ namespace PelreVik
                                         DeviceInizializeWaitListAdd(_device.FullAdress, task);
                                         _device.StatDev = StateDev.NOT_DEFINED;
                                         _device.IsConfigMode = false;
-                                        task.ChangeConfigMode(_device.FullAdress, false);
+                                        if (task != null)
+                                            task.ChangeConfigMode(_device.FullAdress, false);
                                         PelreVikMain.AddUserLogEntry(String.Format("Сброс произведен с {0:x} {1} ", _device.FullAdress, _device.DevType));
                                         if (_device.Kod_received == ZBUS_NOTICES.EVT_RESET)
                                         {
@@ -652,13 +653,14 @@ namespace PelreVik
                                             _device.Kod_received = ZBUS_NOTICES.UNKNOWN;
                                             _device.IsConfigMode = true;
                                         }
-                                        task.ChangeConfigMode(_device.FullAdress, true);
+                                        if (task != null)
+                                            task.ChangeConfigMode(_device.FullAdress, true);
                                         break;
                                     }
                             }
                             if (uiContext != null)
                             {
-                                ModifiTreeNod MTN5 = new ModifiTreeNod(true, (byte)kod, _device, task.lockdevList, task.GetRefToList());
+                                ModifiTreeNod MTN5 = new ModifiTreeNod(true, (byte)kod, _device, task != null ? task.lockdevList : null, task != null ? task.GetRefToList() : null);
                                 uiContext.Post(new SendOrPostCallback(parent.ModifiSelectNodeTree), MTN5);
                             }
                         }
