@@ -563,8 +563,9 @@ namespace PelreVik
 				{
 					StringBuilder dbgadr = new StringBuilder(string.Format("Прочитано для {0:x} из {1}",this.fulladr,flname));
 					kdi = new PelreVik.Classes.KchUDataItem();
-					FileStream fs = new FileStream(flname,FileMode.Open,FileAccess.Read);
-					BinaryReader br = new BinaryReader(fs);
+					using (FileStream fs = new FileStream(flname,FileMode.Open,FileAccess.Read))
+					using (BinaryReader br = new BinaryReader(fs))
+					{
 					kdi.KAddress = br.ReadByte();
 					kdi.KAUAddress = br.ReadByte();
 					kdi.CRC = br.ReadUInt16();
@@ -581,6 +582,7 @@ namespace PelreVik
 						auitem.AU_Data = br.ReadByte();
 						kdi.auLst.Add(auitem);
 						dbgadr.AppendFormat(" i {0} adr {1} t {2} {3} ID {4} reserv {5} CRC {6} data {7}",i,auitem.AU_Address, auTpByte, auitem.AU_Type, auitem.AU_ID, auitem.AU_Reserve, auitem.AU_CRC, auitem.AU_Data);
+					}
 					}
 					PelreVikMain.AddUserLogEntry(dbgadr.ToString());
 				} catch(Exception ex)
