@@ -244,8 +244,11 @@ namespace PelreVik
 					break;
 				case DEVICES.PUMP_STATION_6:
 				case DEVICES.PUMP_STATION_3:
-					CfgDataSet.buns_zonesRow buns_zonesRow = phdata.buns_zones.FindBybuns_addresszone(address, zone);
-					buns_zonesRow.Delete();
+					if (ZoneView == ZONE_VIEWS.ACTIVATIONS_ZONES)
+					{
+						CfgDataSet.buns_zonesRow buns_zonesRow = phdata.buns_zones.FindBybuns_addresszone(address, zone);
+						buns_zonesRow.Delete();
+					}
 					break;
 			}
 			ZonesListView.Items.Remove(data);
@@ -377,7 +380,7 @@ namespace PelreVik
                     byte alarmZone = 0;
                     if (byte.TryParse(item.SubItems[2].Text, out alarmZone))
                     {
-                        AlarmZonesComboBox.SelectedValue = alarmZone;
+                        AlarmZonesComboBox.SelectedItem = alarmZone;
                     }
                     else
                     {
