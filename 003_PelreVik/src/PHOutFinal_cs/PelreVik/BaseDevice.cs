@@ -338,7 +338,7 @@ namespace PelreVik
                         target.ph_buns.AcceptChanges();
 
 
-                        finditBUNSI = (CfgDataSet.buns_inputsRow[])target.buns_inputs.Select(string.Format("address={0}", FullAdress));
+                        finditBUNSI = (CfgDataSet.buns_inputsRow[])target.buns_inputs.Select(string.Format("buns_address={0}", FullAdress));
                         if (finditBUNSI != null)
                         {
                             for (int ind = 0; ind < finditBUNSI.Length; ind++)
@@ -352,7 +352,7 @@ namespace PelreVik
 
 
 
-                        finditBUNSZ = (CfgDataSet.buns_zonesRow[])target.buns_zones.Select(string.Format("address={0}", FullAdress));
+                        finditBUNSZ = (CfgDataSet.buns_zonesRow[])target.buns_zones.Select(string.Format("buns_address={0}", FullAdress));
                         if (finditBUNSZ != null)
                         {
                             for (int ind = 0; ind < finditBUNSZ.Length; ind++)
