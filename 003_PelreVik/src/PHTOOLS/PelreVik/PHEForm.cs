@@ -835,24 +835,25 @@ namespace PelreVik
             }
             // ===============================================
             List<uint> allAddress = new List<uint>();
+            bool isMulty = false;
             MainForm.AllbroadcastListForming(phdata, allAddress);
             // проверка широковещательного ip
             if (flag == 1)
             {
-                MainForm.isAdrUnicast(this.b_tcp_row.IpAdresDown, this.b_tcp_row.MaskaDown, this.b_tcp_row.ShlusDown, allAddress, out ret);
+                ret = !MainForm.isAdrUnicast(this.b_tcp_row.IpAdresDown, this.b_tcp_row.MaskaDown, this.b_tcp_row.ShlusDown, allAddress, out isMulty);
             }
             // проверка широковещательного сервисного ip
             if (flag == 4)
             {
-                MainForm.isAdrUnicast(this.b_tcp_row.IPServiseAdres, this.b_tcp_row.MaskaDown, this.b_tcp_row.ShlusDown, allAddress, out ret);
+                ret = !MainForm.isAdrUnicast(this.b_tcp_row.IPServiseAdres, this.b_tcp_row.MaskaDown, this.b_tcp_row.ShlusDown, allAddress, out isMulty);
             }
             // проверка широковещательного резервного  сервисного ip
             if (flag == 5)
             {
-                MainForm.isAdrUnicast(this.b_tcp_row.AdjacentIP, this.b_tcp_row.MaskaDown, this.b_tcp_row.ShlusDown, allAddress, out ret);
+                ret = !MainForm.isAdrUnicast(this.b_tcp_row.AdjacentIP, this.b_tcp_row.MaskaDown, this.b_tcp_row.ShlusDown, allAddress, out isMulty);
             }
 
-            sb = new StringBuilder("Указанный Вами адрес является широковещательным и не может быть адресом конкретного устройства");
+            sb = new StringBuilder(isMulty ? errorIpM : "Указанный Вами адрес является широковещательным и не может быть адресом конкретного устройства");
             PelreVikMain.AddUserLogEntry(sb.ToString());
 
 
