@@ -90,7 +90,7 @@ namespace ZBUS {
 				byte blNum;
 				byte numInBl;
 				foreach ( PelreVik.CfgDataSet.modbus_devicesRow lrow in pMdScr ) {
-					if ( lrow.address == 0 )continue;
+					if ( lrow.address == 0 || lrow.port != "Порт2" )continue;
 					blNum = ( byte ) ( ( lrow.address - 1 ) / 32 );
 					numInBl = ( byte ) ( ( lrow.address - 1 ) % 32 );
 					if ( res[2][blNum] == null ) res[2][blNum] = new byte[32];
@@ -98,7 +98,7 @@ namespace ZBUS {
 				}
 				//ограничения
 				foreach ( PelreVik.CfgDataSet.modbus_devicesRow lrow in pMdScr ) {
-					if ( lrow.address == 0 )continue;
+					if ( lrow.address == 0 || lrow.port != "Порт2" )continue;
 					if ( res[3 + lrow.address] == null ) res[3 + lrow.address] = new byte[66][];
 					string filterb;
 					filterb = string.Format( "address={0} AND adapter_address={1} AND port='{2}'", lrow.address, lrow.adapter_address, lrow.port );
