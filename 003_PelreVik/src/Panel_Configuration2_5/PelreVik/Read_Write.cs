@@ -234,7 +234,7 @@ namespace PelreVik
                 if (homeNodeOsnPHTree != null)
                 {
                     BaseDevice bd = (BaseDevice)(homeNodeOsnPHTree.Tag);
-                    if (bd.DevType == ZBUS.DEVICES.PH_E_PANEL || bd.DevType == ZBUS.DEVICES.PHE_E_PANEL)
+                    if (vpo != null && (bd.DevType == ZBUS.DEVICES.PH_E_PANEL || bd.DevType == ZBUS.DEVICES.PHE_E_PANEL))
                     {
                         if (vpo.Versija == 0x01)
                         {
