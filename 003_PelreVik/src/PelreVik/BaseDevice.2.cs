@@ -88,7 +88,7 @@ namespace PelreVik
                                     if (ntom == 4 || (ntom == 7) || (ntom >= 11 && ntom <= 30))
                                     {
                                         flag_success = StaticFunction.IsUneChar(buff1, 0, 0);
-                                        flag_success = StaticFunction.IsUneChar(buff1, 255, 0);
+                                        flag_success = flag_success || StaticFunction.IsUneChar(buff1, 255, 0);
                                     }
 
                                 }
