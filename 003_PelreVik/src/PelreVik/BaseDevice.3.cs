@@ -1048,7 +1048,7 @@ namespace PelreVik
                                         byte Adr;
                                          for (int j = 0; j < t1; j++)
                                         {
-                                            Adr = (byte)((TableCount - 1) * TableSize + j);
+                                            Adr = (byte)(ii * TableSize + j);
 
                                             I   = fromSizeConf ? pp.GetDataByte(j) : rdata[j];
                                             t = ZBUS.DEVICES.UNKNOWN;
