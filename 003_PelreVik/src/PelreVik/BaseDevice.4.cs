@@ -76,7 +76,7 @@ namespace PelreVik
                             DevType == DEVICES.PH_C_PANEL || DevType == DEVICES.PH_E_PANEL )
                         {
                             if(count >0)  
-                                for (int k = 0; k < ((count - 1) / 3) + 1; k++)
+                                for (int k = 0; k < count / 3; k++)
                                 {
                                     myadr = (fromSizeConf) ? temp_sc.GetDataByte((3 * k) + 0) : temp_size[(3 * k) + 0];
                                     // Type устройства
@@ -169,7 +169,7 @@ namespace PelreVik
 
                             if (rezult != null && rezult.Count > 0)
                             {
-                                UInt64 fulladr = FullAdress * 256 + rezult[j].Adress;
+                                UInt64 fulladr = FullAdress * 256 + rezultPoiskChildrn[j].Adress;
                                 testPoChildrt.Add(fulladr, rezult);
                             }
                         }
