@@ -545,7 +545,7 @@ namespace PelreVik.Common_forms
                                             currNode.Text, currNode.Isadapter, currNode.TypDevice);
                 if (deviceLst != null)
                 {
-                    if (deviceLst.BinarySearch(dev, OpisDevice.SortByName) != 0)//проверка не содержит ли список этот узел
+                    if (deviceLst.BinarySearch(dev, OpisDevice.SortByName) < 0)//проверка не содержит ли список этот узел
                     {
                         deviceLst.Add(dev);
                         deviceLst.Sort(OpisDevice.SortByName);
@@ -897,7 +897,7 @@ namespace PelreVik.Common_forms
                         {
                             if (deviceLst != null)
                             {
-                                if (deviceLst.BinarySearch(dev, OpisDevice.SortByName) != 0)//проверка не содержит ли список этот узел
+                                if (deviceLst.BinarySearch(dev, OpisDevice.SortByName) < 0)//проверка не содержит ли список этот узел
                                 {
                                     deviceLst.Add(dev);
                                     deviceLst.Sort(OpisDevice.SortByName);
