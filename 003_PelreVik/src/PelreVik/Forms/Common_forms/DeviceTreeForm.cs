@@ -71,6 +71,7 @@ namespace PelreVik
 
             SplitContainer split = new SplitContainer();
             split.Dock = DockStyle.Fill;
+            split.Size = ClientSize;
             split.SplitterDistance = 380;
             DevicesTreeView.Dock = DockStyle.Fill;
             DevicesTreeView.HideSelection = false;
