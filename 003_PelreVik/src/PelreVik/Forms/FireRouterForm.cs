@@ -998,7 +998,7 @@ namespace PelreVik
       else //панельный коммутатор
       {
         PelreVikMain.AddUserLogEntry(String.Format("DevicePanel_ContextMenuOpening: {0:x} {1:x}  коммутатор", fulladr, AddressNumericUpDown.Value));
-        CfgDataSet.ph_CommutatorRow[] CommutatorRows = (CfgDataSet.ph_CommutatorRow[])cdata.ph_Commutator.Select(String.Format("address={0} AND commutator_address={1}", AddressNumericUpDown.Value, ownadr + 64));
+        CfgDataSet.ph_CommutatorRow[] CommutatorRows = (CfgDataSet.ph_CommutatorRow[])cdata.ph_Commutator.Select(String.Format("address={0} AND commutator_address={1}", fulladr, ownadr + 64));
         for (int i = 0; i < ctxmenu.Items.Count; i++)
         {
           ctxmenu.Items[i].Enabled = false;
@@ -1520,7 +1520,7 @@ namespace PelreVik
         "подчиненные панели со старым адресом.\r\nПродолжить?", "Предупреждение", MessageBoxButtons.YesNoCancel,
         MessageBoxIcon.Warning) == DialogResult.Yes)
       {
-        UInt64 newa = (UInt64)AddressNumericUpDown.Value;
+        UInt64 newa = (fulladr & ~(UInt64)0xFF) + (UInt64)AddressNumericUpDown.Value;
         CfgDataSet.devicesRow rowdel = cdata.devices.FindByaddress(newa);
         if (rowdel != null)
         {
@@ -1536,7 +1536,7 @@ namespace PelreVik
           SlaveDevicePanel.SetDevice(i, DEVICES.UNKNOWN);
           DeleteDevice(i);
         }
-        curadr = (int)newa;
+        curadr = (int)(newa & 0xFF);
         fulladr = newa;
         SetChanges();
         PelreVikMain.AddUserLogEntry("FireRouterForm: адрес изменен");
@@ -2352,7 +2352,7 @@ namespace PelreVik
        
           // чистим ячейку
           String filter = "(address > " + String.Format("{0})", localfa << 8) +
-            " AND (address < " + String.Format("{0})", (localfa + 1) << 8) + ")";
+            " AND (address < " + String.Format("{0})", (localfa + 1) << 8);
           CfgDataSet.devicesRow[] rowfind = (CfgDataSet.devicesRow[])cdata.devices.Select(filter);
           foreach (CfgDataSet.devicesRow delrow in rowfind)
           {
