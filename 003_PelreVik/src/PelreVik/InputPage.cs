@@ -620,7 +620,7 @@ namespace PelreVik
                         case UNITESTDEVICES.A16_Tk: 
                         case UNITESTDEVICES.Makc_U:
                             return ((KeyValuePair<int, string>)ActivationComboBox0.SelectedItem).Value;
-                        default: return (ActivationComboBox0.SelectedItem as FireEventableNoticeItemIn).Text;
+                        default: return ((KeyValuePair<int, string>)ActivationComboBox0.SelectedItem).Value;
                     }
                 }
                 else
@@ -700,7 +700,7 @@ namespace PelreVik
                         case UNITESTDEVICES.A16_Tk: 
                         case UNITESTDEVICES.Makc_U:
                             return ((KeyValuePair<int, string>)ActivationComboBox.SelectedItem).Value;
-                        default: return (ActivationComboBox.SelectedItem as FireEventableNoticeItemIn).Text;
+                        default: return ((KeyValuePair<int, string>)ActivationComboBox.SelectedItem).Value;
                     }
                 }
                 
@@ -1042,7 +1042,7 @@ namespace PelreVik
                         DeactivationComboBox.DataSource = DDeactivations;
                         DeactivationComboBox.DisplayMember = "Value";
                         DeactivationComboBox.ValueMember = "Key";
-                        DeactivationComboBox.SelectedValue = INF_EVENTABLE_NOTICES_AMB.NO_NOTICES;
+                        DeactivationComboBox.SelectedValue = (int)INF_EVENTABLE_NOTICES_AMB.NO_NOTICES;
                         if (DDeactivations.Count <= 1)
                         {
                             this.DeactivationComboBox.Visible = false;
