@@ -733,7 +733,7 @@ namespace PelreVik
                     targetrow.Delete();
                     target.SetDevice(ownadr, DEVICES.UNKNOWN);
                     target.SetFontColor(ownadr, Color.Black);
-                    string part_select = "(address > " + (fulladr & 255).ToString() + ") AND (address < " + fulladr.ToString() + ") AND (type = '" + ZBUSBase.GetTypeStringByCode(DEVICES.FEM_STORY) + "')";
+                    string part_select = "(address > " + (fulladr & ~(ulong)255).ToString() + ") AND (address < " + fulladr.ToString() + ") AND (type = '" + ZBUSBase.GetTypeStringByCode(DEVICES.FEM_STORY) + "')";
                     CfgDataSet.devicesRow[] row_list = (CfgDataSet.devicesRow[])phdata.devices.Select(part_select);
                     if ((row_list.Length % 2) == 0)
                     {
