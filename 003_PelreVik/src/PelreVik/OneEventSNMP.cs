@@ -55,6 +55,11 @@ namespace PelreVik
                     row.SNMPEvent[2] = (byte)((value / 256 / 256) % 256);
                     row.SNMPEvent[3] = (byte)((value / 256 / 256 / 256));
                 }
+                else
+                {
+                    for (int i = 0; i < 4; i++)
+                        row.SNMPEvent[i] = 0;
+                }
             }
         }
         public byte Event
