@@ -352,7 +352,7 @@ namespace PelreVik
         {
             EmptyZonesListView.ItemChecked -= new ItemCheckedEventHandler(EmptyZonesListView_ItemChecked);
             for (int i = 0; i < EmptyZonesListView.Items.Count; i++)
-                EmptyZonesListView.Items[i].Checked = true;
+                EmptyZonesListView.Items[i].Checked = SelectAllEmptyZonesCheckBox.Checked;
             EmptyZonesListView.ItemChecked += new ItemCheckedEventHandler(EmptyZonesListView_ItemChecked);
         }
 
