@@ -446,15 +446,23 @@ namespace PelreVik
 
                                     string rezText = GetString.GetResultWriteString(rez);
 
-                                    DialogResult rezultDialog;
-                                    if (rez == 0)
+                                    DialogResult rezultDialog = DialogResult.None;
+                                    SendOrPostCallback showResult = delegate
                                     {
-                                        rezultDialog = MessageBox.Show(parent, rezText, Resources._str_Message, MessageBoxButtons.OKCancel, MessageBoxIcon.Information);
-                                    }
+                                        if (rez == 0)
+                                        {
+                                            rezultDialog = MessageBox.Show(parent, rezText, Resources._str_Message, MessageBoxButtons.OKCancel, MessageBoxIcon.Information);
+                                        }
+                                        else
+                                        {
+                                            rezultDialog = MessageBox.Show(parent, rezText, Resources._str_Warning, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
+                                        }
+                                    };
+                                    SynchronizationContext ctx = state as SynchronizationContext;
+                                    if (ctx != null)
+                                        ctx.Send(showResult, null);
                                     else
-                                    {
-                                        rezultDialog = MessageBox.Show(parent, rezText, Resources._str_Warning, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
-                                    }
+                                        showResult(null);
                                     if (rezultDialog == DialogResult.OK)
                                     {
                                         FormingErrorWriteReport();
