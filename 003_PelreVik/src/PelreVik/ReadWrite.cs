@@ -249,6 +249,10 @@ namespace PelreVik
 
                                 osn_pl.DeviceLinkToCom = (BaseDevice)homeNodeSelectTree.Tag;
                             }
+                            else
+                            {
+                                osn_pl.DeviceLinkToCom = (BaseDevice)homeNodeSelectTree.Tag;
+                            }
                         }
                         else
                         {
@@ -422,6 +426,7 @@ namespace PelreVik
                                                 {
                                                     MessageBox.Show(this, "Внимание!\n Рекомендуем выключить резервный прибор и после этого продолжить конфигурирование", "Предупреждение", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                                 }
+                                                flag_do_command = false;
                                             }
                                             else
                                             {
@@ -599,14 +604,17 @@ namespace PelreVik
             if (Fulladress == 0)
             {
                 MessageBox.Show(this, "Не выбран адрес для подключения", "Предупреждение", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
             }
             else if (flag_do_adres == false)
             {
                 MessageBox.Show(this, "Подключение не было произведено", "Предупреждение", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
             }
             else if (Flag_do_command == true && CurrentCommand != SELECTED_ACTION.NOT_SELECTED)
             {
                 MessageBox.Show(this, "Для Выполнение новой задачи следует прервать зашущенную или дождаться ее завершения.", "Предупреждение", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
             }
             //проверка ситуации переполнения журнала событий на экране
             else if (logListBox.Items.Count > 10000 && CurrentCommand != SELECTED_ACTION.NOT_SELECTED)
