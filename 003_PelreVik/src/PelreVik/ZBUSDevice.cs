@@ -246,6 +246,7 @@ namespace PelreVik
                 {
                     case DEVICES.MODBUS_ADAPTER_RW:
                     case DEVICES.MODBUS_ADAPTER_RO:
+                    case DEVICES.MODBUS_ADAPTERMB_RW:
                         ((ModBusAdapterForm)frm).SetChanges();
                         break;
                     // Устройства управления верхнего уровня
@@ -277,6 +278,7 @@ namespace PelreVik
                                 ((PelreVik.Ver2_0.AMOutputForm)frm).SetChanges();
                                 break;
                             default: // PRM-0
+                                ((PelreVik.Ver2_0.AMOutputForm)frm).SetChanges();
                                 break;
                         }
                         break;
@@ -290,6 +292,7 @@ namespace PelreVik
                                 ((PelreVik.Ver2_0.AMInputForm)frm).SetChanges();
                                 break;                                
                             default: //PRM-0
+                                ((PelreVik.Ver2_0.AMInputForm)frm).SetChanges();
                                 break;
                         }
                         break;
