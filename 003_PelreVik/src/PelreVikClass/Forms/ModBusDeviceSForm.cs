@@ -427,7 +427,9 @@ namespace PelreVik
 
             if (numInReg.ContainsKey(ir))
             {
-                numInReg.Remove(ir);
+                numInReg[ir] = numInReg[ir] - 1;
+                if (numInReg[ir] <= 0)
+                    numInReg.Remove(ir);
             }
         }
 
