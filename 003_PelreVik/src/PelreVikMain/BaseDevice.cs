@@ -445,31 +445,31 @@ namespace PelreVik
                             try
                             { dr_io_target.c_act = dr_io_source[i].c_act; }
                             catch (System.Exception)
-                            { dr_io_source[i].c_act = ZBUSBase.GetNoticeStringByCode(NOTICES.NO_NOTICES); }
+                            { dr_io_target.c_act = ZBUSBase.GetNoticeStringByCode(NOTICES.NO_NOTICES); }
 
                             try
                             { dr_io_target.c_deact = dr_io_source[i].c_deact; }
                             catch (System.Exception)
-                            { dr_io_source[i].c_deact = ZBUSBase.GetNoticeStringByCode(NOTICES.NO_NOTICES); }
+                            { dr_io_target.c_deact = ZBUSBase.GetNoticeStringByCode(NOTICES.NO_NOTICES); }
 
                             dr_io_target.zone = dr_io_source[i].zone;
 
                             try
                             { dr_io_target.act_condition2 = dr_io_source[i].act_condition2; }
                             catch (System.Exception)
-                            { dr_io_source[i].act_condition2 = ZBUSBase.GetNoticeStringByCode(NOTICES.NO_NOTICES); }
+                            { dr_io_target.act_condition2 = ZBUSBase.GetNoticeStringByCode(NOTICES.NO_NOTICES); }
 
                             dr_io_target.isinput = dr_io_source[i].isinput;
 
                             try
                             { dr_io_target.act_condition1 = dr_io_source[i].act_condition1; }
                             catch (System.Exception)
-                            { dr_io_source[i].act_condition1 = ZBUSBase.GetNoticeStringByCode(NOTICES.NO_NOTICES); }
+                            { dr_io_target.act_condition1 = ZBUSBase.GetNoticeStringByCode(NOTICES.NO_NOTICES); }
 
                             try
                             { dr_io_target.deact_condition = dr_io_source[i].deact_condition; }
                             catch (System.Exception)
-                            { dr_io_source[i].deact_condition = ZBUSBase.GetNoticeStringByCode(NOTICES.NO_NOTICES); }
+                            { dr_io_target.deact_condition = ZBUSBase.GetNoticeStringByCode(NOTICES.NO_NOTICES); }
 
                             dr_io_target.param = dr_io_source[i].param;
                             dr_io_target.text = dr_io_source[i].text;
