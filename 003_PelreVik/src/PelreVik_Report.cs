@@ -423,9 +423,9 @@ namespace PelreVik
                         {
                             if (daddr[j] != 0)
                             {
-                                if (j != (daddr.Length - 1))
+                                if (str.Length > 0)
                                 {
-                                    str.AppendFormat("{0}.", daddr[j]);
+                                    str.AppendFormat(".{0}", daddr[j]);
                                 }
                                 else
                                 {
@@ -499,9 +499,9 @@ namespace PelreVik
                         {
                             if (daddr[j] != 0)
                             {
-                                if (j != (daddr.Length - 1))
+                                if (str.Length > 0)
                                 {
-                                    str.AppendFormat("{0}.", daddr[j]);
+                                    str.AppendFormat(".{0}", daddr[j]);
                                 }
                                 else
                                 {
@@ -531,6 +531,7 @@ namespace PelreVik
                                 str = new StringBuilder(
                                     string.Format("Число страниц, для которых не пройдена верификация {0} :\n\r", keys.Length)
                                      );
+                                dop_str = str.ToString();
 
                                 for (int a = 0; a < keys.Length; a++)
                                 {
@@ -563,7 +564,6 @@ namespace PelreVik
                             }
                         }
 
-                        dop_str = str.ToString();
 
                         hr.WriteRow(new string[]{
                                                                 f_adress1,f_typ1,f_ver1,
