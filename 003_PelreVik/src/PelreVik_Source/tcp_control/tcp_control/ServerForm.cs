@@ -384,7 +384,7 @@ namespace PelreVik
                                                 }
                                                 foreach (CfgDataSet.devicesRow device_row in devices)
                                                 {
-                                                    TreeNode[] cur_node = TargetNetworkTree.Nodes.Find(device_row.address.ToString(), true);
+                                                    TreeNode[] cur_node = TargetNetworkTree.Nodes.Find((AdapterAddress == 0 ? "" : AdapterAddress.ToString()) + device_row.address.ToString(), true);
                                                     if ((cur_node[0].NodeFont == null) || (!cur_node[0].NodeFont.Strikeout))
                                                     {
                                                         data[1][1][device_row.address & 255] =
@@ -394,7 +394,7 @@ namespace PelreVik
                                             }
                                             foreach (CfgDataSet.devicesRow device_row in devices)
                                             {
-                                                TreeNode[] cur_node = TargetNetworkTree.Nodes.Find(device_row.address.ToString(), true);
+                                                TreeNode[] cur_node = TargetNetworkTree.Nodes.Find((AdapterAddress == 0 ? "" : AdapterAddress.ToString()) + device_row.address.ToString(), true);
                                                 if ((cur_node[0].NodeFont == null) || (!cur_node[0].NodeFont.Strikeout))
                                                 {
                                                     DEVICES devt = ZBUSBase.GetCodeByTypeString(device_row.type);
@@ -743,7 +743,7 @@ namespace PelreVik
                                                 }
                                                 foreach (CfgDataSet.devicesRow device_row in devices)
                                                 {
-                                                    TreeNode[] cur_node = TargetNetworkTree.Nodes.Find(device_row.address.ToString(), true);
+                                                    TreeNode[] cur_node = TargetNetworkTree.Nodes.Find((AdapterAddress == 0 ? "" : AdapterAddress.ToString()) + device_row.address.ToString(), true);
                                                     if ((cur_node[0].NodeFont == null) || (!cur_node[0].NodeFont.Strikeout))
                                                     {
                                                         data[1][1][device_row.address & 255] =
@@ -753,7 +753,7 @@ namespace PelreVik
                                             }
                                             foreach (CfgDataSet.devicesRow device_row in devices)
                                             {
-                                                TreeNode[] cur_node = TargetNetworkTree.Nodes.Find(device_row.address.ToString(), true);
+                                                TreeNode[] cur_node = TargetNetworkTree.Nodes.Find((AdapterAddress == 0 ? "" : AdapterAddress.ToString()) + device_row.address.ToString(), true);
                                                 if ((cur_node[0].NodeFont == null) || (!cur_node[0].NodeFont.Strikeout))
                                                 {
                                                     DEVICES devt = ZBUSBase.GetCodeByTypeString(device_row.type);
