@@ -664,7 +664,7 @@ namespace PelreVik
                             // добавление данных устройства в набор
                             CfgDataSet.modbus_devicesRow md_dev = bd_data.modbus_devices.Newmodbus_devicesRow();
 
-                            md_dev.adapter_address = AdapterAddress;
+                            md_dev.adapter_address = fulladr;
                             md_dev.address = s_addr;
                             md_dev.port = "Порт2";
                             if (Port2ModeComboBox.SelectedItem.ToString() == default_modeN)
