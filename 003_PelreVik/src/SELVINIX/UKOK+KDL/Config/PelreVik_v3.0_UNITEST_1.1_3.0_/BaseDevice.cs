@@ -463,7 +463,7 @@ namespace PelreVik
                 PhAminIO = target.ph_amin_io.Newph_amin_ioRow();
                 PhAminIO.address = this.FullAdress;
                 PhAminIO.io_num = (byte)(i + 1);
-                if (tomData[0] == 0)
+                if (tomData == null || tomData[0] == 0)
                 {
                     PhAminIO.enabled = false;
                 }
