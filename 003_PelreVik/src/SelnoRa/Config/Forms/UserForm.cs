@@ -223,7 +223,7 @@ namespace PelreVik
                 rowuser.access = ((UserAccessItem)AccessComboBox.SelectedItem).Text;
                 rowuser.all_groups = AllGroupsCheckBox.Checked;
 
-                CfgDataSet.unions_usersRow[] ur = (CfgDataSet.unions_usersRow[])_data.unions_users.Select("(user = " + activepwd + ")");
+                CfgDataSet.unions_usersRow[] ur = (CfgDataSet.unions_usersRow[])_data.unions_users.Select("(user = '" + activepwd + "')");
                 if (ur.Length > 0)
                 {
                     if (UnionList[UnionComboBox.SelectedIndex] != ur[0].union)
@@ -233,7 +233,7 @@ namespace PelreVik
                     }
                 }
 
-                CfgDataSet.unions_usersRow[] union_users = (CfgDataSet.unions_usersRow[])_data.unions_users.Select("(user = " + activepwd + ")");
+                CfgDataSet.unions_usersRow[] union_users = (CfgDataSet.unions_usersRow[])_data.unions_users.Select("(user = '" + activepwd + "')");
                 if (((union_users != null) && (union_users.Length == 0)) || ((union_users.Length > 0) && (union_users[0].union != UnionList[UnionComboBox.SelectedIndex])))
                 {
                     if (UnionList[UnionComboBox.SelectedIndex] != 0)
