@@ -591,6 +591,8 @@ namespace PelreVik
                         {
                             PelreVikMain.AddUserLogEntry("ServerForm: Не загружен сервер для резервного потока. Неверно задан порт подключения.");
                             MessageBox.Show(this, "Не задан порт подключения для резервного потока. Конфигурирование остановлено.");
+                            SetEnabledButton(2, true);
+                            SetEnabledButton(1, true);
                             return;
                         }
                         rsrv_svcmre = new ManualResetEvent(false);
@@ -619,12 +621,16 @@ namespace PelreVik
                                 "Подтверждение", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) != DialogResult.OK)
                         {
                             PelreVikMain.AddUserLogEntry("ServerForm: Отказались от записи конфигурации");
+                            SetEnabledButton(2, true);
+                            SetEnabledButton(1, true);
                             return;
                         }
                         if (!rsrv_srv_load)
                         {
                             MessageBox.Show(this, "Конфигурирование не может быть продолжено из-за ошибки при запуске резервного сервера", "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             PelreVikMain.AddUserLogEntry("ServerForm: Конфигурирование не может быть продолжено из-за ошибки при запуске резервного сервера");
+                            SetEnabledButton(2, true);
+                            SetEnabledButton(1, true);
                             return;
                         }
                     }
@@ -659,6 +665,8 @@ namespace PelreVik
                 {
                     MessageBox.Show(this, "Для конфигурирования пользователей необходимо запросить список пользователей из прибора.", "Предупреждение", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     PelreVikMain.AddUserLogEntry("ServerForm: не определен пароль инсталлятора или администратора системы для записи пользователей");
+                    SetEnabledButton(2, true);
+                    SetEnabledButton(1, true);
                     return;
                 }
                 else if (srvThread_canStart)
