@@ -534,7 +534,7 @@ namespace PelreVik
                     int new_dev = 0;
                     int new_dev2 = 247;
                     string begin_rej3 = adapter_row.port3_rejim; // старый режим порта 3 
-                    string new_rej2 = Rejim2.SelectedItem.ToString();  //режим порта 2
+                    string new_rej2 = Rejim3.SelectedItem.ToString();  //новый режим порта 3
                     if (begin_rej3.CompareTo(new_rej2) != 0) 
                     {
                     if (this.IsDeleteDev(begin_rej3, Rejim3.SelectedItem.ToString(), kol_max_item2,out new_dev2))
