@@ -293,7 +293,8 @@ namespace PelreVik.PR19
                 {
                     select =
                         "((zone_start <= " + dlg.StartZone.ToString() + ") AND (zone_final >= " + dlg.StartZone.ToString() + ")) OR" +
-                        " ((zone_start <= " + dlg.FinalZone.ToString() + ") AND (zone_final >= " + dlg.FinalZone.ToString() + "))";
+                        " ((zone_start <= " + dlg.FinalZone.ToString() + ") AND (zone_final >= " + dlg.FinalZone.ToString() + ")) OR" +
+                        " ((zone_start >= " + dlg.StartZone.ToString() + ") AND (zone_final <= " + dlg.FinalZone.ToString() + "))";
                     if (klodata.zeus_klo.Select(select).Length > 0)
                     {
                         MessageBox.Show("Указанный диапазон зон пересекается с одним из ранее заданных",
@@ -304,7 +305,8 @@ namespace PelreVik.PR19
                     }
                     select =
                         "((group_start <= " + dlg.StartGroup.ToString() + ") AND (group_final >= " + dlg.StartGroup.ToString() + ")) OR" +
-                        " ((group_start <= " + dlg.FinalGroup.ToString() + ") AND (group_final >= " + dlg.FinalGroup.ToString() + "))";
+                        " ((group_start <= " + dlg.FinalGroup.ToString() + ") AND (group_final >= " + dlg.FinalGroup.ToString() + ")) OR" +
+                        " ((group_start >= " + dlg.StartGroup.ToString() + ") AND (group_final <= " + dlg.FinalGroup.ToString() + "))";
                     if (klodata.zeus_klo.Select(select).Length > 0)
                     {
                         MessageBox.Show("Указанный диапазон групп пересекается с одним из ранее заданных",
