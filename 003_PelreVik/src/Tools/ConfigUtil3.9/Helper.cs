@@ -55,7 +55,7 @@ namespace PelreVik
 		public static List<byte[]> Chunkify(List<byte> bytes, int size)
 		{
 			List<byte[]> list = new List<byte[]>();
-			int numelements = (bytes.Count / size) + 1;
+			int numelements = (bytes.Count + size - 1) / size;
 
 			for (int i=0; i<numelements; i++)
 			{
