@@ -2198,7 +2198,7 @@ namespace PelreVik
                         }
                         else
                         {
-                            FormMessageCOMZone(opisCommand.Owner, ZBUS_COMMANDS.CMD_RST_FIRE, 0, data);
+                            FormMessageCOMZone(opisCommand.Owner, (ZBUS_COMMANDS)opisCommand.KodSend, 0, data);
                         }
                     }
                 }
@@ -2727,7 +2727,7 @@ namespace PelreVik
                 {
                     for (int i = 0; i < KolSize; i++)
                     {
-                        uint key = (uint)(nTom * 256) + 1;
+                        uint key = (uint)(nTom * 256) + 1 + (uint)i;
 
                         sizech = DevCurrent.GetOneSizeConf(key);
                         if (sizech != null)
