@@ -192,6 +192,14 @@ namespace PelreVik.Ver2_0
                 Text = row.text;
                 
                 FlagK = true;
+                try
+                {
+                    FlagK = row.control_overload;
+                }
+                catch (Exception)
+                {
+                    FlagK = true;
+                }
 
                 try
                 {
@@ -327,7 +335,7 @@ namespace PelreVik.Ver2_0
 
         public List<KeyValuePair<int, string>> GetDeactivationsM()
         {
-            if (ActivationM == 0x94)//AM console STOP_Zone
+            if (ActivationC == 0x94)//AM console STOP_Zone
             {
                 List<KeyValuePair<int, string>> listAC;
                 listAC = AmOutput.GetEnemList(new NOTICES[] { default(NOTICES), NOTICES.EVENT_GA_STOP, NOTICES.EVENT_OUTPUT_ACTIVE });
