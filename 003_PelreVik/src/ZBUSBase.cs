@@ -68,7 +68,7 @@ namespace ZBUS
                             txt[1][rowIO.io_num - 1][4] = (byte)rowIO.zone;
 
                             tempByte = Encoding.Convert(Encoding.Unicode, Encoding.GetEncoding(1251), Encoding.Unicode.GetBytes(rowIO.text));
-                            Array.Copy(tempByte, 0, txt[1][rowIO.io_num - 1], 5, rowIO.text.Length);
+                            Array.Copy(tempByte, 0, txt[1][rowIO.io_num - 1], 5, (rowIO.text.Length > 20) ? 20 : rowIO.text.Length);
 
                         }
 
@@ -139,7 +139,7 @@ namespace ZBUS
                             txt[1][rowIO.io_num - 1][4] = (byte)rowIO.zone;
 
                             tempByte = Encoding.Convert(Encoding.Unicode, Encoding.GetEncoding(1251), Encoding.Unicode.GetBytes(rowIO.text));
-                            Array.Copy(tempByte, 0, txt[1][rowIO.io_num - 1], 9, rowIO.text.Length);
+                            Array.Copy(tempByte, 0, txt[1][rowIO.io_num - 1], 9, (rowIO.text.Length > 20) ? 20 : rowIO.text.Length);
 
                         }
 
@@ -692,8 +692,8 @@ namespace ZBUS
                     {
                         num_tom_t3 = arrLst[j].elem_one[0] / 8;
                         num_byte_t3 = (arrLst[j].elem_one[0] % 8) * 4;
-                        file[2][num_tom_t3 + n_str_t3_base][num_byte_t3 + 1] = (byte)(numel % 256);
-                        file[2][num_tom_t3 + n_str_t3_base][num_byte_t3 ] = (byte)(numel / 256);
+                        file[2][num_tom_t3 + n_str_t3_base][num_byte_t3 + 1] = (byte)1;
+                        file[2][num_tom_t3 + n_str_t3_base][num_byte_t3 ] = (byte)0;
                         file[2][num_tom_t3 + n_str_t3_base][num_byte_t3 + 3] = (byte)(j % 256);
                         file[2][num_tom_t3 + n_str_t3_base][num_byte_t3+2] = (byte)(j / 256);
                     }
@@ -736,6 +736,7 @@ namespace ZBUS
                     
                     isFireReset = isFireFaultResetKode (true,arrLst[j].elem_one[0]);
                     isFaultReset = isFireFaultResetKode(false, arrLst[j].elem_one[0]);
+                    DeviceType = DEVICES.UNKNOWN;
                     Rows = (CfgDataSet.devicesRow)srvdata.devices.FindByaddress((ulong)arrLst[j].st_row.event_device_address);
                     if (Rows != null)
                     {
