@@ -288,7 +288,7 @@ namespace PelreVik
                     }
                     target.ph_panel.AcceptChanges();
 
-                    _ph_poll_msiRow_arr_Target_CfgDataSet = (CfgDataSet.tcp_ipRow[])target.tcp_ip.Select("");
+                    _ph_poll_msiRow_arr_Target_CfgDataSet = (CfgDataSet.tcp_ipRow[])target.tcp_ip.Select(string.Format("address={0}", this.FullAdress));
 
                     if (_ph_poll_msiRow_arr_Target_CfgDataSet != null)
                     {
@@ -300,7 +300,7 @@ namespace PelreVik
 
                     target.tcp_ip.AcceptChanges();
 
-                    arrrow_GroupSendIP_Target = (CfgDataSet.GroupSendIPRow[])target.GroupSendIP.Select("");
+                    arrrow_GroupSendIP_Target = (CfgDataSet.GroupSendIPRow[])target.GroupSendIP.Select(string.Format("address={0}", this.FullAdress));
 
                     if (arrrow_GroupSendIP_Target != null)
                     {
@@ -312,7 +312,9 @@ namespace PelreVik
 
                     target.GroupSendIP.AcceptChanges();
 
-
+                    arrrow_ph_Commutator_Target = (CfgDataSet.ph_CommutatorRow[])target.ph_Commutator.Select(string.Format("address={0}", this.FullAdress));
+                    arrrow_ph_CommutatorID_Target = (CfgDataSet.ph_CommutatorIDRow[])target.ph_CommutatorID.Select(string.Format("address={0}", this.FullAdress));
+                    arrrow_ph_CommutatorEvent_Target = (CfgDataSet.ph_CommutatorEventRow[])target.ph_CommutatorEvent.Select(string.Format("address={0}", this.FullAdress));
 
                     if (arrrow_ph_Commutator_Target != null)
                     {
@@ -734,7 +736,9 @@ namespace PelreVik
                     }
                     target.GroupSendIP.AcceptChanges();
 
-
+                    arrrow_ph_Commutator_Target = (CfgDataSet.ph_CommutatorRow[])target.ph_Commutator.Select(string.Format("address={0}", this.FullAdress));
+                    arrrow_ph_CommutatorID_Target = (CfgDataSet.ph_CommutatorIDRow[])target.ph_CommutatorID.Select(string.Format("address={0}", this.FullAdress));
+                    arrrow_ph_CommutatorEvent_Target = (CfgDataSet.ph_CommutatorEventRow[])target.ph_CommutatorEvent.Select(string.Format("address={0}", this.FullAdress));
 
                     if (arrrow_ph_Commutator_Target != null)
                     {
