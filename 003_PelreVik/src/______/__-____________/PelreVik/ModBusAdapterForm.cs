@@ -206,7 +206,7 @@ namespace PelreVik
 
                             {
                                 newrow.port = "Порт3";
-                                if (Port2ModeComboBox.SelectedItem.ToString() == default_modeN)
+                                if (Port3ModeComboBox.SelectedItem.ToString() == default_modeN)
                                 {
                                     newrow.mode = default_mode;
                                 }
