@@ -143,8 +143,8 @@ namespace PelreVik
                                     sortStory.Keys.CopyTo(adrs, 0);
                                     for (int ii = 0; ii < adrs.Length; ii++)
                                     {
-                                        defNom = (byte) (ii / 2);
-                                        if (adrs[ii] == this.Fulladress)
+                                        defNom = (byte) (ii % 2);
+                                        if (adrs[ii] == dev.FullAdress)
                                             break;
                                     }
                                 }
@@ -385,9 +385,10 @@ namespace PelreVik
                                     if (lstDev[i].FullAdress < 256)
                                   {
                                        rowa = srvdataW.modbus_adapter.FindByaddress(lstDev[i].FullAdress);
+                                       row = null;
                                  }
                                     else
-                                    { row = srvdataW.devices.FindByaddress(lstDev[i].FullAdress); }
+                                    { row = srvdataW.devices.FindByaddress(lstDev[i].FullAdress); rowa = null; }
                                 
 
                             }
@@ -589,7 +590,7 @@ namespace PelreVik
                 if (this.homeNodeOsnPHTree!=null)
                 {
                     BaseDevice fElem = (BaseDevice)this.homeNodeOsnPHTree.Tag;              
-                    if ((fElem.DevType == DEVICES.PH_E_PANEL)|| (fElem.DevType == DEVICES.PHE_E_PANEL))
+                    if ((vPlat != null) && ((fElem.DevType == DEVICES.PH_E_PANEL)|| (fElem.DevType == DEVICES.PHE_E_PANEL)))
                     {
                         if (vPlat.Versija == 1)
                         {
