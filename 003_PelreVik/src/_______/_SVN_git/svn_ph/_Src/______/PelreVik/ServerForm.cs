@@ -41,7 +41,7 @@ namespace PelreVik
                             key = AdapterAddress + "" + row.address;
                         TreeNode[] nodes = this.TargetNetworkTree.Nodes.Find(key, true);
                         TreeNode node = null;
-                        if (nodes != null)
+                        if (nodes != null && nodes.Length > 0)
                             node = nodes[0];
                         if (node != null)
                         {
@@ -153,7 +153,7 @@ namespace PelreVik
                         key = AdapterAddress + "" + row.address;
                     TreeNode[] nodes = this.TargetNetworkTree.Nodes.Find(key, true);
                     TreeNode node = null;
-                    if (nodes != null)
+                    if (nodes != null && nodes.Length > 0)
                         node = nodes[0];
                     if (node != null)
                     {
@@ -202,6 +202,7 @@ namespace PelreVik
                 if ((arrLst[i].elem_one[0] != last_elem_sort_code)
                      && (last_elem_sort_code != 0) || (i == arrLst.Count - 1))
                 {
+                    int row_col_saved = num_row_tom_in_page;
                     if ((arrLst[i].elem_one[0] != last_elem_sort_code)
                      && (last_elem_sort_code != 0) && (i == arrLst.Count - 1))//если последний код не как и предыдущий - добавим для не закрытого лога
                     {
@@ -225,6 +226,7 @@ namespace PelreVik
 
                     num_row_begin_one_code = i;
                     num_in_array_belong_one_code = 1;
+                    num_row_tom_in_page = row_col_saved;
                 }
                 byte[] mess_addres_inf = ZBUS.StaticFunction.getAddressFields(arrLst[i].st_row.event_device_address);
                 //заменяем 0 адрес 1 на up_adapter_address
