@@ -610,8 +610,11 @@ namespace PelreVik
                             {
                                 journalstate.ReadFlag = taskXLM.StatOwnbaseAction == ZBUS_NOTICES_OWN.OK ? FlagReadJur.AllSizeJurReseived : FlagReadJur.AllSizeJurErrorReseived;
                             }
-                            if (taskOpis.Count > 0)
-                                taskOpis.Dequeue();
+                            lock (lockTask)
+                            {
+                                if (taskOpis.Count > 0)
+                                    taskOpis.Dequeue();
+                            }
 
                             if (taskXLM.Command != SELECTED_ACTION.CHANGE_LISTENERADRES)
                             {
