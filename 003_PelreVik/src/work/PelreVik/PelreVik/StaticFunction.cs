@@ -543,6 +543,7 @@ namespace ZBUS
                     changeDevice.newAU = DevWORKING[j];
                     changeDevice.oldAU = null;
                     // АУ была добавлена в прошивке.
+                    retchl.Add(changeDevice);
                     AddUnitestDevice(phdata, DevWORKING[j], cadress);
                 }
 
@@ -1873,7 +1874,7 @@ namespace ZBUS
             int[] data =  dataL.ToArray() ;
             if (data != null)
             {
-                return getDataText(data);
+                return getDataText(System.Array.ConvertAll(data, x => (uint)x));
             }
             return " ";
         }
@@ -2052,7 +2053,7 @@ namespace ZBUS
                 }
                 else
                 {
-                    if (IsUneChar(a1, 0, a1.Length - a2.Length - 1))
+                    if (!IsUneChar(a1, 0, a2.Length))
                     {
 
                         return false;
