@@ -314,7 +314,7 @@ namespace Fenralin.Logging
                 }
                 catch (Exception exc)
                 {
-                    flagErrorLog = true;
+                    if (disk != null) flagErrorLog = true;
                     try{
                     lock (lockAddFile)
                     {
@@ -330,8 +330,10 @@ namespace Fenralin.Logging
         }
 
         private Object lockAddFile;
+        private static readonly Object _initLock = new Object();
         private static void Add(String aLogMessage)
         {
+            lock (_initLock)
             if (_log == null)
             {
                 _log = new Log();
@@ -437,7 +439,7 @@ namespace Fenralin.Logging
                     Trace.Listeners.Add(fileLoging);
                     Trace.WriteLine(DateTime.Now.ToShortDateString() + " " + aLogMessage);
                     Trace.Flush();
-                    Trace.Listeners.Clear();
+                    Trace.Listeners.Remove(fileLoging);
                 }
             }
             catch (Exception)
