@@ -1137,7 +1137,7 @@ namespace ZBUSServer
             {
                 if (ipName.CompareTo(other.ipName) != 0) return false; 
                 
-                if (portSendName != other.portSendName) return false; 
+                if (portName != other.portName) return false; 
 
                 if( cType == ConnectType.UDP )
                     if (portLocalName != other.portLocalName) return false; 
