@@ -523,12 +523,12 @@ namespace ZBUSServer
                     }
                     lock (_logQueue2.SyncRoot)
                     {
-                        if (_logQueue2.Count == 0) isQueue2Empty = true;
+                        isQueue2Empty = _logQueue2.Count == 0;
                     }
 
                     lock (_logQueue1.SyncRoot)
                     {
-                        if (_logQueue1.Count == 0) isQueue1Empty = true;
+                        isQueue1Empty = _logQueue1.Count == 0;
 
                     }
                     if (_isWaitAborted && isQueue1Empty && isQueue2Empty)
