@@ -1760,7 +1760,7 @@ byte[] m_LastReseivedCommandChar;
                         case 2:
                             break;
                     }
-                    rezult = 0;
+                    rezult = ((m_LastMsg != null) && (m_LastMsg.CodError != 0)) ? 0x102 : 0;
                 }
                
             }
