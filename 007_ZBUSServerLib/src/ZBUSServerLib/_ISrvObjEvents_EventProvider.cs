@@ -340,7 +340,13 @@ namespace ZBUSServerLib
         }
         ~_ISrvObjEvents_EventProvider()
         {
-            Unadvise();
+            try
+            {
+                Unadvise();
+            }
+            catch (Exception)
+            {
+            }
         }
         // what tlbimp's Finalize does: unadvises every sink and releases the connection point
         private void Unadvise()
