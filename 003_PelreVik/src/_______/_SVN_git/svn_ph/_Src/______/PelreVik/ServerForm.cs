@@ -248,6 +248,7 @@ namespace PelreVik
                 fireFaultReset = isFireFaultResetKode(true, arrLst[i].elem_one[0]);
                 faultReset = isFireFaultResetKode(false, arrLst[i].elem_one[0]);
 
+                device_type = DEVICES.UNKNOWN;
                 row = srvdata.devices.FindByaddress(arrLst[i].st_row.event_device_address);
                 if (row != null)
                     device_type = ZBUSBase.GetCodeByTypeString(row.type);
