@@ -1078,7 +1078,7 @@ namespace PelreVik
                                         byte Adr, Subadr;
                                         if (t1 > 0)
                                         {
-                                            for (int len0 = 0; len0 < (t1 - 1) / 3 + 1; len0++)
+                                            for (int len0 = 0; len0 < t1 / 3; len0++)
                                             {
                                                 Subadr = fromSizeConf ? pp.GetDataByte(len0 * 3) : rdata[len0 * 3];
                                                 I      = fromSizeConf ? pp.GetDataByte(len0 * 3 + 1) : rdata[len0 * 3 + 1];
