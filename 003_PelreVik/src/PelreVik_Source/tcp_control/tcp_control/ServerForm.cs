@@ -282,7 +282,7 @@ namespace PelreVik
                                     tn_key = AdapterAddress.ToString() + device_row.address.ToString();
                                 }
                                 TreeNode[] cur_node = TargetNetworkTree.Nodes.Find(tn_key, true);
-                                if ((cur_node[0].NodeFont == null) || (!cur_node[0].NodeFont.Strikeout))
+                                if ((cur_node.Length > 0) && ((cur_node[0].NodeFont == null) || (!cur_node[0].NodeFont.Strikeout)))
                                 {
                                     address1 = device_row.address & 0xFF;
                                     address1 = address1 / 0x20;
