@@ -2042,7 +2042,7 @@ namespace ZBUS
                 
                 if (a1.Length < a2.Length)
                 {
-                    if ( !IsUneChar(a2, 0, a2.Length - a1.Length - 1))
+                    if ( !IsUneChar(a2, 0, a1.Length))
                     {
                         return false;
                     }
