@@ -711,7 +711,7 @@ namespace ZBUS
                                     res[1][amuntioRow.io_num - 1][10] = 0;
                                 }
                                 byte[] temp = System.Text.Encoding.Convert(System.Text.Encoding.Unicode, System.Text.Encoding.GetEncoding(1251), System.Text.Encoding.Unicode.GetBytes(amuntioRow.text));
-                                Array.Copy(temp, 0, res[1][amuntioRow.io_num - 1], 12, amuntioRow.text.Length);
+                                Array.Copy(temp, 0, res[1][amuntioRow.io_num - 1], 12, (amuntioRow.text.Length > 20) ? 20 : amuntioRow.text.Length);
 
                                 PelreVik.CfgDataSet.modules_zonesRow[] moduleuzrows = amuntioRow.Getmodules_zonesRows();
                                 foreach (PelreVik.CfgDataSet.modules_zonesRow moduleuzrow in moduleuzrows)
@@ -768,7 +768,7 @@ namespace ZBUS
                                 if (type == DEVICES.PH_OUTPUT_VOLTAGE)
                                     res[1][amuntioRow.io_num - 1][6] = (amuntioRow.control_overload) ? (byte)1 : (byte)0;
                                 byte[] temp = System.Text.Encoding.Convert(System.Text.Encoding.Unicode, System.Text.Encoding.GetEncoding(1251), System.Text.Encoding.Unicode.GetBytes(amuntioRow.text));
-                                Array.Copy(temp, 0, res[1][amuntioRow.io_num - 1], 7, amuntioRow.text.Length);
+                                Array.Copy(temp, 0, res[1][amuntioRow.io_num - 1], 7, (amuntioRow.text.Length > 20) ? 20 : amuntioRow.text.Length);
 
                                 PelreVik.CfgDataSet.modules_zonesRow[] moduleuzrows = amuntioRow.Getmodules_zonesRows();
                                 foreach (PelreVik.CfgDataSet.modules_zonesRow moduleuzrow in moduleuzrows)
