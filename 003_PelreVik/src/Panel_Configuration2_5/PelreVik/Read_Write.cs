@@ -53,10 +53,12 @@ namespace PelreVik
                                 if (lot[i].FullAdress < 256)
                                 {
                                     mdr = srvdataW.modbus_adapter.FindByaddress(lot[i].FullAdress);
+                                    dr = null;
                                 }
                                 else
                                 {
                                     dr = srvdataW.devices.FindByaddress(lot[i].FullAdress);
+                                    mdr = null;
                                 }
                             }
                             else
