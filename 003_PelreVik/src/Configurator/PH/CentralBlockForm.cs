@@ -200,7 +200,7 @@ namespace PelreVik
             }
             if (devicetype == DEVICES.REMOTE_TABLE && adrmax == MAX_BT_COUNT)
             {
-              String q = "address > " + ((curadr << 8) + MAX_KLO_COUNT).ToString() + " AND type = '" + ZBUSBase.GetTypeStringByCode(DEVICES.ZEUS_LC) + "'";
+              String q = "address > " + ((curadr << 8) + MAX_KLO_COUNT).ToString() + " AND address < " + ((curadr + 1) << 8).ToString() + " AND type = '" + ZBUSBase.GetTypeStringByCode(DEVICES.ZEUS_LC) + "'";
               if (_cbdata.devices.Select(q).Length == 0)
               {
                 adrmax = MAX_KLO_COUNT + MAX_BT_COUNT;
@@ -230,7 +230,7 @@ namespace PelreVik
                 PelreVikMain.AddUserLogEntry("CentralBlockForm: ошибка - Невозможно перенести Кло во 2 линию");
                 flagadr = false;
               }
-              q = "address > " + ((curadr << 8) + MAX_BT_COUNT).ToString() + " AND type = '" + ZBUSBase.GetTypeStringByCode(DEVICES.REMOTE_TABLE) + "'";
+              q = "address > " + ((curadr << 8) + MAX_BT_COUNT).ToString() + " AND address < " + ((curadr + 1) << 8).ToString() + " AND type = '" + ZBUSBase.GetTypeStringByCode(DEVICES.REMOTE_TABLE) + "'";
               if (_cbdata.devices.Select(q).Length != 0)
               {
                 flagadr = false;
