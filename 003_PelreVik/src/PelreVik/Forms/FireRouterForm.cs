@@ -2689,8 +2689,9 @@ namespace PelreVik
         try
         {
           item = new KchUDataItem();
-          var instream = new System.IO.FileStream(filename, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-          var reader = new System.IO.BinaryReader(instream);
+          using (var instream = new System.IO.FileStream(filename, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+          using (var reader = new System.IO.BinaryReader(instream))
+          {
           item.KAddress = reader.ReadByte();
           item.KAUAddress = reader.ReadByte();
           item.CRC = reader.ReadUInt16();
@@ -2710,6 +2711,7 @@ namespace PelreVik
             test.AppendFormat("i {0} adr {1} t {2} {3} ID {4} reserv {5} CRC {6} data {7}", i, data.AU_Address, flRes,
               data.AU_Type, data.AU_ID, data.AU_Reserve, data.AU_CRC, data.AU_Data);
 
+          }
           }
           PelreVikMain.AddUserLogEntry(test.ToString());
         }
