@@ -2319,7 +2319,7 @@ namespace PelreVik
           SlaveDevicePanel.SetDevice(ownadr, ZBUS.DEVICES.UNKNOWN);
           SlaveDevicePanel.SetFontColor(ownadr, Color.Black);
           // убираем второй слейв
-          String filter = "(address > " + String.Format("{0})", localfa & 0xFF) +
+          String filter = "(address > " + String.Format("{0})", localfa & ~(UInt64)0xFF) +
             " AND (address < " + String.Format("{0})", localfa) +
             " AND (type = '" + ZBUSBase.GetTypeStringByCode(DEVICES.FEM_STORY) + "')";
           CfgDataSet.devicesRow[] rowsfind = (CfgDataSet.devicesRow[])cdata.devices.Select(filter);
