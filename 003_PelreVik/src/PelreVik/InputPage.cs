@@ -575,10 +575,10 @@ namespace PelreVik
                             }
                             catch
                             {
-                                DeactivationComboBox.SelectedValue = INF_EVENTABLE_NOTICES_AMB.NO_NOTICES;
+                                DeactivationComboBox.SelectedValue = (int)INF_EVENTABLE_NOTICES_AMB.NO_NOTICES;
                             }
                             if (DeactivationComboBox.SelectedValue == null)
-                                DeactivationComboBox.SelectedValue = INF_EVENTABLE_NOTICES_AMB.NO_NOTICES;
+                                DeactivationComboBox.SelectedValue = (int)INF_EVENTABLE_NOTICES_AMB.NO_NOTICES;
                             break;
                         default:
                             try
