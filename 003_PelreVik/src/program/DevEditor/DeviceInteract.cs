@@ -306,7 +306,10 @@ namespace PelreVik
                     uiContext.Post(parent.ResetProgress, mod_pr);
 
                     //ставим в список задачь
-                    taskOpis.Enqueue(newtask);
+                    lock (lockTask)
+                    {
+                        taskOpis.Enqueue(newtask);
+                    }
                     result = true;
                 }
                 else
