@@ -524,7 +524,10 @@ namespace PelreVik
                                             }
                                         }
                                         taskXLM = null;
-                                        taskOpis.Dequeue();
+                                        lock (lockTask)
+                                        {
+                                            taskOpis.Dequeue();
+                                        }
                                     }
                                     break;
                                     default:
