@@ -55,7 +55,10 @@ namespace PelreVik
                                         activeState.ReadFlag = (t.StatOwnbaseAction == ZBUS_NOTICES_OWN.OK) ? FlagReadJur.AllSizeJurReseived : FlagReadJur.AllSizeJurErrorReseived;
                                     }
 
-                                    taskOpis.Dequeue();
+                                    lock (lockTask)
+                                    {
+                                        taskOpis.Dequeue();
+                                    }
 
                                     if (t.Command == SELECTED_ACTION.START_ZBUSSERVER)
                                     { this.parent.Flag_do_adres = false; }
@@ -100,7 +103,10 @@ namespace PelreVik
                             }
                         }
 
-                        this.taskOpis.Clear();
+                        lock (lockTask)
+                        {
+                            this.taskOpis.Clear();
+                        }
                         Thread.Sleep(500);
 
                         if ((_srvThreadTask != null) && (_srvThreadTask.IsAlive))
