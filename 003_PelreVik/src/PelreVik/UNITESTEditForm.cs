@@ -515,7 +515,6 @@ namespace PelreVik
                         pu.Delay = iorow.delay;
                         pu.Duration = iorow.duration;
                         pu.OutputText = iorow.text;
-                        pu.ControlZone = iorow.zone;
                         try
                         {
                             pu.ControlZone = iorow.zone;
@@ -695,7 +694,6 @@ namespace PelreVik
                         pi.ActivationCondition = iorow.act_condition2;
                         pi.DeactivationCondition = iorow.deact_condition;
                         pi.InputText = iorow.text;
-                        pi.ControlZone = iorow.zone;
                         try
                         {
                             pi.ControlZone = iorow.zone;
