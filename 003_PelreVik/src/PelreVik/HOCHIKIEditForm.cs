@@ -784,7 +784,6 @@ namespace PelreVik
                         outpg.Delay = iorow.delay;
                         outpg.Duration = iorow.duration;
                         outpg.OutputText = iorow.text;
-                        outpg.ControlZone = iorow.zone;
                         try { outpg.ControlZone = iorow.zone; }
                         catch { outpg.ControlZone = 0; }
                     }
@@ -803,7 +802,6 @@ namespace PelreVik
                             outpg.Delay = iorow.delay;
                             outpg.Duration = iorow.duration;
                             outpg.OutputText = iorow.text;
-                            outpg.ControlZone = iorow.zone;
                             try { outpg.ControlZone = iorow.zone; }
                             catch { outpg.ControlZone = 0; }
                         }
@@ -818,7 +816,6 @@ namespace PelreVik
                         catch { }
                         inpg.DoReask = iorow.reask;
                         inpg.InputText = iorow.text;
-                        inpg.ControlZone = iorow.zone;
                         try { inpg.ControlZone = iorow.zone; }
                         catch { inpg.ControlZone = 0; }
                     }
@@ -840,7 +837,6 @@ namespace PelreVik
                             catch { }
                             inpg.DoReask = iorow.reask;
                             inpg.InputText = iorow.text;
-                            inpg.ControlZone = iorow.zone;
                             try { inpg.ControlZone = iorow.zone; }
                             catch { inpg.ControlZone = 0; }
                         }
@@ -859,7 +855,6 @@ namespace PelreVik
                         catch { }
                         inpg.DoReask = iorow.reask;
                         inpg.InputText = iorow.text;
-                        inpg.ControlZone = iorow.zone;
                         try { inpg.ControlZone = iorow.zone; }
                         catch { inpg.ControlZone = 0; }
 
@@ -871,7 +866,6 @@ namespace PelreVik
                         outpg.Delay = iorow.delay;
                         outpg.Duration = iorow.duration;
                         outpg.OutputText = iorow.text;
-                        outpg.ControlZone = iorow.zone;
                         try { outpg.ControlZone = iorow.zone; }
                         catch { outpg.ControlZone = 0; }
                     }
