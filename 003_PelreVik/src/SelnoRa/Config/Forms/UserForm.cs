@@ -277,7 +277,7 @@ namespace PelreVik
                 AccessComboBox.SelectedValue = ZBUSBase.GetZeusUserCodeByString(rowuser.access);
                 AllGroupsCheckBox.Checked = rowuser.all_groups;
 
-                CfgDataSet.unions_usersRow[] u_user = (CfgDataSet.unions_usersRow[])_data.unions_users.Select("user = " + activepwd);
+                CfgDataSet.unions_usersRow[] u_user = (CfgDataSet.unions_usersRow[])_data.unions_users.Select("user = '" + activepwd + "'");
                 if (u_user.Length > 0)
                 {
                     ind = UnionComboBox.Items.Count - 1;
