@@ -449,7 +449,7 @@ namespace PelreVik {
                 CfgDataSet.union_groupsRow[] ug_row = ((CfgDataSet.union_groupsRow[])(_data.union_groups.Select(str)));
                 if (ug_row != null && ug_row.Length > 0) {
                     foreach (CfgDataSet.union_groupsRow gu_row in ug_row) {
-                        string sd = "((user_pwd = " + uu_row.user.ToString() + ") AND (group =" + gu_row.groups.ToString() + "))";
+                        string sd = "((user_pwd = '" + uu_row.user.ToString() + "') AND (group =" + gu_row.groups.ToString() + "))";
                         CfgDataSet.user_groupsRow[] du_row = (CfgDataSet.user_groupsRow[])(_data.user_groups.Select(sd));
                         if (du_row != null && du_row.Length > 0)
                             _data.user_groups.Removeuser_groupsRow(du_row[0]);
@@ -461,7 +461,7 @@ namespace PelreVik {
         public void AddAllUnionGroup(CfgDataSet.unions_usersRow uu_row, CfgDataSet _data) {
             if (uu_row != null) {
                 string str = "(union = " + uu_row.union.ToString() + ") ";
-                string u_str = "(user_pwd = " + uu_row.user.ToString() + ")";
+                string u_str = "(user_pwd = '" + uu_row.user.ToString() + "')";
                 CfgDataSet.user_groupsRow[] uu_rows = (CfgDataSet.user_groupsRow[])(_data.user_groups.Select(u_str));
 
                 int nUserGroups = 0;
@@ -471,7 +471,7 @@ namespace PelreVik {
                 CfgDataSet.union_groupsRow[] ug_row = (CfgDataSet.union_groupsRow[])(_data.union_groups.Select(str));
                 if (ug_row != null && ug_row.Length > 0) {
                     foreach (CfgDataSet.union_groupsRow gu_row in ug_row) {
-                        string sd = "((user_pwd = " + uu_row.user.ToString() + ") AND (group =" + gu_row.groups.ToString() + "))";
+                        string sd = "((user_pwd = '" + uu_row.user.ToString() + "') AND (group =" + gu_row.groups.ToString() + "))";
                         CfgDataSet.user_groupsRow[] du_row = (CfgDataSet.user_groupsRow[])(_data.user_groups.Select(sd));
                         if (du_row == null || du_row.Length == 0) {
                             if (nUserGroups + 1 >= 20) {
