@@ -92,6 +92,7 @@ namespace PelreVik
                         row.ObjectID[i] = 0;
                 }
                 byte[] buf = StaticFunction.GetTextString(value);
+                Array.Clear(row.ObjectID, 0, row.ObjectID.Length);
                 if (buf != null)
                 {
                     if (buf.Length > 0)
