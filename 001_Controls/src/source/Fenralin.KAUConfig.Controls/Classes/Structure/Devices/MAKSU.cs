@@ -87,7 +87,11 @@ namespace Fenralin.KAUConfig.Controls.Classes.Structure.Devices
                 SetExternalPowerStatus(true);
             }
             else SetExternalPowerStatus(false);
-            if (!a[6]) Loops[1].States.Add(EState.RelayError);
+            if (!a[6])
+            {
+                Loops[1].States.Remove(EState.OK);
+                Loops[1].States.Add(EState.RelayError);
+            }
             if (!Loops[1].States.Any()) Loops[1].States.Add(EState.OK);
 
             if (a[3] && !a[2] && a[1]) Loops[0].States.Add(EState.Break);
