@@ -325,7 +325,7 @@ namespace Fenralin.Logging
                 }
                 catch (Exception exc)
                 {
-                    flagErrorLog = true;
+                    if (disk != null) flagErrorLog = true;
 
                     try
                     {
