@@ -343,8 +343,10 @@ namespace Fenralin.Logging
             }
         }
 
+        private static readonly object _initLock = new object();
         private static void Add(string aLogMessage)
         {
+            lock (_initLock)
             if (_log == null)
             {
                 _log = new Log();
