@@ -568,7 +568,7 @@ namespace ZBUSServer
 
                         Trace.Flush();
 
-                        Trace.Listeners.Clear();
+                        Trace.Listeners.Remove(l);
                     }
                 }
             }
