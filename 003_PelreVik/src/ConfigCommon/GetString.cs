@@ -1704,7 +1704,7 @@ namespace PelreVik
                         {
 
                             str = String.Format("Запрос версии прошивки по адресу   {0}"
-                                , ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress));
+                                , ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress));
                         }
 
                         if (task.Command == SELECTED_ACTION.READ_JURNAL_FAULT)
@@ -1771,47 +1771,47 @@ namespace PelreVik
                         {
 
                             str = String.Format("Получена версии прошивки от адреса   {0}"
-                                , ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress));
+                                , ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress));
                         }
 
                         if (task.Command == SELECTED_ACTION.READ_JURNAL_FAULT)
                         {
 
                             str = String.Format("Получена число записей в журнале неисправности {1} от адреса   {0}",
-                                ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress),
-                                task.GetRefDevFromList(task.СurrentDeviceInList).MJur.KolPage);
+                                ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress),
+                                task.GetRefDevFromList(task.CurrentDeviceInList).MJur.KolPage);
                         }
 
 
                         if (task.Command == SELECTED_ACTION.READ_JURNAL_FIRE)
                         {
                             str = String.Format("Получена число записей в журнале пожаров {1} от адреса   {0}",
-                                ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress),
-                                task.GetRefDevFromList(task.СurrentDeviceInList).FJur.KolPage);
+                                ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress),
+                                task.GetRefDevFromList(task.CurrentDeviceInList).FJur.KolPage);
                         }
 
                         if (task.Command == SELECTED_ACTION.READ_JURNAL_A)
                         {
 
                             str = String.Format("Получена число записей в журнале автоматики {1} от адреса   {0}",
-                                ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress),
-                                task.GetRefDevFromList(task.СurrentDeviceInList).AbJur.KolPage);
+                                ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress),
+                                task.GetRefDevFromList(task.CurrentDeviceInList).AbJur.KolPage);
                         }
 
                         if (task.Command == SELECTED_ACTION.READ_JURNAL_MASK)
                         {
 
                             str = String.Format("Получена число записей в журнале отключений {1} от адреса   {0}",
-                                ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress),
-                                task.GetRefDevFromList(task.СurrentDeviceInList).MaskJurr.KolPage);
+                                ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress),
+                                task.GetRefDevFromList(task.CurrentDeviceInList).MaskJurr.KolPage);
                         }
 
                         if (task.Command == SELECTED_ACTION.READ_JURNAL)
                         {
 
                             str = String.Format("Получена текущая позиция в общем журнале  {1} от адреса   {0}",
-                                ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress),
-                                task.GetRefDevFromList(task.СurrentDeviceInList).CommonJur.KolPage);
+                                ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress),
+                                task.GetRefDevFromList(task.CurrentDeviceInList).CommonJur.KolPage);
                 
                         }
 
@@ -1841,38 +1841,38 @@ namespace PelreVik
                         {
 
                             str = String.Format("Ожидания окончания чтения общего журнала (всего страниц {1})  от адреса   {0}"
-                                , ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress)
-                                , (task.GetRefDevFromList(task.СurrentDeviceInList).CommonJur.MAX_SIZE_JUR));
+                                , ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress)
+                                , (task.GetRefDevFromList(task.CurrentDeviceInList).CommonJur.MAX_SIZE_JUR));
                         }
 
                         if (task.Command == SELECTED_ACTION.READ_JURNAL_FAULT)
                         {
 
                             str = String.Format("Ожидания окончания чтения журнала неисправности (всего страниц {1})  от адреса   {0}",
-                                ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress),
-                                task.GetRefDevFromList(task.СurrentDeviceInList).MJur.KolPage);
+                                ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress),
+                                task.GetRefDevFromList(task.CurrentDeviceInList).MJur.KolPage);
                         }
 
 
                         if (task.Command == SELECTED_ACTION.READ_JURNAL_FIRE)
                         {
                             str = String.Format("Ожидания окончания чтения журнала пожаров (всего страниц {1})  от адреса   {0}",
-                                ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress),
-                               task.GetRefDevFromList(task.СurrentDeviceInList).FJur.KolPage);
+                                ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress),
+                               task.GetRefDevFromList(task.CurrentDeviceInList).FJur.KolPage);
                         }
                         if (task.Command == SELECTED_ACTION.READ_JURNAL_MASK)
                         {
                             str = String.Format("Ожидания окончания чтения журнала отключений (всего страниц {1})  от адреса   {0}",
-                                ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress),
-                               task.GetRefDevFromList(task.СurrentDeviceInList).MaskJurr.KolPage);
+                                ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress),
+                               task.GetRefDevFromList(task.CurrentDeviceInList).MaskJurr.KolPage);
                         }
 
                         if (task.Command == SELECTED_ACTION.READ_JURNAL_A)
                         {
 
                             str = String.Format("Ожидания окончания чтения журнала автоматикии (всего страниц {1})  от адреса   {0}",
-                               ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress),
-                               task.GetRefDevFromList(task.СurrentDeviceInList).AbJur.KolPage);
+                               ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress),
+                               task.GetRefDevFromList(task.CurrentDeviceInList).AbJur.KolPage);
                         }
 
 
@@ -1885,39 +1885,39 @@ namespace PelreVik
                         {
 
                             str = String.Format("Чтения общего журнала завершено успешно(всего страниц {1})  от адреса   {0}",
-                                ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress),
-                                task.GetRefDevFromList(task.СurrentDeviceInList).CommonJur.MAX_SIZE_JUR);
+                                ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress),
+                                task.GetRefDevFromList(task.CurrentDeviceInList).CommonJur.MAX_SIZE_JUR);
                         }
 
                         if (task.Command == SELECTED_ACTION.READ_JURNAL_FAULT)
                         {
 
                             str = String.Format("Чтения журнала неисправности завершено успешно (всего страниц {1})  от адреса   {0}",
-                                ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress),
-                                task.GetRefDevFromList(task.СurrentDeviceInList).MJur.KolPage);
+                                ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress),
+                                task.GetRefDevFromList(task.CurrentDeviceInList).MJur.KolPage);
                         }
 
                         if (task.Command == SELECTED_ACTION.READ_JURNAL_A)
                         {
 
                             str = String.Format("Чтения журнала автоматики завершено успешно (всего страниц {1})  от адреса   {0}",
-                                ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress),
-                                task.GetRefDevFromList(task.СurrentDeviceInList).AbJur.KolPage);
+                                ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress),
+                                task.GetRefDevFromList(task.CurrentDeviceInList).AbJur.KolPage);
                         }
 
                         if (task.Command == SELECTED_ACTION.READ_JURNAL_FIRE)
                         {
 
                             str = String.Format("Чтения журнала пожаров завершено успешно (всего страниц {1})  от адреса   {0}",
-                               ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress),
-                               task.GetRefDevFromList(task.СurrentDeviceInList).FJur.KolPage);
+                               ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress),
+                               task.GetRefDevFromList(task.CurrentDeviceInList).FJur.KolPage);
                         }
                         if (task.Command == SELECTED_ACTION.READ_JURNAL_MASK)
                         {
 
                             str = String.Format("Чтения журнала отключений завершено успешно (всего страниц {1})  от адреса   {0}",
-                               ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress),
-                               task.GetRefDevFromList(task.СurrentDeviceInList).MaskJurr.KolPage);
+                               ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress),
+                               task.GetRefDevFromList(task.CurrentDeviceInList).MaskJurr.KolPage);
                         }
 
 
@@ -1930,23 +1930,23 @@ namespace PelreVik
                         {
 
                             str = String.Format("Чтения общего журнала завершено из-за возникшей ошибки(всего страниц {1})  от адреса   {0}",
-                                ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress),
-                                task.GetRefDevFromList(task.СurrentDeviceInList).CommonJur.MAX_SIZE_JUR);
+                                ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress),
+                                task.GetRefDevFromList(task.CurrentDeviceInList).CommonJur.MAX_SIZE_JUR);
                         }
 
                         if (task.Command == SELECTED_ACTION.READ_JURNAL_FAULT)
                         {
 
                             str = String.Format("Чтения журнала неисправности завершено из-за возникшей ошибки (всего страниц {1})  от адреса   {0}"
-                            , ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress),
-                                task.GetRefDevFromList(task.СurrentDeviceInList).MJur.KolPage);
+                            , ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress),
+                                task.GetRefDevFromList(task.CurrentDeviceInList).MJur.KolPage);
                         }
                         if (task.Command == SELECTED_ACTION.READ_JURNAL_MASK)
                         {
 
                             str = String.Format("Чтения журнала отключений завершено из-за возникшей ошибки (всего страниц {1})  от адреса   {0}"
-                            , ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress),
-                                task.GetRefDevFromList(task.СurrentDeviceInList).MaskJurr.KolPage);
+                            , ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress),
+                                task.GetRefDevFromList(task.CurrentDeviceInList).MaskJurr.KolPage);
                         }
 
 
@@ -1954,15 +1954,15 @@ namespace PelreVik
                         {
 
                             str = String.Format("Чтения журнала пожаров завершено из-за возникшей ошибки (всего страниц {1})  от адреса   {0}",
-                               ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress),
-                               task.GetRefDevFromList(task.СurrentDeviceInList).FJur.KolPage);
+                               ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress),
+                               task.GetRefDevFromList(task.CurrentDeviceInList).FJur.KolPage);
                         }
                         if (task.Command == SELECTED_ACTION.READ_JURNAL_A)
                         {
 
                             str = String.Format("Чтения журнала автоматики завершено из-за возникшей ошибки (всего страниц {1})  от адреса   {0}",
-                               ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress),
-                               task.GetRefDevFromList(task.СurrentDeviceInList).AbJur.KolPage);
+                               ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress),
+                               task.GetRefDevFromList(task.CurrentDeviceInList).AbJur.KolPage);
                         }
 
                         if (task.Command == SELECTED_ACTION.READ_CONFIG_ALL
@@ -1971,7 +1971,7 @@ namespace PelreVik
                         {
 
                             str = String.Format("Чтения конфигурации завершено из-за возникшей ошибки  от адреса   {0}"
-                            , ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress)
+                            , ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress)
                              );
                         }
 
@@ -1993,39 +1993,39 @@ namespace PelreVik
                         {
 
                             str = String.Format("Чтения общего журнала завершено по требованию оператора(всего страниц {1})  от адреса   {0}",
-                                ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress),
-                                task.GetRefDevFromList(task.СurrentDeviceInList).CommonJur.MAX_SIZE_JUR);
+                                ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress),
+                                task.GetRefDevFromList(task.CurrentDeviceInList).CommonJur.MAX_SIZE_JUR);
                         }
 
                         if (task.Command == SELECTED_ACTION.READ_JURNAL_FAULT)
                         {
 
                             str = String.Format("Чтения журнала неисправности завершено по требованию оператора (всего страниц {1})  от адреса   {0}"
-                            , ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress),
-                                task.GetRefDevFromList(task.СurrentDeviceInList).MJur.KolPage);
+                            , ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress),
+                                task.GetRefDevFromList(task.CurrentDeviceInList).MJur.KolPage);
                         }
 
                         if (task.Command == SELECTED_ACTION.READ_JURNAL_A)
                         {
 
                             str = String.Format("Чтения журнала автоматики завершено по требованию оператора (всего страниц {1})  от адреса   {0}",
-                               ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress),
-                               task.GetRefDevFromList(task.СurrentDeviceInList).AbJur.KolPage);
+                               ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress),
+                               task.GetRefDevFromList(task.CurrentDeviceInList).AbJur.KolPage);
                         }
 
                         if (task.Command == SELECTED_ACTION.READ_JURNAL_FIRE)
                         {
 
                             str = String.Format("Чтения журнала пожаров завершено по требованию оператора (всего страниц {1})  от адреса   {0}",
-                               ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress),
-                               task.GetRefDevFromList(task.СurrentDeviceInList).FJur.KolPage);
+                               ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress),
+                               task.GetRefDevFromList(task.CurrentDeviceInList).FJur.KolPage);
                         }
                         if (task.Command == SELECTED_ACTION.READ_JURNAL_MASK)
                         {
 
                             str = String.Format("Чтения журнала отключений завершено по требованию оператора (всего страниц {1})  от адреса   {0}"
-                            , ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress),
-                                task.GetRefDevFromList(task.СurrentDeviceInList).MaskJurr.KolPage);
+                            , ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress),
+                                task.GetRefDevFromList(task.CurrentDeviceInList).MaskJurr.KolPage);
                         }
 
                         if (task.Command == SELECTED_ACTION.READ_CONFIG_ALL
@@ -2034,7 +2034,7 @@ namespace PelreVik
                         {
 
                             str = String.Format("Чтения конфигурации завершено по требованию оператора от адреса   {0}"
-                            , ZBUSBase.GetAddressString(task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress));
+                            , ZBUSBase.GetAddressString(task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress));
                         }
 
                         if (task.Command == SELECTED_ACTION.WRITE_CONFIG

@@ -187,7 +187,7 @@ namespace PelreVik
                                                 keys = dev.GetKeyAll();
 
                                                 task.DevCurrent.StatOwn = ZBUS_NOTICES_OWN.WAIT_ALL_CONFSIZE;
-                                                ModifiProgressBar modifiparam = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, GetString.GetTextForProgressLabel(3, task), task.GetDevCount(), task.СurrentDeviceInList, dev, task.startTime);
+                                                ModifiProgressBar modifiparam = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, GetString.GetTextForProgressLabel(3, task), task.GetDevCount(), task.CurrentDeviceInList, dev, task.startTime);
                                                 uiContext.Post(new SendOrPostCallback(parent.ResetProgress), modifiparam);
 
                                                 for (int ind = 3; ind < keys.Length; ind++)
@@ -249,7 +249,7 @@ namespace PelreVik
                                             uint[] keys = dev.GetKeyAll();
 
                                             task.DevCurrent.StatOwn = ZBUS_NOTICES_OWN.WAIT_ALL_CONFSIZE;
-                                            ModifiProgressBar modifiparam = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, GetString.GetTextForProgressLabel(3, task), task.GetDevCount(), task.СurrentDeviceInList, dev, task.startTime);
+                                            ModifiProgressBar modifiparam = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, GetString.GetTextForProgressLabel(3, task), task.GetDevCount(), task.CurrentDeviceInList, dev, task.startTime);
                                             uiContext.Post(new SendOrPostCallback(parent.ResetProgress), modifiparam);
                                             
                                             for (int ind = 8; ind < keys.Length; ind++)
@@ -427,7 +427,7 @@ namespace PelreVik
                         else
                         {
                             task.StatOwnbaseAction = ZBUS_NOTICES_OWN.END_CONF;
-                            PelreVikMain.AddUserLogEntry(string.Format("ReadOneDeviceConf (change to EndConf) для {1:x} task.statOwn {0} devCurrent.statOwn {2} task.СurrentDeviceInList {3} state {4} statProg {5}", task.StatOwnbaseAction, task.DevCurrent.FullAdress, task.DevCurrent.StatOwn, task.СurrentDeviceInList, task.DevCurrent.StatDev, task.DevCurrent.StatProg));
+                            PelreVikMain.AddUserLogEntry(string.Format("ReadOneDeviceConf (change to EndConf) для {1:x} task.statOwn {0} devCurrent.statOwn {2} task.СurrentDeviceInList {3} state {4} statProg {5}", task.StatOwnbaseAction, task.DevCurrent.FullAdress, task.DevCurrent.StatOwn, task.CurrentDeviceInList, task.DevCurrent.StatDev, task.DevCurrent.StatProg));
                             task.DevCurrent.StatProg = StateProg.READED_ERROR;
 
                         }
@@ -435,7 +435,7 @@ namespace PelreVik
                     else
                     {
                         task.StatOwnbaseAction = ZBUS_NOTICES_OWN.END_CONF;
-                        PelreVikMain.AddUserLogEntry(string.Format("ReadOneDeviceConf (change to EndConf) для {1:x} task.statOwn {0} devCurrent.statOwn {2} task.СurrentDeviceInList {3} state {4} statProg {5}", task.StatOwnbaseAction, task.DevCurrent.FullAdress, task.DevCurrent.StatOwn, task.СurrentDeviceInList, task.DevCurrent.StatDev, task.DevCurrent.StatProg));
+                        PelreVikMain.AddUserLogEntry(string.Format("ReadOneDeviceConf (change to EndConf) для {1:x} task.statOwn {0} devCurrent.statOwn {2} task.СurrentDeviceInList {3} state {4} statProg {5}", task.StatOwnbaseAction, task.DevCurrent.FullAdress, task.DevCurrent.StatOwn, task.CurrentDeviceInList, task.DevCurrent.StatDev, task.DevCurrent.StatProg));
                     }
 
                     lock (task.lockCommandList)

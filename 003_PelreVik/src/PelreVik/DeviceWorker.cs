@@ -31,7 +31,7 @@ namespace PelreVik
                             {
                                 #region запоминаем текущий
 
-                                task.СurrentDeviceInList = 0;
+                                task.CurrentDeviceInList = 0;
                                 task.GetRefDevFromList(0).StatOwn = ZBUS_NOTICES_OWN.UNKNOWN;
                                 task.GetDevFromList(0);
 
@@ -41,7 +41,7 @@ namespace PelreVik
                                         String.Format("DoArrayCommandWaitAnswer для {1:x} task.statOwn {0} devCurrent.statOwn {2}",
                                             task.StatOwnbaseAction, task.DevCurrent.FullAdress, task.DevCurrent.StatOwn));
                                     task.StatOwnbaseAction = ZBUS_NOTICES_OWN.WAIT_READ_DEVICE;
-                                    ModifiProgressBar modifiProgress = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, GetString.GetTextForProgressLabel(2, task), task.GetDevCount(), task.СurrentDeviceInList, task.DevCurrent, task.startTime);
+                                    ModifiProgressBar modifiProgress = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, GetString.GetTextForProgressLabel(2, task), task.GetDevCount(), task.CurrentDeviceInList, task.DevCurrent, task.startTime);
                                     uiContext.Post(new SendOrPostCallback(parent.ResetProgress), modifiProgress);
                                 }
                                 else
@@ -67,7 +67,7 @@ namespace PelreVik
                             if (task.DevCurrent.StatOwn == ZBUS_NOTICES_OWN.ERROR_INITCOMPLETE) // ошибка введена для изменения этапов опроса
                             {
                                 PelreVikMain.AddUserLogEntry(String.Format("DoArrayCommandWaitAnswer (change to EndConf) для {1:x} task.statOwn {0} devCurrent.statOwn {2} task.СurrentDeviceInList {3} ", 
-                                    task.StatOwnbaseAction, task.DevCurrent.FullAdress, task.DevCurrent.StatOwn, task.СurrentDeviceInList));
+                                    task.StatOwnbaseAction, task.DevCurrent.FullAdress, task.DevCurrent.StatOwn, task.CurrentDeviceInList));
                                 task.StatOwnbaseAction = ZBUS_NOTICES_OWN.END_CONF;
                             }
                             break;
@@ -76,7 +76,7 @@ namespace PelreVik
 
                             #region
                             PelreVikMain.AddUserLogEntry(String.Format("DoArrayCommandWaitAnswer для {1:x} task.statOwn {0} devCurrent.statOwn {2} task.СurrentDeviceInList {3} ",
-                                task.StatOwnbaseAction, task.DevCurrent.FullAdress, task.DevCurrent.StatOwn, task.СurrentDeviceInList));
+                                task.StatOwnbaseAction, task.DevCurrent.FullAdress, task.DevCurrent.StatOwn, task.CurrentDeviceInList));
 
                             if (task.Command != SELECTED_ACTION.READ_CONFIG_ALL && task.Command != SELECTED_ACTION.READ_CONFIG_SELECTED_OBJECT)
                             {
@@ -86,21 +86,21 @@ namespace PelreVik
                             {
                                 //обрабатываем полностью уже пейзависившее адреса
 
-                                int currNum = task.СurrentDeviceInList + 1;
+                                int currNum = task.CurrentDeviceInList + 1;
 
                                 for (int i = currNum; i < task.GetDevCount() - 1; i++)
                                 {
-                                    if (task.GetRefDevFromList(task.СurrentDeviceInList).StatProg == StateProg.NOT_EXIST)
+                                    if (task.GetRefDevFromList(task.CurrentDeviceInList).StatProg == StateProg.NOT_EXIST)
                                         currNum++;
                                     else
                                         break;
                                 }
 
-                                if (task.СurrentDeviceInList == task.GetDevCount() - 1)
+                                if (task.CurrentDeviceInList == task.GetDevCount() - 1)
                                 {
                                     task.ModifyCurrent = true;
 
-                                    task.SetDevInList(task.DevCurrent, task.СurrentDeviceInList);
+                                    task.SetDevInList(task.DevCurrent, task.CurrentDeviceInList);
 
                                     ModifiTreeNod modifi = new ModifiTreeNod(task.ModifyCurrent, task.DevCurrent, task.lockdevList, task.GetRefToList());
                                     uiTContext.Post(new SendOrPostCallback(parent.ModifiSelectNodeTree), modifi);
@@ -108,7 +108,7 @@ namespace PelreVik
                                     if (task.Command != SELECTED_ACTION.READ_CONFIG_ALL)
                                     {
                                         task.ModifyCurrent = false;
-                                        ModifiProgressBar modifiProgress = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, "", task.GetDevCount(), task.СurrentDeviceInList, task.DevCurrent, task.startTime);
+                                        ModifiProgressBar modifiProgress = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, "", task.GetDevCount(), task.CurrentDeviceInList, task.DevCurrent, task.startTime);
                                         uiContext.Post(new SendOrPostCallback(parent.ResetProgress), modifiProgress);
                                     }
                                     break;
@@ -120,26 +120,26 @@ namespace PelreVik
                                     {
                                         task.ModifyCurrent = true;
 
-                                        task.SetDevInList(task.DevCurrent, task.СurrentDeviceInList);
+                                        task.SetDevInList(task.DevCurrent, task.CurrentDeviceInList);
 
                                         ModifiTreeNod modifi = new ModifiTreeNod(task.ModifyCurrent, task.DevCurrent, task.lockdevList, task.GetRefToList());
                                         uiTContext.Post(new SendOrPostCallback(parent.ModifiSelectNodeTree), modifi);
 
-                                        ModifiProgressBar modifiProgress = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, "", task.GetDevCount(), task.СurrentDeviceInList, task.DevCurrent, task.startTime);
+                                        ModifiProgressBar modifiProgress = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, "", task.GetDevCount(), task.CurrentDeviceInList, task.DevCurrent, task.startTime);
                                         uiTContext.Post(new SendOrPostCallback(parent.UpdateProgress), modifiProgress);
 
-                                        task.СurrentDeviceInList++;
-                                        for (int i = task.СurrentDeviceInList; i < task.GetDevCount() - 1; i++)
+                                        task.CurrentDeviceInList++;
+                                        for (int i = task.CurrentDeviceInList; i < task.GetDevCount() - 1; i++)
                                         {
-                                            if (task.GetRefDevFromList(task.СurrentDeviceInList).StatProg == StateProg.NOT_EXIST)
-                                                task.СurrentDeviceInList++;
+                                            if (task.GetRefDevFromList(task.CurrentDeviceInList).StatProg == StateProg.NOT_EXIST)
+                                                task.CurrentDeviceInList++;
                                             else
                                                 break;
                                         }
 
-                                        task.GetRefDevFromList(task.СurrentDeviceInList).StatOwn = ZBUS_NOTICES_OWN.UNKNOWN;
+                                        task.GetRefDevFromList(task.CurrentDeviceInList).StatOwn = ZBUS_NOTICES_OWN.UNKNOWN;
 
-                                        task.GetDevFromList(task.СurrentDeviceInList);
+                                        task.GetDevFromList(task.CurrentDeviceInList);
 
                                         task.StatOwnbaseAction = ZBUS_NOTICES_OWN.WAIT_READ_DEVICE;
                                     }
@@ -157,13 +157,13 @@ namespace PelreVik
                             break;
                         case ZBUS_NOTICES_OWN.ERROR_INITCOMPLETE:
 
-                            ModifiProgressBar modifiProgressError = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, GetString.GetTextForProgressLabel(6, task), task.GetDevCount(), task.СurrentDeviceInList, task.DevCurrent, task.startTime);
+                            ModifiProgressBar modifiProgressError = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, GetString.GetTextForProgressLabel(6, task), task.GetDevCount(), task.CurrentDeviceInList, task.DevCurrent, task.startTime);
                             uiContext.Post(new SendOrPostCallback(parent.ResetProgress), modifiProgressError);
                             task.StatOwnbaseAction = ZBUS_NOTICES_OWN.ERROR;
                             break;
 
                         case ZBUS_NOTICES_OWN.INITCOMPLETE:
-                            ModifiProgressBar modifiProgress3 = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, GetString.GetTextForProgressLabel(5, task), task.GetDevCount(), task.СurrentDeviceInList, task.DevCurrent, task.startTime);
+                            ModifiProgressBar modifiProgress3 = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, GetString.GetTextForProgressLabel(5, task), task.GetDevCount(), task.CurrentDeviceInList, task.DevCurrent, task.startTime);
                             uiContext.Post(new SendOrPostCallback(parent.ResetProgress), modifiProgress3);
                             task.StatOwnbaseAction = ZBUS_NOTICES_OWN.OK;
                             break;

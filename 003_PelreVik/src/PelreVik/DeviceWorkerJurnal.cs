@@ -22,7 +22,7 @@ namespace PelreVik
         /// </summary>
         public void InStatusPanel(BaseAction task, byte numberInList)
         {
-            ModifiProgressBar modif = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, "", task.GetDevCount(), task.СurrentDeviceInList, task.DevCurrent, task.startTime);
+            ModifiProgressBar modif = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, "", task.GetDevCount(), task.CurrentDeviceInList, task.DevCurrent, task.startTime);
             modif.CurrentAnswer = numberInList;
             uiContext.Post(new SendOrPostCallback(parent.UpdateProgress), modif);
         }
@@ -32,7 +32,7 @@ namespace PelreVik
         /// </summary>
         public void InStatusPanelReset(BaseAction task)
         {
-            ModifiProgressBar modif = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, "", task.GetDevCount(), task.СurrentDeviceInList, task.DevCurrent, task.startTime);
+            ModifiProgressBar modif = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, "", task.GetDevCount(), task.CurrentDeviceInList, task.DevCurrent, task.startTime);
             uiContext.Post(new SendOrPostCallback(parent.ResetProgress), modif);
         }
 
@@ -86,7 +86,7 @@ namespace PelreVik
                 switch (task.StatOwnbaseAction)
                 {
                     case ZBUS_NOTICES_OWN.UNKNOWN:
-                        task.СurrentDeviceInList = 0;
+                        task.CurrentDeviceInList = 0;
                         task.GetDevFromList(0);
                         if (jur == null || task.DevCurrent == null)
                         {
@@ -99,7 +99,7 @@ namespace PelreVik
                         jur.ReadFlag = FlagReadJur.WaitReseivedQueryKolPageJur;
                         task.StatOwnbaseAction = ZBUS_NOTICES_OWN.WAIT_QUERY;
                         uiContext.Post(new SendOrPostCallback(parent.ResetProgress), new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll,
-                            GetString.GetTextForProgressLabel(2, task), task.GetDevCount(), task.СurrentDeviceInList, task.DevCurrent, task.startTime));
+                            GetString.GetTextForProgressLabel(2, task), task.GetDevCount(), task.CurrentDeviceInList, task.DevCurrent, task.startTime));
                         break;
 
                     case ZBUS_NOTICES_OWN.WAIT_QUERY:
@@ -144,13 +144,13 @@ namespace PelreVik
 
                     case ZBUS_NOTICES_OWN.ERROR_INITCOMPLETE:
                         uiContext.Post(new SendOrPostCallback(parent.ResetProgress), new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll,
-                            GetString.GetTextForProgressLabel(6, task), task.GetDevCount(), task.СurrentDeviceInList, task.DevCurrent, task.startTime));
+                            GetString.GetTextForProgressLabel(6, task), task.GetDevCount(), task.CurrentDeviceInList, task.DevCurrent, task.startTime));
                         task.StatOwnbaseAction = ZBUS_NOTICES_OWN.ERROR;
                         break;
 
                     case ZBUS_NOTICES_OWN.INITCOMPLETE:
                         uiContext.Post(new SendOrPostCallback(parent.ResetProgress), new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll,
-                            GetString.GetTextForProgressLabel(5, task), task.GetDevCount(), task.СurrentDeviceInList, task.DevCurrent, task.startTime));
+                            GetString.GetTextForProgressLabel(5, task), task.GetDevCount(), task.CurrentDeviceInList, task.DevCurrent, task.startTime));
                         task.StatOwnbaseAction = ZBUS_NOTICES_OWN.OK;
                         break;
                 }

@@ -3,7 +3,7 @@ namespace ZBUSServer
     /// <summary>
     /// Опрашиваемый абонент: собственный адрес, счетчик неответов, ожидание подтверждений
     /// </summary>
-    public class СZbusAdr
+    public class CZbusAdr
     {
         private byte adr;
         private int maxOffline;
@@ -15,7 +15,7 @@ namespace ZBUSServer
         /// <summary>
         /// До первого ответа абонент считается не на связи
         /// </summary>
-        public СZbusAdr(byte adr, int maxOffline)
+        public CZbusAdr(byte adr, int maxOffline)
         {
             this.adr = adr;
             this.maxOffline = maxOffline;

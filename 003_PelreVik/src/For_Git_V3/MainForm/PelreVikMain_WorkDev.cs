@@ -58,8 +58,8 @@ namespace PelreVik
                     PelreVikMain.AddUserLogEntry(String.Format("DevCurrent.FullAdress {0:x} devCurr.FullAdress {1:x} ind {2} task.FullAdres {3:x}",
                    task.DevCurrent != null ? task.DevCurrent.FullAdress : 0,
                    _device != null ? _device.FullAdress : 0,
-                   task.СurrentDeviceInList,
-                   task.GetRefDevFromList(task.СurrentDeviceInList) != null ? task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress : 0));
+                   task.CurrentDeviceInList,
+                   task.GetRefDevFromList(task.CurrentDeviceInList) != null ? task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress : 0));
 
 
 
@@ -84,18 +84,18 @@ namespace PelreVik
 
                         if (kodRet != 0)
                         {
-                            if (kodRet != 0 && task.GetRefDevFromList(task.СurrentDeviceInList) != null)
+                            if (kodRet != 0 && task.GetRefDevFromList(task.CurrentDeviceInList) != null)
                             {
                                 PelreVikMain.AddUserLogEntry(String.Format("MessageProg-> kod_ret-{0} kod_adr {1} dev.Aress {2:x}  task -adr {3:x}  {4:x}",
-                                   kodRet, kodAdr, dev.FullAdress, task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress, _device != null ? _device.FullAdress * 0x100 + kodAdr : 0));
-                                if (kodAdr != 0 && _device != null && _device.FullAdress * 0x100 + kodAdr == task.GetRefDevFromList(task.СurrentDeviceInList).FullAdress)
+                                   kodRet, kodAdr, dev.FullAdress, task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress, _device != null ? _device.FullAdress * 0x100 + kodAdr : 0));
+                                if (kodAdr != 0 && _device != null && _device.FullAdress * 0x100 + kodAdr == task.GetRefDevFromList(task.CurrentDeviceInList).FullAdress)
                                 {
                                     task.SetStateOpisCommand(PH_DRV_STATE_CONF_SIZE.S_FAULT);
                                     task.ClearStatus();
-                                    task.GetRefDevFromList(task.СurrentDeviceInList).StatDev = StateDev.OFFLINE;
+                                    task.GetRefDevFromList(task.CurrentDeviceInList).StatDev = StateDev.OFFLINE;
                                     if (task.DevCurrent != null)
                                         task.DevCurrent.StatDev = StateDev.OFFLINE;
-                                    ModifiTreeNod MTN1 = new ModifiTreeNod(true, task.GetRefDevFromList(task.СurrentDeviceInList), task.lockdevList, task.GetRefToList());
+                                    ModifiTreeNod MTN1 = new ModifiTreeNod(true, task.GetRefDevFromList(task.CurrentDeviceInList), task.lockdevList, task.GetRefToList());
                                     uiContext.Post(new SendOrPostCallback(parent.ModifiSelectNodeTree), MTN1); 
                                 }
                                 else if (task.DevCurrent != null && GetString.isAdapterType(task.DevCurrent.DevType) && kodRet == 0x81)
@@ -218,10 +218,10 @@ namespace PelreVik
                                     }
                                     else
                                     {
-                                        task.GetRefDevFromList(task.СurrentDeviceInList).StatDev = StateDev.OFFLINE;
+                                        task.GetRefDevFromList(task.CurrentDeviceInList).StatDev = StateDev.OFFLINE;
                                         if (task.DevCurrent != null)
                                             task.DevCurrent.StatDev = StateDev.OFFLINE;
-                                        ModifiTreeNod MTN3 = new ModifiTreeNod(true, task.GetRefDevFromList(task.СurrentDeviceInList), task.lockdevList, task.GetRefToList());
+                                        ModifiTreeNod MTN3 = new ModifiTreeNod(true, task.GetRefDevFromList(task.CurrentDeviceInList), task.lockdevList, task.GetRefToList());
                                         uiContext.Post(new SendOrPostCallback(parent.ModifiSelectNodeTree), MTN3); 
                                         task.SetStateOpisCommand(PH_DRV_STATE_CONF_SIZE.S_FAULT);
                                     }
@@ -254,9 +254,9 @@ namespace PelreVik
                     bool inzInMT = true;
                     if (task != null)
                     {
-                        if (task.DevCurrent != null || task.GetRefDevFromList(task.СurrentDeviceInList) != null)
+                        if (task.DevCurrent != null || task.GetRefDevFromList(task.CurrentDeviceInList) != null)
                         {
-                            dev = task.DevCurrent != null ? task.DevCurrent : task.GetRefDevFromList(task.СurrentDeviceInList);
+                            dev = task.DevCurrent != null ? task.DevCurrent : task.GetRefDevFromList(task.CurrentDeviceInList);
                             if ((_device != null && _device.FullAdress == dev.FullAdress) || (_device == null && dev.FullAdress == Addres))
                             {
                                 inzInMT = false;
@@ -392,7 +392,7 @@ namespace PelreVik
                                                 if (task.Command == SELECTED_ACTION.READ_VERSION)
                                                 {
                                                     MPB = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, GetString.GetTextForProgressLabel(3, task),
-                                                       task.GetDevCount(), task.СurrentDeviceInList, dev, task.startTime);
+                                                       task.GetDevCount(), task.CurrentDeviceInList, dev, task.startTime);
                                                      
                                                     uiContext.Post(new SendOrPostCallback(parent.UpdateProgress), MPB);
                                                     ModifiTreeNod MTN4 = new ModifiTreeNod(true, dev, task.lockdevList, task.GetRefToList());
@@ -401,7 +401,7 @@ namespace PelreVik
                                                 else
                                                 {
                                                     MPB = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, GetString.GetTextForProgressLabel(3, task),
-                                                       task.GetDevCount(), task.СurrentDeviceInList, dev, task.startTime);
+                                                       task.GetDevCount(), task.CurrentDeviceInList, dev, task.startTime);
                                                     uiContext.Post(new SendOrPostCallback(parent.UpdateProgress), MPB);
                                                 }
                                             }
@@ -412,7 +412,7 @@ namespace PelreVik
                                             if (AbortTaskFlag == true)
                                                 break;
                                             MPB = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, GetString.GetTextForProgressLabel(4, task),
-                                               task.GetDevCount(), task.СurrentDeviceInList, dev, task.startTime);
+                                               task.GetDevCount(), task.CurrentDeviceInList, dev, task.startTime);
                                             MPB.CurrentAnswer = task.GetOpisCommandNumberInList();
                                             uiContext.Post(new SendOrPostCallback(parent.UpdateProgress), MPB);
                                             task.AuditSizeConf(A0, A1, data);
@@ -459,7 +459,7 @@ namespace PelreVik
                                                 task.ModifySizeConf_MAPT(data);
 
                                                 MPB = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, GetString.GetTextForProgressLabel(4, task),
-                                                                                              task.GetDevCount(), task.СurrentDeviceInList, dev, task.startTime);
+                                                                                              task.GetDevCount(), task.CurrentDeviceInList, dev, task.startTime);
                                                 MPB.CurrentAnswer = task.GetOpisCommandNumberInList();
                                                 uiContext.Post(new SendOrPostCallback(parent.ResetProgress), MPB);
                                             }
@@ -484,7 +484,7 @@ namespace PelreVik
                                                           typeJur, kolPage, StaticFunction.getAddressText(dev.FullAdress), task.GetStateOwn(), task.StatOwnbaseAction, devJur.KolPage));
 
                                                         MPB = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, GetString.GetTextForProgressLabel(3, task),
-                                                        task.GetDevCount(), task.СurrentDeviceInList, dev, task.startTime);
+                                                        task.GetDevCount(), task.CurrentDeviceInList, dev, task.startTime);
                                                         uiContext.Post(new SendOrPostCallback(parent.ResetProgress), MPB);
                                                         task.SetStateOpisCommand(PH_DRV_STATE_CONF_SIZE.S_SUCCESS);
 
@@ -514,7 +514,7 @@ namespace PelreVik
                                                 {
                                                     ActiveStateJurRow r = new ActiveStateJurRow(data);
                                                     MPB = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, GetString.GetTextForProgressLabel(4, task),
-                                                   task.GetDevCount(), task.СurrentDeviceInList, dev, task.startTime);
+                                                   task.GetDevCount(), task.CurrentDeviceInList, dev, task.startTime);
                                                     uiContext.Post(new SendOrPostCallback(parent.UpdateProgress), MPB);
                                                     devJur.AddRow(r);
                                                     PelreVikMain.AddUserLogEntry(String.Format("  Прочитана страниц в журнале  {0} = запрошена {1} {3} получена {2} {4} для {5}",
@@ -529,7 +529,7 @@ namespace PelreVik
                                                 if (data == null)
                                                     break;                                                
                                                 MPB = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, GetString.GetTextForProgressLabel(4, task),
-                                                                  task.GetDevCount(), task.СurrentDeviceInList, dev, task.startTime);
+                                                                  task.GetDevCount(), task.CurrentDeviceInList, dev, task.startTime);
                                                 uiContext.Post(new SendOrPostCallback(parent.UpdateProgress), MPB);
                                                 if (!devJur.IsEmptyPageJurD(data))
                                                 {

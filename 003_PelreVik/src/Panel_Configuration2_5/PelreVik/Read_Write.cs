@@ -428,11 +428,11 @@ namespace PelreVik
             ProgressBar.Visible = false;
             if (task != null)
             {
-                if (task.Сommand == SELECTED_ACTION.READ_CONFIG_ALL
-                    || task.Сommand == SELECTED_ACTION.WRITE_CONFIG
-                    || task.Сommand == SELECTED_ACTION.WRITE_CONFIG_AND_VERIFI
-                    || task.Сommand == SELECTED_ACTION.READ_CONFIG_CHECKED_OBJECT
-                    || task.Сommand == SELECTED_ACTION.READ_CONFIG_SELECTED_OBJECT)
+                if (task.Command == SELECTED_ACTION.READ_CONFIG_ALL
+                    || task.Command == SELECTED_ACTION.WRITE_CONFIG
+                    || task.Command == SELECTED_ACTION.WRITE_CONFIG_AND_VERIFI
+                    || task.Command == SELECTED_ACTION.READ_CONFIG_CHECKED_OBJECT
+                    || task.Command == SELECTED_ACTION.READ_CONFIG_SELECTED_OBJECT)
                 {
                     allDeviceInTask.Visible = true;
                 }
@@ -534,9 +534,9 @@ namespace PelreVik
         private bool DoVisibleProgressBar(ModifiProgressBar modParam)
         {
             bool doPay = false;
-            if (modParam !=null && modParam.Сommand != SELECTED_ACTION.CHANGE_LISTENERADRES
-                     && modParam.Сommand != SELECTED_ACTION.NOT_SELECTED &&
-                  modParam.Сommand != SELECTED_ACTION.START_ZBUSSERVER && modParam.Сommand != SELECTED_ACTION.READ_VERSION
+            if (modParam !=null && modParam.Command != SELECTED_ACTION.CHANGE_LISTENERADRES
+                     && modParam.Command != SELECTED_ACTION.NOT_SELECTED &&
+                  modParam.Command != SELECTED_ACTION.START_ZBUSSERVER && modParam.Command != SELECTED_ACTION.READ_VERSION
                   && modParam.DoVisibleProgressBar())
             {
                 doPay = true;

@@ -16,7 +16,7 @@ namespace PelreVik
         public byte currentAnswer;
 
 
-        public SELECTED_ACTION Сommand
+        public SELECTED_ACTION Command
         {
             get { lock (this) { return command; } }
             set { lock (this) { command = value; } }

@@ -38,7 +38,7 @@ namespace PelreVik
             this._type = type;
         }
     }
-    public class PR_МАПТTypeItem
+    public class PR_MAPTTypeItem
     {
         private ZEUS_PR_MAPT_TYPE _type = new ZEUS_PR_MAPT_TYPE();
         public ZEUS_PR_MAPT_TYPE Type
@@ -49,7 +49,7 @@ namespace PelreVik
         {
             get { return ZBUSBase.GetZeusMAPTPRStringByCode(_type); }
         }
-        public PR_МАПТTypeItem(ZEUS_PR_MAPT_TYPE type)
+        public PR_MAPTTypeItem(ZEUS_PR_MAPT_TYPE type)
         {
             this._type = type;
         }

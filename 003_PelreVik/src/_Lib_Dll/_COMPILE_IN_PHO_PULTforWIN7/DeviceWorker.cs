@@ -42,7 +42,7 @@ namespace PelreVik
                                         {
                                             task.GetRefDevFromList(i).IsConfigMode = false;
                                         }
-                                        task.СurrentDeviceInList = 0;
+                                        task.CurrentDeviceInList = 0;
                                         task.GetRefDevFromList(0).StatOwn = ZBUS_NOTICES_OWN.UNKNOWN;
                                         task.GetDevFromList(0);
                                         if (task.DevCurrent != null)
@@ -56,7 +56,7 @@ namespace PelreVik
                                             if(canDoWrite)
                                             {
                                                 task.StatOwnbaseAction = ZBUS_NOTICES_OWN.WAIT_WRITE_DEVICE;
-                                                ModifiProgressBar modif = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, "", task.GetDevCount(), task.СurrentDeviceInList, task.DevCurrent, task.startTime);
+                                                ModifiProgressBar modif = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, "", task.GetDevCount(), task.CurrentDeviceInList, task.DevCurrent, task.startTime);
                                                 uiContext.Post(parent.ResetProgress, modif);
                                             }
                                             else
@@ -85,8 +85,8 @@ namespace PelreVik
                             case ZBUS_NOTICES_OWN.END_CONF:
                                 {
                                     task.ClearStatus();
-                                    PelreVikMain.AddUserLogEntry(String.Format("DoArrayCommandWaitWAnswer для {1:x} task.statOwn {0} devCurrent.statOwn {2} task.СurrentDeviceInList {3} ", task.StatOwnbaseAction,task.DevCurrent.FullAdress,task.DevCurrent.StatOwn,task.СurrentDeviceInList));
-                                    if (task.СurrentDeviceInList == task.GetDevCount() - 1)
+                                    PelreVikMain.AddUserLogEntry(String.Format("DoArrayCommandWaitWAnswer для {1:x} task.statOwn {0} devCurrent.statOwn {2} task.СurrentDeviceInList {3} ", task.StatOwnbaseAction,task.DevCurrent.FullAdress,task.DevCurrent.StatOwn,task.CurrentDeviceInList));
+                                    if (task.CurrentDeviceInList == task.GetDevCount() - 1)
                                     {
                                         if (task.DevCurrent.StatWriteProg != StateProg.WRITED && task.DevCurrent.StatWriteProg != StateProg.WRITED_VERIFI_YES)
                                         {
@@ -94,14 +94,14 @@ namespace PelreVik
                                             PelreVikMain.AddUserLogEntry(String.Format("{0} {1}", "_DRV_WARNING_ ", mess));
                                         }
 
-                                        task.SetDevInList(task.DevCurrent, task.СurrentDeviceInList);
+                                        task.SetDevInList(task.DevCurrent, task.CurrentDeviceInList);
                                         
 
                                         task.ModifyCurrent = true;
-                                        task.SetDevInList(task.DevCurrent, task.СurrentDeviceInList);
+                                        task.SetDevInList(task.DevCurrent, task.CurrentDeviceInList);
                                         ModifiWTreeNod modifWTree = new ModifiWTreeNod(task.ModifyCurrent, task.DevCurrent, task.lockdevList, task.GetRefToList());
                                         uiTContext.Post(parent.ModifiTargetNodeTree, modifWTree);
-                                        ModifiProgressBar modif = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, "", task.GetDevCount(), task.СurrentDeviceInList, task.DevCurrent, task.startTime);
+                                        ModifiProgressBar modif = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, "", task.GetDevCount(), task.CurrentDeviceInList, task.DevCurrent, task.startTime);
                                         uiTContext.Post(parent.UpdateProgress, modif);
                                         if (GetString.isAdapterType(task.DevCurrent.DevType) && 
                                             task.DevCurrent.FullAdress < 256)
@@ -135,7 +135,7 @@ namespace PelreVik
                                         }
 
                                         task.ModifyCurrent = true;
-                                        modif = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, "", task.GetDevCount(), task.СurrentDeviceInList, task.DevCurrent, task.startTime);
+                                        modif = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, "", task.GetDevCount(), task.CurrentDeviceInList, task.DevCurrent, task.startTime);
                                         uiContext.Post(parent.UpdateProgress, modif);
                                     }
                                     else
@@ -149,14 +149,14 @@ namespace PelreVik
                                                 PelreVikMain.AddUserLogEntry(String.Format("{0} {1}", "_DRV_WARNING_ ", mess));
                                             }
 
-                                            task.SetDevInList(task.DevCurrent, task.СurrentDeviceInList);
+                                            task.SetDevInList(task.DevCurrent, task.CurrentDeviceInList);
                                             ModifiWTreeNod modifWTree = new ModifiWTreeNod(task.ModifyCurrent, task.DevCurrent, task.lockdevList, task.GetRefToList());
                                             uiTContext.Post(parent.ModifiTargetNodeTree, modifWTree);
-                                            ModifiProgressBar modif = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, "", task.GetDevCount(), task.СurrentDeviceInList, task.DevCurrent, task.startTime);
+                                            ModifiProgressBar modif = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, "", task.GetDevCount(), task.CurrentDeviceInList, task.DevCurrent, task.startTime);
                                             uiTContext.Post(parent.UpdateProgress, modif);
-                                            task.СurrentDeviceInList += 1;
-                                            task.GetRefDevFromList(task.СurrentDeviceInList).StatOwn = ZBUS_NOTICES_OWN.UNKNOWN;
-                                            task.GetDevFromList(task.СurrentDeviceInList);
+                                            task.CurrentDeviceInList += 1;
+                                            task.GetRefDevFromList(task.CurrentDeviceInList).StatOwn = ZBUS_NOTICES_OWN.UNKNOWN;
+                                            task.GetDevFromList(task.CurrentDeviceInList);
                                             task.StatOwnbaseAction = ZBUS_NOTICES_OWN.WAIT_WRITE_DEVICE;
                                         }
                                         catch(Exception ex)
@@ -204,7 +204,7 @@ namespace PelreVik
                             case ZBUS_NOTICES_OWN.ERROR_INITCOMPLETE:
                                 {
                                     InLstReport = false;
-                                    ModifiProgressBar modif = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, GetString.GetTextForProgressLabel(6,task), task.GetDevCount(), task.СurrentDeviceInList, task.DevCurrent, task.startTime);
+                                    ModifiProgressBar modif = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, GetString.GetTextForProgressLabel(6,task), task.GetDevCount(), task.CurrentDeviceInList, task.DevCurrent, task.startTime);
                                     uiContext.Post(parent.ResetProgress, modif);
                                     task.StatOwnbaseAction = ZBUS_NOTICES_OWN.ERROR;
                                     if (task.AllPortopistask != null && task.AllPortopistask.isOneTask)
@@ -236,7 +236,7 @@ namespace PelreVik
                             case ZBUS_NOTICES_OWN.INITCOMPLETE:
                                 {
                                     InLstReport = false;
-                                    ModifiProgressBar modif = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, GetString.GetTextForProgressLabel(5,task), task.GetDevCount(), task.СurrentDeviceInList, task.DevCurrent, task.startTime);
+                                    ModifiProgressBar modif = new ModifiProgressBar(task.Command, task.TimeDo, task.TimeAll, GetString.GetTextForProgressLabel(5,task), task.GetDevCount(), task.CurrentDeviceInList, task.DevCurrent, task.startTime);
                                     uiContext.Post(parent.ResetProgress, modif);
                                     task.StatOwnbaseAction = ZBUS_NOTICES_OWN.OK;
                                     if (task.AllPortopistask != null && task.AllPortopistask.isOneTask)

@@ -301,7 +301,7 @@ namespace PelreVik
                     newtask.startTime = new DateTime();
                     //очистка индикатора выполнения
                     ModifiProgressBar mod_pr = new ModifiProgressBar(newtask.Command, newtask.TimeDo, newtask.TimeAll, GetString.GetTextForProgressLabel(1, newtask), newtask.GetDevCount(),
-                        newtask.СurrentDeviceInList, newtask.GetRefDevFromList(0), newtask.startTime);
+                        newtask.CurrentDeviceInList, newtask.GetRefDevFromList(0), newtask.startTime);
 
                     uiContext.Post(parent.ResetProgress, mod_pr);
 

@@ -401,7 +401,7 @@ namespace PelreVik
                             //Привязываем объект вычисляющий задачу к объекту содержащей информацию                          
                             taskXLM.Parent = this;
                             taskXLM.StatOwnbaseAction = ZBUS_NOTICES_OWN.UNKNOWN;
-                            taskXLM.СurrentDeviceInList = taskXLM.GetDevCount() > 0 ? 0 : -1;
+                            taskXLM.CurrentDeviceInList = taskXLM.GetDevCount() > 0 ? 0 : -1;
                         }
                     }
                     finally
@@ -730,7 +730,7 @@ namespace PelreVik
                     for (int devIndex = 0; devIndex < task.GetDevCount(); devIndex++)
                     {
                         BaseDevice device = task.GetRefDevFromList(devIndex);
-                        task.СurrentDeviceInList = devIndex;
+                        task.CurrentDeviceInList = devIndex;
                         if (device != null)
                         {
                             // Отображение хода выполнения

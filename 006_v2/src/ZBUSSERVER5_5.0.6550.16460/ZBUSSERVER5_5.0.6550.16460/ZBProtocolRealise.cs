@@ -34,7 +34,7 @@ namespace ZBUSServer
         private Queue<ZbusMessage> m_putDeque;
         private object m_putdequeSO;
         /*список  адресов абонентов*/
-        List<СZbusAdr> m_arrAddresses;
+        List<CZbusAdr> m_arrAddresses;
         private object m_addressesSO;
 
 
@@ -71,7 +71,7 @@ namespace ZBUSServer
                 m_putDeque = new Queue<ZbusMessage>();
                 m_putdequeSO = new Object();
 
-                m_arrAddresses = new List<СZbusAdr>();
+                m_arrAddresses = new List<CZbusAdr>();
                 m_addressesSO = new Object();
                 /*настраиваемые параметры*/
                 mAX_OFFLINE_POLLINGS = 20;// после сколькимо раз абонент переходит в оффллайн
@@ -339,7 +339,7 @@ namespace ZBUSServer
             if (adr != 0)
                 try
                 {
-                    СZbusAdr Temp_Zbus_adr = new СZbusAdr(adr, mAX_OFFLINE_POLLINGS);
+                    CZbusAdr Temp_Zbus_adr = new CZbusAdr(adr, mAX_OFFLINE_POLLINGS);
                     lock (m_addressesSO)
                     {
                         m_arrAddresses.Add(Temp_Zbus_adr);
@@ -364,7 +364,7 @@ namespace ZBUSServer
                 {
                     lock (m_addressesSO)
                     {
-                        СZbusAdr Temp_Zbus_adr = m_arrAddresses.Find(x => x.Adr == adr);
+                        CZbusAdr Temp_Zbus_adr = m_arrAddresses.Find(x => x.Adr == adr);
                         if (Temp_Zbus_adr != null)
                         {
                             m_arrAddresses.Remove(Temp_Zbus_adr);
@@ -438,7 +438,7 @@ namespace ZBUSServer
             int count_tr = 0;//предыдущий результат отправки
             bool terminate = false;
             /*информация абонентов*/
-            СZbusAdr tReqAbon = null; // текущий аббонент
+            CZbusAdr tReqAbon = null; // текущий аббонент
 
             /*информация запроса*/
             ZbusMessage tZbusMsg = null;// текущий запрос

@@ -74,18 +74,18 @@ namespace PelreVik.Common_forms
                         num = 24U;
                     ZEUS_PR_MAPT_TYPE Type3 = ZEUS_PR_MAPT_TYPE.PR_ONE_T_ASK;
                     Array values3 = Enum.GetValues(typeof(ZEUS_PR_MAPT_TYPE));
-                    List<PR_МАПТTypeItem> prMaptTypeItemList = new List<PR_МАПТTypeItem>();
+                    List<PR_MAPTTypeItem> prMaptTypeItemList = new List<PR_MAPTTypeItem>();
                     int index3 = 0;
                     while (index3 < values3.Length)
                     {
-                        PR_МАПТTypeItem prМаптTypeItem = new PR_МАПТTypeItem((ZEUS_PR_MAPT_TYPE)values3.GetValue(index3));
-                        if ((uint)prМаптTypeItem.Type == num)
-                            Type3 = prМаптTypeItem.Type;
+                        PR_MAPTTypeItem prMaptTypeItem = new PR_MAPTTypeItem((ZEUS_PR_MAPT_TYPE)values3.GetValue(index3));
+                        if ((uint)prMaptTypeItem.Type == num)
+                            Type3 = prMaptTypeItem.Type;
                         checked { ++index3; }
                     }
-                    prMaptTypeItemList.Add(new PR_МАПТTypeItem(ZEUS_PR_MAPT_TYPE.PR_ONE_T_ASK));
-                    prMaptTypeItemList.Add(new PR_МАПТTypeItem(ZEUS_PR_MAPT_TYPE.PR_T_ASK_SH8));
-                    prMaptTypeItemList.Add(new PR_МАПТTypeItem(ZEUS_PR_MAPT_TYPE.PR_T_ASK));
+                    prMaptTypeItemList.Add(new PR_MAPTTypeItem(ZEUS_PR_MAPT_TYPE.PR_ONE_T_ASK));
+                    prMaptTypeItemList.Add(new PR_MAPTTypeItem(ZEUS_PR_MAPT_TYPE.PR_T_ASK_SH8));
+                    prMaptTypeItemList.Add(new PR_MAPTTypeItem(ZEUS_PR_MAPT_TYPE.PR_T_ASK));
                     this.ModificationPrComboBox.DataSource = (object)prMaptTypeItemList;
                     this.ModificationPrComboBox.DisplayMember = "Text";
                     this.ModificationPrComboBox.ValueMember = "Type";
@@ -109,7 +109,7 @@ namespace PelreVik.Common_forms
                 case DEVICES.FEM_GAS:
                 case DEVICES.FEM_WATER:
                 case DEVICES.FEM_FOAM:
-                    newPr = (uint)((PR_МАПТTypeItem)(sender as ComboBox).SelectedItem).Type;
+                    newPr = (uint)((PR_MAPTTypeItem)(sender as ComboBox).SelectedItem).Type;
                     break;
             }
         }

@@ -104,7 +104,7 @@ namespace PelreVik
             }
         }
 
-        public int СurrentDeviceInList
+        public int CurrentDeviceInList
         {
             get
             {

@@ -567,7 +567,7 @@ namespace PelreVik
                                     {
                                         RemoveAllChidr(task);
                                     }
-                                    PelreVikMain.AddUserLogEntry(String.Format("WriteOneDeviceConf Offline (change to EndConf) для {1:x} task.statOwn {0} devCurrent.statOwn {2} task.СurrentDeviceInList {3} state {4} statWProg {5}", task.StatOwnbaseAction, task.DevCurrent.FullAdress, task.DevCurrent.StatOwn, task.СurrentDeviceInList, task.DevCurrent.StatDev, task.DevCurrent.StatWriteProg));
+                                    PelreVikMain.AddUserLogEntry(String.Format("WriteOneDeviceConf Offline (change to EndConf) для {1:x} task.statOwn {0} devCurrent.statOwn {2} task.СurrentDeviceInList {3} state {4} statWProg {5}", task.StatOwnbaseAction, task.DevCurrent.FullAdress, task.DevCurrent.StatOwn, task.CurrentDeviceInList, task.DevCurrent.StatDev, task.DevCurrent.StatWriteProg));
                                 }
                                 if (task.DevCurrent.StatOwn == ZBUS_NOTICES_OWN.INITCOMPLETE)
                                 {
@@ -653,13 +653,13 @@ namespace PelreVik
                             }
                             task.StatOwnbaseAction = ZBUS_NOTICES_OWN.END_CONF;
                             task.DevCurrent.StatWriteProg = StateProg.WRITED_ERROR;
-                             PelreVikMain.AddUserLogEntry(String.Format("WriteOneDeviceConf (change to EndConf) для {1:x} task.statOwn {0} devCurrent.statOwn {2} task.СurrentDeviceInList {3} state {4} statWProg {5}", task.StatOwnbaseAction, task.DevCurrent.FullAdress, task.DevCurrent.StatOwn, task.СurrentDeviceInList, task.DevCurrent.StatDev, task.DevCurrent.StatWriteProg));
+                             PelreVikMain.AddUserLogEntry(String.Format("WriteOneDeviceConf (change to EndConf) для {1:x} task.statOwn {0} devCurrent.statOwn {2} task.СurrentDeviceInList {3} state {4} statWProg {5}", task.StatOwnbaseAction, task.DevCurrent.FullAdress, task.DevCurrent.StatOwn, task.CurrentDeviceInList, task.DevCurrent.StatDev, task.DevCurrent.StatWriteProg));
                         }
                     }//NOT_EXIST
                     else
                     {
                         task.StatOwnbaseAction = ZBUS_NOTICES_OWN.END_CONF;
-                        PelreVikMain.AddUserLogEntry(String.Format("WriteOneDeviceConf (change to EndConf) для {1:x} task.statOwn {0} devCurrent.statOwn {2} task.СurrentDeviceInList {3} state {4} statProg {5}", task.StatOwnbaseAction, task.DevCurrent.FullAdress, task.DevCurrent.StatOwn, task.СurrentDeviceInList, task.DevCurrent.StatDev, task.DevCurrent.StatProg));
+                        PelreVikMain.AddUserLogEntry(String.Format("WriteOneDeviceConf (change to EndConf) для {1:x} task.statOwn {0} devCurrent.statOwn {2} task.СurrentDeviceInList {3} state {4} statProg {5}", task.StatOwnbaseAction, task.DevCurrent.FullAdress, task.DevCurrent.StatOwn, task.CurrentDeviceInList, task.DevCurrent.StatDev, task.DevCurrent.StatProg));
                         
                     }
                     lock (task.lockCommandList)
