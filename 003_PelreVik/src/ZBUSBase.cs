@@ -692,8 +692,8 @@ namespace ZBUS
                     {
                         num_tom_t3 = arrLst[j].elem_one[0] / 8;
                         num_byte_t3 = (arrLst[j].elem_one[0] % 8) * 4;
-                        file[2][num_tom_t3 + n_str_t3_base][num_byte_t3 + 1] = (byte)1;
-                        file[2][num_tom_t3 + n_str_t3_base][num_byte_t3 ] = (byte)0;
+                        file[2][num_tom_t3 + n_str_t3_base][num_byte_t3 + 1] = 1;
+                        file[2][num_tom_t3 + n_str_t3_base][num_byte_t3 ] = 0;
                         file[2][num_tom_t3 + n_str_t3_base][num_byte_t3 + 3] = (byte)(j % 256);
                         file[2][num_tom_t3 + n_str_t3_base][num_byte_t3+2] = (byte)(j / 256);
                     }

@@ -32,8 +32,8 @@ namespace PelreVik
                             //для кода записываем количество и смещение
                             int aa_2 = arrLst[i].elem_one[0] / 8;
                             int n_start_bit_2 = (arrLst[i].elem_one[0] % 8) * 4;
-                            file[2][n_str_t3_base + aa_2][n_start_bit_2 + 1] = (byte)1;
-                            file[2][n_str_t3_base + aa_2][n_start_bit_2] = (byte)0;
+                            file[2][n_str_t3_base + aa_2][n_start_bit_2 + 1] = 1;
+                            file[2][n_str_t3_base + aa_2][n_start_bit_2] = 0;
                             file[2][n_str_t3_base + aa_2][n_start_bit_2 + 3] = (byte)(i % 256);
                             file[2][n_str_t3_base + aa_2][n_start_bit_2 + 2] = (byte)(i / 256);
                         }

@@ -21,7 +21,7 @@ namespace PelreVik
         public RowInput(CfgDataSet data, CfgDataSet.modbus_filter_zoneRow row)
         {
             this.row = row;
-            ZoneNumber = (ushort)row.number;
+            ZoneNumber = row.number;
             Activated = row.InModBus ? row.InModCod : 0;
             Blocked = row.OutModBus ? row.OutModCod : 0;
             CfgDataSet.zones_fRow zrow = data.zones_f.FindBynumber(ZoneNumber);

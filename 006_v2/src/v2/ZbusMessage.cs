@@ -21,7 +21,7 @@ namespace ZBUSServer
         private byte[] data;
 
         public ZbusMessage()
-            : this((byte)0)
+            : this(0)
         {
         }
 

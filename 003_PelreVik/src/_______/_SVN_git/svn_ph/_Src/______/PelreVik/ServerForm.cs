@@ -208,8 +208,8 @@ namespace PelreVik
                     {
                         num_page_tom = arrLst[i].elem_one[0] / 8;
                         num_row_tom_in_page = (arrLst[i].elem_one[0] % 8) * 4;
-                        file[2][num_page_tom + n_str_t3_base][num_row_tom_in_page + 1] = (byte)1;
-                        file[2][num_page_tom + n_str_t3_base][num_row_tom_in_page] = (byte)0;
+                        file[2][num_page_tom + n_str_t3_base][num_row_tom_in_page + 1] = 1;
+                        file[2][num_page_tom + n_str_t3_base][num_row_tom_in_page] = 0;
 
                         file[2][num_page_tom + n_str_t3_base][num_row_tom_in_page + 3] = (byte)(i % 256);
                         file[2][num_page_tom + n_str_t3_base][num_row_tom_in_page + 2] = (byte)(i / 256);
