@@ -23,7 +23,7 @@ namespace PelreVik
             rsrv_alertadr = alertadr;
             rsrv_svcmre.Reset();
             rsrv_putdequeemptymre.Reset();
-            rsrv_alertstatus = (SERVER_STATUS)0;
+            rsrv_alertstatus = SERVER_STATUS.OK;
             rsrv_srv.Send((byte)ab, adr, (byte)cmd, data);
             string msg = "Прошла команда (в резервное) ";
             msg = msg + "\"" + ZBUS.ZBUSBase.GetCommandStringByCode(cmd) + "\"";
