@@ -290,6 +290,21 @@ namespace Olimp.Tests
         }
 
         [Fact]
+        public void WriteToTheMateAlone_IsRefusedWithAWarning_AndTheWindowTakesTasksAgain()
+        {
+            OnForm(Project(true), true, () =>
+            {
+                Connect();
+                Until(() => Log.Contains("Восстановление связи с адресом 35 для порта UDP"));
+                Pick("cmbTasks", SELECTED_ACTION.WRITE_CONFIG);
+                Node("TargetNetworkTree", 0).Checked = false;
+                Click("btnTaskMake");
+                Assert.Contains(boxes, b => b.Contains("Рекомендуем выключить основной прибор"));
+                Assert.False(Busy);
+            });
+        }
+
+        [Fact]
         public void RunningTask_IsBrokenByTheUser()
         {
             OnForm(Project(false), false, () =>

@@ -103,6 +103,39 @@ namespace Olimp.Tests
         }
 
         [Fact]
+        public void ReplyWithBadChecksum_IsNoAnswer_TheCommandIsSentAgain()
+        {
+            int port = FreePort();
+            var listener = new TcpListener(IPAddress.Loopback, port);
+            listener.Start();
+            new Thread(() =>        // the bus, whose first reply to the command comes with its checksum broken
+            {
+                try
+                {
+                    var s = listener.AcceptTcpClient().GetStream();
+                    var reader = new FrameReader();
+                    var buf = new byte[512];
+                    bool broken = false;
+                    for (int n; (n = s.Read(buf, 0, buf.Length)) > 0; )
+                        foreach (var f in reader.Feed(buf, n))
+                        {
+                            var r = bus.Handle(f);
+                            if (r == null) continue;
+                            if (f[f.Length - 3] == 0x0A && !broken) { broken = true; r[r.Length - 1] ^= 1; }
+                            s.Write(r, 0, r.Length);
+                        }
+                }
+                catch (Exception) { }
+            }) { IsBackground = true }.Start();
+            Create(ConnectType.TCP, port);
+            StartedWithDevice();
+            listener.Stop();
+
+            srv.Send(1, (ulong)Adr << 16, 0x0A, null);
+            WaitFor("NewMessage 50000 bb 21-01-07");
+        }
+
+        [Fact]
         public void Udp_PollsDeviceAndAnswersCommands()
         {
             int port = FreePort(), local = FreePort();
