@@ -10,7 +10,7 @@ namespace Olimp.Tests
     public class DeviceLayerTests
     {
         // Модуль АМ с двумя выходами: выход 1 по "Пожар 2" в зоне 10, выход 2 не задан.
-        static CfgDataSet MakeAmOutput(out CfgDataSet.devicesRow dev)
+        internal static CfgDataSet MakeAmOutput(out CfgDataSet.devicesRow dev)
         {
             var ds = new CfgDataSet();
             dev = ds.devices.NewdevicesRow();

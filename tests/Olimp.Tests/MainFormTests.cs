@@ -316,6 +316,69 @@ namespace Olimp.Tests
         }
 
         [Fact]
+        public void RouterEditorDeletesDeviceWithItsRowsAndRenumbersUnderItsPanel()
+        {
+            OnSta(() =>
+            {
+                // концентратор 1.1, на его адресе 3 - модуль выходов со своим устройством 1.1.3.1
+                var frf = new FireRouterForm(0x101, false);
+                var data = frf.DeviceData;
+                AddDevice(data, 0x101, DEVICES.PH_ROUTER);
+                AddDevice(data, 0x10103, DEVICES.PH_OUTPUT_RELAY);
+                AddDevice(data, 0x1010301, DEVICES.PH_OUTPUT_RELAY);
+                Call(frf, "DeleteDevice", 3);
+                Assert.Null(data.devices.FindByaddress(0x1010301));
+                // новый номер 2: концентратор 1.2 того же прибора
+                ((NumericUpDown)Field(frf, "AddressNumericUpDown")).Value = 2;
+                Assert.NotNull(data.devices.FindByaddress(0x102));
+            }, f => f.Close(), new List<string>());
+        }
+
+        [Fact]
+        public void CentralBlockAddsLightControllerWhileAnotherBlockHasDisplayOnLine2()
+        {
+            // центральные блоки 1 и 2, у блока 2 - ВТ на адресе 40; в блок 1 добавляется КЛО на адрес 20
+            var ds = new CfgDataSet();
+            AddDevice(ds, 1, DEVICES.ZEUS_PANEL);
+            AddDevice(ds, 2, DEVICES.ZEUS_PANEL);
+            AddDevice(ds, 2 * 256 + 40, DEVICES.REMOTE_TABLE);
+            var boxes = new List<string>();
+            CfgDataSet data = null;
+            OnSta(() =>
+            {
+                var cb = new CentralBlockForm(1, false);
+                cb.DeviceData.Merge(ds);
+                data = cb.DeviceData;
+                cb.ShowDialog();
+            }, f =>
+            {
+                ((ToolStripButton)Field(f, "AddKloToolStripButton")).PerformClick();
+                var panel = (DevicePanel)Field(f, "VerticalNetTableLayoutPanel");
+                panel.devpb_MouseClick(panel.Controls["20"], LeftClick);
+                f.Close();
+            }, boxes);
+            Assert.Empty(boxes);
+            Assert.Equal(ZBUSBase.GetTypeStringByCode(DEVICES.ZEUS_LC), data.devices.FindByaddress(0x114).type);
+        }
+
+        [Fact]
+        public void AMOutputEditorKeepsOverloadControlOffAfterSave()
+        {
+            // выход 1 модуля АМ (ПРМ-2) по "Пожар 2" без контроля перегрузки: открыт в редакторе и сохранен
+            var ds = DeviceLayerTests.MakeAmOutput(out _);
+            ds.ph_amout_io[0].control_overload = false;
+            CfgDataSet data = null;
+            OnSta(() =>
+            {
+                var am = new PelreVik.Ver2_0.AMOutputForm(0x105, false, DEVICES.PH_OUTPUT_VOLTAGE, false);
+                am.DeviceData.Merge(ds);
+                data = am.DeviceData;
+                Assert.Equal(DialogResult.OK, am.ShowDialog());
+            }, f => Call(f, "OKBtn_Click", null, EventArgs.Empty), new List<string>());
+            Assert.Equal(0, ZBUSBase.GetConfigAmOutput(data, DEVICES.PH_OUTPUT_VOLTAGE, data.devices.FindByaddress(0x105), 2)[1][0][9]);
+        }
+
+        [Fact]
         public void UserPropChecksOldPasswordThreeTimesAndConfirmation()
         {
             var configXml = typeof(MainForm).Assembly.GetType("PelreVik.ConfigXML");
