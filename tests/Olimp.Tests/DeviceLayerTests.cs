@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Text;
 using PelreVik;
 using ZBUS;
@@ -70,6 +71,79 @@ namespace Olimp.Tests
             Assert.Equal(9, img[1][0][10]);           // зона отключения
             Assert.Equal(new byte[] { 1, 10 }, new[] { img[3][0][0], img[3][0][1] });
             Assert.Equal(Encoding.GetEncoding(1251).GetBytes("Зона АМ"), new ArraySegment<byte>(img[3][0], 3, 7));
+        }
+
+        // строка, у которой все поля заданы: нули и пустые строки
+        static T Zeroed<T>(T row) where T : DataRow
+        {
+            foreach (DataColumn c in row.Table.Columns)
+                row[c] = c.DataType == typeof(string) ? "" : Convert.ChangeType(0, c.DataType);
+            return row;
+        }
+
+        [Fact]
+        public void AmImages_TakeTheFirstTwentyCharactersOfALongIoText()
+        {
+            const string text = "Дымоудаление, корпус Б, эт.2";
+            byte[] first20 = Encoding.GetEncoding(1251).GetBytes(text.Substring(0, 20));
+            var ds = MakeAmOutput(out var dev);
+            ds.ph_amout_io[0].text = text;
+            Assert.Equal(first20, new ArraySegment<byte>(ZBUSBase.GetConfigAmOutput(ds, DEVICES.PH_OUTPUT_RELAY, dev, 1)[1][0], 7, 20));
+            Assert.Equal(first20, new ArraySegment<byte>(ZBUSBase.GetConfigAmOutput(ds, DEVICES.PH_OUTPUT_RELAY, dev, 2000)[1][0], 12, 20));
+
+            var amin = Zeroed(ds.ph_amin.Newph_aminRow());
+            amin.address = dev.address;
+            ds.ph_amin.Addph_aminRow(amin);
+            var io = Zeroed(ds.ph_amin_io.Newph_amin_ioRow());
+            io.address = dev.address; io.io_num = 1; io.text = text;
+            ds.ph_amin_io.Addph_amin_ioRow(io);
+            Assert.Equal(first20, new ArraySegment<byte>(ZBUSBase.GetConfigAmInput(ds, dev, 1)[1][0], 5, 20));
+            Assert.Equal(first20, new ArraySegment<byte>(ZBUSBase.GetConfigAmInput(ds, dev, 2000)[1][0], 9, 20));
+        }
+
+        [Fact]
+        public void GasUnitImage_HasTheGasBitBesideTheFireDecision()
+        {
+            var ds = new CfgDataSet();
+            var dev = ds.devices.NewdevicesRow();
+            dev.address = 0x0105; dev.type = ZBUSBase.GetTypeStringByCode(DEVICES.FEM_GAS); dev.level_id = "PH_ROUTER";
+            ds.devices.AdddevicesRow(dev);
+            var mapt = Zeroed(ds.ph_mapt.Newph_maptRow());
+            mapt.address = 0x0105; mapt.modification = dev.type;
+            mapt.fire_decision = ZBUSBase.FEMSTR_FIREDECISION_2INANY;
+            ds.ph_mapt.Addph_maptRow(mapt);
+            // 1 (без подтверждений) + 0x10 (по двум датчикам в любых шлейфах) + 0x20 (газ)
+            Assert.Equal(0x31, ZBUSBase.GetConfigMapt(ds, DEVICES.FEM_GAS, dev, 23)[1][0][0]);
+            Assert.Equal(0x31, ZBUSBase.GetConfigMapt(ds, DEVICES.FEM_GAS, dev, 1)[1][0][0]);
+        }
+
+        [Fact]
+        public void ReadBackCompare_AcceptsOnlyZeroPaddingBeyondTheShorterArray()
+        {
+            Assert.True(StaticFunction.CompareBytearrays(new byte[] { 5, 6 }, new byte[] { 5, 6, 0, 0 }, 0));
+            Assert.True(StaticFunction.CompareBytearrays(new byte[] { 5, 0, 0 }, new byte[] { 5 }, 0));
+            Assert.False(StaticFunction.CompareBytearrays(new byte[] { 5, 6, 1, 0 }, new byte[] { 5, 6 }, 0));
+        }
+
+        [Fact]
+        public void PanelChildList_TakesTheAddressFromThePageAndThePlaceInIt()
+        {
+            var panel = new BaseDevice(5) { DevType = DEVICES.PH_PANEL };
+            var page = new byte[32];
+            page[5] = (byte)DEVICES.HOCHIKI_LC;
+            panel.ReadSizeConfChange(0x402, page);   // вторая страница: адреса 32..63
+            var child = Assert.Single(panel.GetChildrnList(false));
+            Assert.Equal(37, child.Adress);
+        }
+
+        [Fact]
+        public void PumpStation_ReadAgain_ReplacesItsRows()
+        {
+            var ds = new CfgDataSet();
+            var ps = new BaseDevice(0x0107) { DevType = DEVICES.PUMP_STATION_3 };
+            ps.FormTableDown_PUMP_STATION(ds, 0, false);
+            ps.FormTableDown_PUMP_STATION(ds, 0, false);
+            Assert.NotNull(ds.devices.FindByaddress(0x0107));
         }
 
         // строка журнала: номер 0x0102, код 18, тип, доп., зона 300, A2 A1 A0 CU, доп.код, время 10:20:30 25.12.24

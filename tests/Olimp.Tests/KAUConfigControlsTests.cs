@@ -102,6 +102,8 @@ namespace Olimp.Tests
             Assert.Equal("Порог 1 | Нет внешнего питания, Неисправность реле", Loops(maksu));
             Assert.True(maksu.ExternalPowerStatus);
             Assert.False(maksu.OKStatus);
+            maksu.SetState(0xBF, null, null); // external power present, relay error: the output shows the error alone
+            Assert.Equal("Норма | Неисправность реле", Loops(maksu));
 
             var uop = Create(EAUType.UOP);
             uop.SetState(0xFF, null, null);
@@ -110,6 +112,8 @@ namespace Olimp.Tests
             uop.SetState(0xBF, null, null);
             Assert.Equal("Нет внешнего питания", Loops(uop));
             Assert.False(uop.OKStatus);
+            uop.SetState(0xDF, null, null); // external power present, output circuit fault: the fault alone
+            Assert.Equal("КЗ или обрыв", Loops(uop));
 
             var uopV = Create(EAUType.UOP_V);
             uopV.SetState(0xDF, null, null);
