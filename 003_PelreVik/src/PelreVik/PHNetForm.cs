@@ -1,676 +1,710 @@
-using System;
-using ZBUS;
-using System.Windows.Forms;
-using System.Collections.Generic;
-using System.Drawing;
-using System.Data;
-
 namespace PelreVik
 {
+    using System;
+    using System.Collections.Generic;
+    using System.ComponentModel;
+    using System.Data;
+    using System.Drawing;
+    using System.Text;
+    using System.Windows.Forms;
+    using OLCControls;
+    using PelreVik.Classes;
+    using ZBUS;
+
     public partial class PHNetForm : PHEForm
     {
-        
-       
+        public const string PH_MASTER_ID_STRING = "PH_PANEL_MASTER";
+        public const string PH_MATE_ID_STRING = "PH_PANEL_MATE";
+        public const NOTICES DEFAULT_CONDITION = NOTICES.FIRE_2;
+        public const NOTICES DEFAULT_VOLTAGE_CONDITION = NOTICES.NO_NOTICES;
+        private ToolStripButton seldev;
+        private string filename;
+        private CfgDataSet phdata;
+        private ZBUS.DEVICES deviceType = ZBUS.DEVICES.PHE_PANEL;
+        private ulong fulladr;
+        private int curadr;
+        private bool isindependent;
+        private DevicePanel SlaveDevicePanel;
+        private DevicePanel MateDevicePanel;
+        private DevicePanel CommutatorDevicePanel;
+        private ZONE_VIEWS ZoneView;
+        private ListViewItem dropZoneItem;
+        public ulong modbus_adapter_address;
+        public ModBusAdapterForm AdapterForm;
+        private bool initForm;
+        private bool rezPlatExist;
+        private List<uint> exsistAdress = new List<uint>();
+        private List<CfgDataSet.devicesRow> devList;
+        private bool calcIP;
+        private int errorIP;
+        private IContainer components;
+        private Label WarningLabel;
+        private ToolStrip DeviceToolStrip;
+        private ToolStripButton HOCHIKIToolStripButton;
+        private ToolStripButton RemoteTableToolStripButton;
+        private ToolStripButton BUToolStripButton;
+        private ToolStripSeparator toolStripSeparator2;
+        private ToolStripButton HermesHSBIToolStripButton;
+        private ToolStripButton PoseidonHSBIToolStripButton;
+        private ToolStripButton FoamHSBIToolStripButton;
+        private ToolStripButton EPHSBToolStripButton;
+        private ToolStripSeparator toolStripSeparator3;
+        private ToolStripButton AMOutVoltageToolStripButton;
+        private ToolStripButton AMOutRelayToolStripButton;
+        private ToolStripButton AMInputToolStripButton;
+        private ToolStripSeparator toolStripSeparator4;
+        private ToolStripButton BUNSToolStripButton;
+        private ToolStripSeparator toolStripSeparator1;
+        private ToolStripButton PHToolStripButton;
+        private ToolStripButton ZeusToolStripButton;
+        private GroupBox CBGroupBox;
+        private NumericUpDown AddressNumericUpDown;
+        private ComboBox ModificationComboBox;
+        private Label ModificationLabel;
+        private Label AddressLabel;
+        private SplitContainer TaskSplitContainer;
+        private ToolStrip TaskToolStrip;
+        private ToolStripButton HWToolStripButton;
+        private ToolStripButton ZonesToolStripButton;
+        private TabPage NearSysTabPage;
+        private TabPage CommSysTabPage;
+        private SplitContainer MainSplitContainer;
+        private Button button1;
+        private ToolStripButton NotificationToolStripButton;
+        private GroupBox AriadnaGroupBox;
+        private NumericUpDown AriadnaAddressNumericUpDown;
+        private Label AriadnaAddressLabel;
+        private NumericUpDown PostNumericUpDown;
+        private Label PostLabel;
+        private CheckBox UseAriadnaCheckBox;
+        private ListView AriadnaListView;
+        private System.Windows.Forms.ColumnHeader FireZonesColumn;
+        private System.Windows.Forms.ColumnHeader FireDescriptionColumn;
+        private System.Windows.Forms.ColumnHeader NotificationZonesColumn;
+        private ListView ZonesListView;
+        private ImageList ZonesLargeImageList;
+        private Panel ZonesPanel;
+        private EditTextKodeByte TotalZonesTextBox;
+        private Label TotalZonesLabel;
+        private System.Windows.Forms.ColumnHeader DeviceListColumn;
+        private System.Windows.Forms.ColumnHeader DeviceDescriptionColumn;
+        private ContextMenuStrip ZonesContextMenuStrip;
+        private ToolStripMenuItem ViewToolStripMenuItem;
+        private ToolStripMenuItem ZonesDevicesToolStripMenuItem;
+        private ToolStripMenuItem DevicesLayoutToolStripMenuItem;
+        private ToolStripMenuItem DeviceListToolStripMenuItem;
+        private ToolStripMenuItem ModeToolStripMenuItem;
+        private ToolStripMenuItem ControlZonesToolStripMenuItem;
+        private ToolStripMenuItem ActivationsZonesToolStripMenuItem;
+        private ToolStripMenuItem EditZoneToolStripMenuItem;
+        private Label EmptyControlZonesLabel;
+        private CheckBox SelectAllEmptyZonesCheckBox;
+        private Button DeleteEmptyZonesButton;
+        private ToolStripMenuItem CreateZoneToolStripMenuItem;
+        private ToolStripSeparator toolStripSeparator5;
+        private ToolStripSeparator toolStripSeparator6;
+        private ToolStripMenuItem DeleteZoneBindingToolStripMenuItem;
+        private ToolStripMenuItem BlockZonesToolStripMenuItem;
+        private ComboBox AlarmZonesComboBox;
+        private ContextMenuStrip FreeZonesContextMenuStrip;
+        private ToolStripMenuItem EditFreeZoneToolStripMenuItem;
+        private ListView EmptyZonesListView;
+        private System.Windows.Forms.ColumnHeader columnHeader1;
+        private EditTextKodeByte ResDevTextBox;
+        private CheckBox ResDevCheckBox;
+        private Label ResDevLabel;
+        private ToolStripButton AdapterKStripButton;
+        private Button OKBtn;
+        private Button CancelBtn;
+        private ToolStripButton AdapterNStripButton;
+        private ToolStripButton AdapterMBStripButton;
+        private Label e_label6;
+        private Label e_label5;
+        private Label e_label4;
+        private Label e_label3;
+        private Label e_label2;
+        private Label e_label1;
+        private IPAddressControlLib.IPAddressControl ipAddressControl1;
+        private IPAddressControlLib.IPAddressControl ipMaskrdControl2;
+        private IPAddressControlLib.IPAddressControl ipMaskrdControl3;
+        private NumericUpDown numericUpDown1;
+        private NumericUpDown numericUpDown2;
+        private ToolStripSeparator toolStripSeparator7;
+        private TabControl HardwareTabControl;
+        private TabPage SlaveDevTabPage;
+        private Button button2;
+        private Button button3;
+        private Button loadLcp;
+        private Label label1;
+        private TextBox DescriptionTextBox;
+        private GroupBox groupBox1;
+        private Label label3;
+        private IPAddressControlLib.IPAddressControl ipAddressControl3;
+        private Label label2;
+        private IPAddressControlLib.IPAddressControl ipAddressControl2;
+        private GroupBox groupBox2;
+        private Label label4;
+        private IPAddressControlLib.IPAddressControl ipAddressControl4;
 
-        private void UpdateZones()
+        public PHNetForm(ulong fadr, bool independent)
         {
-            bool noZones = true;
-            string filter = "";
-            EmptyZonesListView.Items.Clear();
-            ZonesListView.Groups.Clear();
-            ZonesListView.Items.Clear();
-
-            ListViewGroup[] zoneGroups = new ListViewGroup[phdata.zones_f.Rows.Count];
-            string header = null ;
-            switch (ZoneView) {
-                case ZONE_VIEWS.ACTIVATIONS_ZONES:
-                    header = "срабатывания ";
-                    break;
-                case ZONE_VIEWS.BLOCK_ZONES:
-                    header = "блокировки ";
-                    break;
-                case ZONE_VIEWS.CONTROL_ZONES:
-                    header = "контроля ";
-                    break;
-            }
-
-            DataRow[] zonesFSortedByNumber = phdata.zones_f.Select("", "number Asc");
-
-            for (int i = 0; i < zoneGroups.Length; i++)
+            this.curadr = (int) fadr;
+            this.isindependent = independent;
+            this.InitializeComponent();
+            if (independent)
             {
-                CfgDataSet.zones_fRow zonesf = zonesFSortedByNumber[i] as CfgDataSet.zones_fRow;
-                zoneGroups[i] = new ListViewGroup(zonesf.number.ToString(), "Зона " + header + zonesf.number.ToString() + ": " + zonesf.text);
-                if (ZoneView == ZONE_VIEWS.ACTIVATIONS_ZONES)
-                {
-                    filter = "zone_number = " + zonesf.number.ToString();
-
-                    CfgDataSet.mapt_zonesRow[] mZonesR = (CfgDataSet.mapt_zonesRow[])phdata.mapt_zones.Select(filter);
-                    foreach (CfgDataSet.mapt_zonesRow m in mZonesR)
-                    {
-                        ZonesListView.Items.Add(CreateZoneItem(zoneGroups[i], m.ph_maptRow.modification, m.ph_maptRow.address, m.ph_maptRow.text));
-                    }
-                    
-                    filter = "zone_number = " + zonesf.number.ToString();
-                    CfgDataSet.hochiki_zonesRow[] hoZonesR = (CfgDataSet.hochiki_zonesRow[])phdata.hochiki_zones.Select(filter);
-                    foreach (CfgDataSet.hochiki_zonesRow hochikiZone in hoZonesR)
-                    {
-                        ZonesListView.Items.Add(CreateZoneItem(zoneGroups[i], hochikiZone.hochiki_ioRowParent.hochiki_devicesRowParent.type, (((ulong)hochikiZone.lc_address) << 16) + (((ulong)hochikiZone.hdev_adr) << 8) + hochikiZone.output, hochikiZone.hochiki_ioRowParent.text));
-                    }
-
-                    filter = "zone_number = " + zonesf.number.ToString();
-                    CfgDataSet.unitest_zonesRow[] zonesRow = (CfgDataSet.unitest_zonesRow[])phdata.unitest_zones.Select(filter);
-                    foreach (CfgDataSet.unitest_zonesRow row in zonesRow)
-                    {
-                        ZonesListView.Items.Add(CreateZoneItem(zoneGroups[i],
-                        row.unitest_ioRowParent.unitest_deviceRowParent.type,
-                        (((ulong)row.lc_adress)<<16) + (((ulong)row.hdev_adr)<<8) + row.output,
-                        row.unitest_ioRowParent.text));
-                    }
-
-                    filter = "zone_number = " + zonesf.number.ToString();
-                    CfgDataSet.modules_zonesRow[] mdZonesRow = (CfgDataSet.modules_zonesRow[])phdata.modules_zones.Select(filter);
-                    foreach (CfgDataSet.modules_zonesRow row in mdZonesRow)
-                    {
-                        ZonesListView.Items.Add(CreateZoneItem(
-                            zoneGroups[i], 
-                            row.ph_amout_ioRowParent.ph_amoutRow.modification, 
-                            (((ulong)row.address)<<8) + (ulong)row.io_num,
-                            row.ph_amout_ioRowParent.text));
-                    }
-
-                    filter = "zone = " + zonesf.number.ToString();
-                    CfgDataSet.buns_zonesRow[] bnsZonesRow = (CfgDataSet.buns_zonesRow[])phdata.buns_zones.Select(filter);
-                    foreach (CfgDataSet.buns_zonesRow b in bnsZonesRow)
-                    {
-                        var adr = phdata.ph_buns.FindByaddress(b.buns_address);
-                        if (adr.modification == ZBUSBase.GetTypeStringByCode(DEVICES.PUMP_STATION_6))
-                        {
-                            ZonesListView.Items.Add(CreateZoneItem(zoneGroups[i],
-                            ZBUSBase.GetTypeStringByCode(DEVICES.PUMP_STATION_6),
-                            b.buns_address,
-                            b.ph_bunsRow.text));
-                        }
-                        else
-                        {
-                            ZonesListView.Items.Add(CreateZoneItem(zoneGroups[i],
-                            ZBUSBase.GetTypeStringByCode(DEVICES.PUMP_STATION_3),
-                            b.buns_address,
-                            b.ph_bunsRow.text));
-                        }
-                    }
-
-                }
-                else if (ZoneView == ZONE_VIEWS.BLOCK_ZONES)
-                {
-                    filter = "zone_number = " + zonesf.number.ToString();
-                    CfgDataSet.mapt_blocksRow[] bZonesR = (CfgDataSet.mapt_blocksRow[])phdata.mapt_blocks.Select(filter);
-                    foreach (CfgDataSet.mapt_blocksRow b in bZonesR)
-                    {
-                        ZonesListView.Items.Add(CreateZoneItem(zoneGroups[i], b.ph_maptRow.modification, b.ph_maptRow.address, b.ph_maptRow.text));
-                    }
-                }
-                else
-                {
-                    filter = "zone = " + zonesf.number.ToString();
-
-                    CfgDataSet.ph_maptRow[] rows = (CfgDataSet.ph_maptRow[])phdata.ph_mapt.Select(filter);
-                    foreach (CfgDataSet.ph_maptRow row in rows)
-                    {
-                        noZones = false;
-                        ZonesListView.Items.Add(CreateZoneItem(zoneGroups[i], row.modification, row.address, row.text));
-                    }
-
-                    filter = "zone = " + zonesf.number.ToString();
-                    CfgDataSet.hochiki_ioRow[] hrows = (CfgDataSet.hochiki_ioRow[])phdata.hochiki_io.Select(filter);
-                    foreach (CfgDataSet.hochiki_ioRow row in hrows)
-                    {
-                        noZones = false;
-                        ZonesListView.Items.Add(CreateZoneItem(zoneGroups[i], row.hochiki_devicesRowParent.type, (((ulong)row.lc_address) << 16) + (((ulong)row.hdev_adr) << 8) + row.io_number, row.text));
-                    }
-
-                    filter = "zone = " + zonesf.number.ToString();
-                    CfgDataSet.unitest_ioRow[] urows = (CfgDataSet.unitest_ioRow[])phdata.unitest_io.Select(filter);
-                    foreach (CfgDataSet.unitest_ioRow row in urows)
-                    {
-                        noZones = false;
-                        ZonesListView.Items.Add(CreateZoneItem(zoneGroups[i], row.unitest_deviceRowParent.type, (((ulong)row.lc_address) << 16) + (((ulong)row.hdev_adr) << 8) + row.io_number, row.text));
-                    }
-                    filter = "numberZone = " + zonesf.number.ToString();
-                    CfgDataSet.ph_aminRow[] phaminrows = (CfgDataSet.ph_aminRow[])phdata.ph_amin.Select(filter);
-                    foreach (CfgDataSet.ph_aminRow row in phaminrows)
-                    {
-                        noZones = false;
-                        ZonesListView.Items.Add(CreateZoneItem(zoneGroups[i], ZBUSBase.GetTypeStringByCode(ZBUS.DEVICES.PH_INPUT), row.address, row.textZone));
-                    }
-
-                    CfgDataSet.ph_amoutRow[] phamourows = (CfgDataSet.ph_amoutRow[])phdata.ph_amout.Select(filter);
-                    foreach (CfgDataSet.ph_amoutRow row in phamourows)
-                    {
-                        noZones = false;
-                        ZonesListView.Items.Add(CreateZoneItem(zoneGroups[i], row.modification, row.address, row.textZone));
-                    }
-
-                    filter = "zone = " + zonesf.number.ToString();
-                    CfgDataSet.ph_amin_ioRow[] phaminiorow = (CfgDataSet.ph_amin_ioRow[])phdata.ph_amin_io.Select(filter);
-                    foreach (CfgDataSet.ph_amin_ioRow row in phaminiorow)
-                    {
-                        noZones = false;
-                        ZonesListView.Items.Add(CreateZoneItem(zoneGroups[i], ZBUSBase.GetTypeStringByCode(ZBUS.DEVICES.PH_INPUT), (((ulong)row.address) << 8) + ((ulong)row.io_num), row.text));
-                    }
-
-
-                    filter = "controlZone = " + zonesf.number.ToString();
-                    CfgDataSet.ph_amout_ioRow[] ph_amoutiorow = (CfgDataSet.ph_amout_ioRow[])phdata.ph_amout_io.Select(filter);
-                    foreach (CfgDataSet.ph_amout_ioRow row in ph_amoutiorow)
-                    {
-                        CfgDataSet.ph_amoutRow ssd_amoutrow = phdata.ph_amout.FindByaddress(row.address);
-                        if (ssd_amoutrow != null)
-                        {
-                            noZones = false;
-                            ZonesListView.Items.Add(CreateZoneItem(zoneGroups[i], ssd_amoutrow.modification, (((ulong)row.address) << 8) + ((ulong)row.io_num), row.text));
-                        }
-                    }
-
-                    filter = "zone = " + zonesf.number.ToString();
-                    CfgDataSet.ph_bunsRow[] ph_bunsRow = (CfgDataSet.ph_bunsRow[])phdata.ph_buns.Select(filter);
-                    foreach (CfgDataSet.ph_bunsRow row in ph_bunsRow)
-                    {
-                        noZones = false;
-                        var adr = phdata.ph_buns.FindByaddress(row.address);
-                        if (adr.modification == ZBUSBase.GetTypeStringByCode(DEVICES.PUMP_STATION_6))
-                        {
-                            ZonesListView.Items.Add(CreateZoneItem(zoneGroups[i], ZBUSBase.GetTypeStringByCode(DEVICES.PUMP_STATION_6), row.address, row.text));
-                        }
-                        else
-                        {
-                            ZonesListView.Items.Add(CreateZoneItem(zoneGroups[i], ZBUSBase.GetTypeStringByCode(DEVICES.PUMP_STATION_3), row.address, row.text));
-                        }
-                    }
-                    
-                    if (noZones)
-                    {
-                        EmptyZonesListView.Items.Add("Зона " + zonesf.number.ToString() + ": " + zonesf.text);
-                        EmptyZonesListView.Items[EmptyZonesListView.Items.Count - 1].Checked = true;
-                        EmptyZonesListView.Items[EmptyZonesListView.Items.Count - 1].Tag = zonesf.number;
-                    }
-                    noZones = true;
-                }
-            }
-
-            ZonesListView.Groups.AddRange(zoneGroups);
-            TotalZonesTextBox.Text = phdata.zones_f.Rows.Count.ToString();
-            if (EmptyZonesListView.Items.Count > 0)
-            {
-                SelectAllEmptyZonesCheckBox.Enabled = true;
-                SelectAllEmptyZonesCheckBox.CheckState = CheckState.Checked;
-                DeleteEmptyZonesButton.Enabled = true;
+                this.fulladr = (ulong) this.AddressNumericUpDown.Value;
             }
             else
             {
-                SelectAllEmptyZonesCheckBox.Enabled = false;
-                SelectAllEmptyZonesCheckBox.CheckState = CheckState.Unchecked;
-                DeleteEmptyZonesButton.Enabled = false;
+                this.fulladr = fadr;
             }
-        }
-
-        private ushort GetNextZoneNumber()
-        {
-            if (phdata.zones_f.Rows.Count == 0)
+            this.curadr = (int) this.fulladr;
+            this.filename = "";
+            if (independent)
             {
-                return 1;
-            }
-            if (phdata.zones_f.Rows.Count == 255)
-            {
-                return 0;
-            }
-            string filter = "";
-            DataRow[] zonesFSortedByNumber = phdata.zones_f.Select(filter, "number ASC");
-
-            int i = 0;
-            for (; i < zonesFSortedByNumber.Length; i++)
-            {
-                if ((UInt16)(zonesFSortedByNumber[i]["number"]) != (i + 1))
-                {
-                    return (UInt16)(i + 1);
-                }
-            }
-            if ((UInt16)i >= 255)
-            {
-                return 0;
-            }
-            return  (UInt16)( i + 1);
-        }
-
-
-        private ListViewItem CreateZoneItem(ListViewGroup group, string devtype, ulong adr,string description)
-        {
-            DEVICES panel = ZBUSBase.GetCodeByTypeString(devtype);
-            HOCHIKIDEVICES hochidev = HOCHIKIDEVICES.UNKNOWN;
-            UNITESTDEVICES testdev = UNITESTDEVICES.UNKNOWN;
-            if (panel == DEVICES.UNKNOWN)
-            {
-                hochidev = HOCHIKIBase.GetCodeByTypeString(devtype);
-                if (hochidev == HOCHIKIDEVICES.UNKNOWN)
-                {
-                    testdev = UNITESTBase.GetCodeByTypeString (devtype );
-                    if (testdev == UNITESTDEVICES.UNKNOWN)
-                    {
-                        throw new ArgumentException("Не удалось определить тип устройства");
-                    }
-                    panel = DEVICES.UNITEST_LC;
-                }
-                else
-                {
-                    panel = DEVICES.HOCHIKI_LC;
-                }
-            }
-            
-            
-            ListViewItem item = new ListViewItem(new string[]{"",""});
-            item.Group = group;
-            item.Name = ZBUSBase.GetTypeStringByCode(panel) + "_" + adr.ToString();
-            item.SubItems[1].Text = description;
-            item.Font = new Font("Segoe UI", 10f);
-            switch(panel){
-                case DEVICES.FEM_FOAM:
-                    item.ImageIndex = 0;
-                    item.SubItems[0].Text = "СП(Б)-П ";
-                    item.Tag = adr*256 * 256;
-                    break;
-                case DEVICES.FEM_GAS:
-                    item.ImageIndex = 10;
-                    item.SubItems[0].Text = "СП(Б)-Г ";
-                    item.Tag = adr * 256 * 256;
-                    break;
-                case DEVICES.FEM_STORY:
-                    item.ImageIndex = 8;
-                    item.SubItems[0].Text = "СБ-ЭП ";
-                    item.Tag = adr * 256 * 256;
-                    break;
-                case DEVICES.FEM_WATER:
-                    item.ImageIndex = 9;
-                    item.SubItems[0].Text = "СП(Б)-В ";
-                    item.Tag = adr * 256 * 256;
-                    break;
-                case DEVICES.HOCHIKI_LC:
-                    switch (hochidev)
-                    {
-                        case HOCHIKIDEVICES.CHQ_CP_HCP_E:
-                            item.ImageIndex = 11;
-                            item.SubItems[0].Text = "HCP-E ";
-                            item.Tag = adr;
-                            break;
-                       case HOCHIKIDEVICES.ALG_E:
-                            item.ImageIndex = 14;
-                            item.SubItems[0].Text = "ALG-E ";
-                            item.Tag = adr;
-                            break;
-                        case HOCHIKIDEVICES.ACB_E_ATG_E:
-                            item.ImageIndex = 15;
-                            item.SubItems[0].Text = "ACB-E(ATG-E) ";
-                            item.Tag = adr;
-                            break;
-                        case HOCHIKIDEVICES.AIE_E:
-                            item.ImageIndex = 13;
-                            item.SubItems[0].Text = "AIE-E ";
-                            item.Tag = adr;
-                            break;
-                        case HOCHIKIDEVICES.ACA_E:
-                            item.ImageIndex = 12;
-                            item.SubItems[0].Text = "ACA-E ";
-                            item.Tag = adr;
-                            break;
-                        case HOCHIKIDEVICES.CHQ_AB:
-                            item.ImageIndex = 16;
-                            item.SubItems[0].Text = "CHQ-AB ";
-                            item.Tag = adr * 256 ;
-                            break;
-                        case HOCHIKIDEVICES.CHQ_B:
-                            item.ImageIndex = 19;
-                            item.SubItems[0].Text = "CHQ-DSC ";
-                            item.Tag = adr;
-                            break;
-                        case HOCHIKIDEVICES.CHQ_BS_WS:
-                            item.ImageIndex = 23;
-                            item.SubItems[0].Text = "CHQ-WS ";
-                            item.Tag = adr * 256;
-                            break;
-                        case HOCHIKIDEVICES.CHQ_MZ:
-                            item.ImageIndex = 22;
-                            item.SubItems[0].Text = "CHQ-SZM ";
-                            item.Tag = adr * 256;
-                            break;
-                        case HOCHIKIDEVICES.CHQ_R:
-                            item.ImageIndex = 18;
-                            item.SubItems[0].Text = "CHQ-DRC ";
-                            item.Tag = adr;
-                            break;
-                        case HOCHIKIDEVICES.CHQ_S:
-                            item.ImageIndex = 17;
-                            item.SubItems[0].Text = "CHQ-DIM ";
-                            item.Tag = adr * 256;
-                            break;
-                        case HOCHIKIDEVICES.CHQ_SIO:
-                            item.ImageIndex = 21;
-                            item.SubItems[0].Text = "CHQ-MRC ";
-                            item.Tag = adr;
-                            break;
-                        case HOCHIKIDEVICES.CHQ_Z_IS:
-                            item.ImageIndex = 20;
-                            item.SubItems[0].Text = "CHQ-DZM ";
-                            item.Tag = adr;
-                            break;
-                    }
-                    break;
-                case DEVICES.UNITEST_LC:
-                    switch (testdev)
-                    {
-                        case UNITESTDEVICES.A16_Ipr:
-                            item.ImageIndex = 26;
-                            item.SubItems[0].Text = "ИПР ";
-                            item.Tag = adr * 256 * 256;
-                            break;
-                        case UNITESTDEVICES.A16_Tk:
-                            item.ImageIndex = 29;
-                            item.SubItems[0].Text = "ТК ";
-                            item.Tag = adr * 256 * 256;
-                            break;
-                        case UNITESTDEVICES.A16_Tk_3:
-                            item.ImageIndex = 30;
-                            item.SubItems[0].Text = "ТК-3 ";
-                            item.Tag = adr * 256 * 256;
-                            break;
-                        case UNITESTDEVICES.A16_Uop:
-                            item.ImageIndex = 31;
-                            item.SubItems[0].Text = "УОП ";
-                            item.Tag = adr * 256 * 256;
-                            break;
-                        case UNITESTDEVICES.A16_UOP_B:
-                            item.ImageIndex = 32;
-                            item.SubItems[0].Text = "УОП-В ";
-                            item.Tag = adr * 256 * 256;
-                            break;
-                        case UNITESTDEVICES.Ip212:
-                            item.ImageIndex = 24;
-                            item.SubItems[0].Text = "ДИП-СТ-А ";
-                            item.Tag = adr * 256 * 256;
-                            break;
-                        case UNITESTDEVICES.Ip435:
-                            item.ImageIndex = 25;
-                            item.SubItems[0].Text = "ИПГ ";
-                            item.Tag = adr * 256 * 256;
-                            break;
-                        case UNITESTDEVICES.Ip101:
-                            item.ImageIndex = 27;
-                            item.SubItems[0].Text = "ИПТ ";
-                            item.Tag = adr * 256 * 256;
-                            break;
-                        case UNITESTDEVICES.Makc_U:
-                            item.ImageIndex = 28;
-                            item.Tag = adr * 256 * 256;
-                            break;
-                            
-                    }                    
-                    break;
-                case DEVICES.PH_OUTPUT_RELAY:
-                    item.ImageIndex = 1;
-                    item.SubItems[0].Text = "АМ(р) ";
-                    item.Tag = adr * 256 ;
-                    break;
-                case DEVICES.PH_OUTPUT_VOLTAGE:
-                    item.ImageIndex = 3;
-                    item.SubItems[0].Text = "АМ(п) ";
-                    item.Tag = adr * 256;
-                    break;
-                case DEVICES.PH_INPUT:
-                    item.ImageIndex = 2;
-                    item.SubItems[0].Text = "АМ(в) ";
-                    item.Tag = adr * 256;
-                    break;
-                case DEVICES.PUMP_STATION_6:
-                    item.ImageIndex = 4;
-                    item.SubItems[0].Text = "БУНС-Н6 ";
-                    item.Tag = adr * 256 * 256;
-                    break;
-                case DEVICES.PUMP_STATION_3:
-                    item.ImageIndex = 4;
-                    item.SubItems[0].Text = "БУНС-Н3 ";
-                    item.Tag = adr * 256 * 256;
-                    break;
-
-            }
-
-            item.SubItems[0].Text += ZBUSBase.GetAddressString(adr);
-            item.Text = item.SubItems[0].Text;
-            if (description.Length > 0)
-            {
-                item.Text += " ";
-                item.Text += item.SubItems[1].Text;
-            }
-
-            return item;
-        }
-
-        private void UpdateAlarmZones()
-        {
-            UseAriadnaCheckBox.CheckedChanged -= UseAriadnaCheckBox_CheckedChanged;
-            PostNumericUpDown.ValueChanged -= PostNumericUpDown_ValueChanged;
-            AriadnaListView.Items.Clear();
-
-            ulong adr = fulladr * 256 + 30;
-            CfgDataSet.devicesRow device = phdata.devices.FindByaddress(adr);
-            if (device == null)
-            {
-                UseAriadnaCheckBox.Checked = false;
-                PostNumericUpDown.Enabled = false;
-                AriadnaListView.Enabled = false;
+                base.Size = new Size(base.Size.Width, base.Size.Height - 0x1d);
+                this.OKBtn.Visible = false;
+                this.CancelBtn.Visible = false;
+                this.isindependent = true;
             }
             else
             {
-                DEVICES panel = ZBUSBase.GetCodeByTypeString(device.type);
-                if (panel != DEVICES.ARIADNA_PANEL)
+                this.initForm = true;
+            }
+            this.SlaveDevicePanel = new DevicePanel(8, 8);
+            this.SlaveDevicePanel.Name = "SlaveDevicePanel";
+            this.SlaveDevicePanel.DeviceAction += new DevicePanel.DeviceEventHandler(this.DevicePanel_DeviceAction);
+            this.SlaveDevicePanel.ContextMenuOpening += new CancelEventHandler(this.DevicePanel_ContextMenuOpening);
+            this.SlaveDevTabPage.Controls.Add(this.SlaveDevicePanel);
+            this.MateDevicePanel = new DevicePanel(10, 6);
+            this.MateDevicePanel.Name = "MateDevicePanel";
+            this.MateDevicePanel.DeviceAction += new DevicePanel.DeviceEventHandler(this.DevicePanel_DeviceAction);
+            this.MateDevicePanel.ContextMenuOpening += new CancelEventHandler(this.DevicePanel_ContextMenuOpening);
+            this.NearSysTabPage.Controls.Add(this.MateDevicePanel);
+            this.MateDevicePanel.SetDevice((int) this.fulladr, ZBUS.DEVICES.PHE_PANEL);
+            this.CommutatorDevicePanel = new DevicePanel(5, 4);
+            this.CommutatorDevicePanel.Name = "CommutatorDevicePanel";
+            this.CommutatorDevicePanel.DeviceAction += new DevicePanel.DeviceEventHandler(this.DevicePanel_DeviceAction);
+            this.CommutatorDevicePanel.ContextMenuOpening += new CancelEventHandler(this.DevicePanel_ContextMenuOpening);
+            this.CommutatorDevicePanel.first_numberView = 0x40;
+            this.CommSysTabPage.Controls.Add(this.CommutatorDevicePanel);
+            this.AddressNumericUpDown.MouseWheel += new MouseEventHandler(MainForm.DisableAddresMouseWheel);
+            this.PostNumericUpDown.MouseWheel += new MouseEventHandler(MainForm.DisableAddresMouseWheel);
+            this.ModificationComboBox.MouseWheel += new MouseEventHandler(MainForm.DisableAddresMouseWheel);
+            if (this.isindependent)
+            {
+                this.AddressNumericUpDown.Enabled = true;
+            }
+            else
+            {
+                this.AddressNumericUpDown.Enabled = false;
+            }
+            this.phdata = new CfgDataSet();
+            if (this.SlaveDevicePanel != null)
+            {
+                this.SlaveDevicePanel.DeviceData = this.phdata;
+            }
+            Array values = Enum.GetValues(typeof(ZBUS.PH_CB_TYPE));
+            List<PHTypeItem> list2 = new List<PHTypeItem>();
+            for (int i = 0; i < values.Length; i++)
+            {
+                list2.Add(new PHTypeItem((PH_CB_TYPE) values.GetValue(i)));
+            }
+            this.ModificationComboBox.DataSource = list2;
+            this.ModificationComboBox.DisplayMember = "Text";
+            this.ModificationComboBox.ValueMember = "Type";
+            this.ModificationComboBox.SelectedValue = ZBUS.PH_CB_TYPE.PHE0;
+            this.ResDevCheckBox.Checked = false;
+            this.ResDevLabel.Visible = false;
+            ((Control)this.ResDevTextBox).Visible = false;
+            PelreVikMain.AddUserLogEntry("PHNetForm: создание");
+            if (!independent)
+            {
+                this.initForm = true;
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (this.components != null))
+            {
+                this.components.Dispose();
+            }
+            base.Dispose(disposing);
+            PelreVikMain.AddUserLogEntry(string.Format("PHNETForm: Dispose {0}", GC.GetTotalMemory(false)));
+            GC.SuppressFinalize(this);
+            PelreVikMain.AddUserLogEntry(string.Format("PHNETForm: Dispose {0}", GC.GetTotalMemory(true)));
+        }
+
+        public void ClearDevicePanel()
+        {
+            PelreVikMain.AddUserLogEntry("PHNetForm: очистка");
+            if (this.SlaveDevicePanel != null)
+            {
+                this.SlaveDevicePanel.DeviceAction -= new DevicePanel.DeviceEventHandler(this.DevicePanel_DeviceAction);
+                this.SlaveDevicePanel.ContextMenuOpening -= new CancelEventHandler(this.DevicePanel_ContextMenuOpening);
+                this.SlaveDevicePanel.Visible = false;
+                this.SlaveDevicePanel.ClearPanel();
+                this.SlaveDevicePanel.DeviceData = null;
+                this.SlaveDevicePanel = null;
+            }
+            if (this.MateDevicePanel != null)
+            {
+                this.MateDevicePanel.DeviceAction -= new DevicePanel.DeviceEventHandler(this.DevicePanel_DeviceAction);
+                this.MateDevicePanel.ContextMenuOpening -= new CancelEventHandler(this.DevicePanel_ContextMenuOpening);
+                this.MateDevicePanel.Visible = false;
+                this.MateDevicePanel.ClearPanel();
+                this.MateDevicePanel.DeviceData = null;
+                this.MateDevicePanel = null;
+            }
+            if (this.CommutatorDevicePanel != null)
+            {
+                this.CommutatorDevicePanel.DeviceAction -= new DevicePanel.DeviceEventHandler(this.DevicePanel_DeviceAction);
+                this.CommutatorDevicePanel.ContextMenuOpening -= new CancelEventHandler(this.DevicePanel_ContextMenuOpening);
+                this.CommutatorDevicePanel.Visible = false;
+                this.CommutatorDevicePanel.ClearPanel();
+                this.CommutatorDevicePanel.DeviceData = null;
+            }
+            MainForm.PHWindow = null;
+        }
+
+        private void CountIPValue()
+        {
+            string select = "address >0 ";
+            CfgDataSet.tcp_ipRow[] rowArray = (CfgDataSet.tcp_ipRow[]) this.phdata.tcp_ip.Select(select);
+            StringBuilder builder = new StringBuilder("PHNetForm: показ, адрес " + this.fulladr.ToString());
+            List<uint> list = new List<uint>();
+            CfgDataSet.tcp_ipRow row = null;
+            CfgDataSet.tcp_ipRow rezRow = null;
+            foreach (CfgDataSet.tcp_ipRow row2 in rowArray)
+            {
+                CfgDataSet.tcp_ipRow row3 = row2;
+                bool flag = false;
+                bool flag2 = false;
+                row3.IPValue = MainForm.GetUintIP(row3.IPAdres);
+                if (row3.address < 0x100L)
                 {
-                    UseAriadnaCheckBox.Checked = false;
-                    PostNumericUpDown.Enabled = false;
-                    AriadnaListView.Enabled = false;
-                }
-                else
-                {
-                    UseAriadnaCheckBox.Checked = true;
-                    PostNumericUpDown.Enabled = true;
-                    AriadnaListView.Enabled = true;
-
-                    CfgDataSet.ariadnaRow ariadna = phdata.ariadna.FindByaddress(adr);
-
-                    string filter = "address = " + adr.ToString();
-                    CfgDataSet.ariadna_bindRow[] bindings = (CfgDataSet.ariadna_bindRow[])phdata.ariadna_bind.Select(filter);
-                    PostNumericUpDown.Value = ariadna.post_count;
-
-                    AlarmZonesComboBox.Items.Clear();
-                    object[] alarmzones = new object[ariadna.post_count * 8];
-                    for (int i = 0; i < alarmzones.Length; i++)
+                    if (this.ResDevCheckBox.Checked)
                     {
-                        alarmzones[i] = (byte)(i + 1);
-                    }
-                    AlarmZonesComboBox.Items.AddRange(alarmzones);
-
-                    DataRow[] zonesNumberSorted = phdata.zones_f.Select("", "number ASC");
-                    foreach (DataRow zone in zonesNumberSorted)
-                    {
-                        CfgDataSet.zones_fRow zonesf = (CfgDataSet.zones_fRow)zone;
-                        ListViewItem item = new ListViewItem(new string[] { zonesf.number.ToString(), zonesf.text,"" });
-                        item.Name = zonesf.number.ToString();
-
-                        filter = "(address = " + adr.ToString()+") AND (fire_zone = " + zonesf.number.ToString() +")";
-                        bindings = (CfgDataSet.ariadna_bindRow[])phdata.ariadna_bind.Select(filter);
-                        if (bindings != null && bindings.Length > 0)
+                        uint num;
+                        this.rezPlatExist = true;
+                        try
                         {
-                            item.SubItems[2].Text = bindings[0].alarm_zone.ToString();
+                            num = MainForm.GetUintIP(row3.IPServiseAdres);
                         }
-
-                        AriadnaListView.Items.Add(item);
-                    }
-                }
-            }
-
-            UseAriadnaCheckBox.CheckedChanged += UseAriadnaCheckBox_CheckedChanged;
-            PostNumericUpDown.ValueChanged += PostNumericUpDown_ValueChanged;
-        }
-
-        
-
-        public int CreateNewZone()
-        {
-            return CreateZone();
-        }
-
-        public void ResetChanges()
-        {
-            this.Text = this.Text.TrimEnd("*".ToCharArray());
-        }
-
-        private void button1_Click(object sender, EventArgs e)
-        {
-            PrintDataSet(this.phdata, "PHForm data");
-        }
-
-        private void PrintDataSet(DataSet ds, string name)
-        {
-            if (ds == null)
-            {
-                Console.WriteLine("-------" + name + ": no data---------");
-                return;
-            }
-            Console.WriteLine("-------" + name + "----------------");
-            foreach (DataTable table in ds.Tables)
-            {
-                Console.WriteLine("table \"" + table.TableName + "\":");
-                for (int i = 0; i < table.Rows.Count; i++)
-                {
-                    DataRow row = table.Rows[i];
-                    Console.WriteLine("--row " + i.ToString() + ": " + row.RowState.ToString());
-                    foreach (DataColumn column in table.Columns)
-                    {
-                        if (row.RowState == DataRowState.Deleted)
+                        catch (Exception)
                         {
-                            Console.WriteLine("----" + column.ColumnName + "=" + row[column.ColumnName, DataRowVersion.Original] + "; ");
+                            row3.IPServiseAdres = "0.0.0.0";
+                            num = MainForm.GetUintIP(row3.IPServiseAdres);
+                        }
+                        if (list.Contains(num))
+                        {
+                            this.errorIP = 1;
+                            flag2 = true;
                         }
                         else
                         {
-                            Console.WriteLine("----" + column.ColumnName + "=" + row[column.ColumnName, DataRowVersion.Current] + "; ");
+                            list.Add(num);
+                            flag2 = false;
                         }
+                        builder.AppendFormat(" [{0} IPService {1} {2}  err {3}] ", new object[] { row3.address, row3.IPServiseAdres, num, flag2 });
+                    }
+                    else
+                    {
+                        this.rezPlatExist = false;
+                    }
+                    if (!this.ResDevCheckBox.Checked || (row3.address <= 30L))
+                    {
+                        row = row3;
+                        if (list.Contains(row3.IPValue))
+                        {
+                            this.errorIP = 1;
+                            flag = true;
+                        }
+                        else
+                        {
+                            list.Add(row3.IPValue);
+                            flag = false;
+                        }
+                        builder.AppendFormat(" [ {0} {1} {2} err {3}] ", new object[] { row3.address, row3.IPAdres, row3.IPValue, flag });
+                    }
+                    else
+                    {
+                        rezRow = row3;
                     }
                 }
+                else
+                {
+                    if (list.Contains(row3.IPValue))
+                    {
+                        this.errorIP = 1;
+                        flag = true;
+                    }
+                    else
+                    {
+                        list.Add(row3.IPValue);
+                        flag = false;
+                    }
+                    builder.AppendFormat(" [ {0} {1} {2} err {3}] ", new object[] { row3.address, row3.IPAdres, row3.IPValue, flag });
+                }
             }
-            Console.WriteLine("--------------------------------------------");
+            if ((row != null) && (rezRow != null))
+            {
+                rezRow.IPAdres = row.IPAdres;
+                rezRow.Maska = row.Maska;
+                rezRow.Shlus = row.Shlus;
+                rezRow.AdjacentIP = row.IPServiseAdres;
+                if (!MainForm.isAdrAndShlus(row.IPServiseAdres, row.MaskaDown, row.IpAdresDown))
+                {
+                    this.errorIP = 1;
+                    builder.AppendFormat(" не в одной подсети  сервисный Ip{0} и Ip {1}", row.IPServiseAdres, row.IpAdresDown);
+                }
+                if (!MainForm.isAdrAndShlus(row.IPServiseAdres, row.MaskaDown, row.AdjacentIP))
+                {
+                    this.errorIP = 1;
+                    builder.AppendFormat(" не в одной подсети  сервисныe Ip у смежный плат {0} и Ip {1}", row.IPServiseAdres, row.AdjacentIP);
+                }
+            }
+            builder.AppendFormat(" errorkod={0}", this.errorIP);
+            PelreVikMain.AddUserLogEntry(builder.ToString());
+        }
+        /// <summary>
+        /// Создание или удаление БУ.
+        /// </summary>
+        /// <param name="action">Создание или удаление БУ.</param>
+        public void CreateORDeleteHandCUDevice(byte KAddress,DevicePanel.DeviceActions action)
+        {
+            this.seldev = this.BUToolStripButton;
+
+            this.DevicePanel_DeviceAction(SlaveDevicePanel, KAddress, action);
+        }
+        public  void CreateORDeleteHandKUDevice(byte KAddress, DevicePanel.DeviceActions action)
+        {
+            this.DevicePanel_DeviceAction(SlaveDevicePanel, KAddress, action);
         }
 
-        #region настройка параметров tcp вторичного резервного интерфейса
-
-        private void ResDevCheckBox_CheckedChanged(object sender, EventArgs e)
+        private void DevicePanel_ContextMenuOpening(object sender, CancelEventArgs e)
         {
-           var panelType = (ZBUS.PH_CB_TYPE)ModificationComboBox.SelectedValue;
-            if (ResDevCheckBox.Checked)
+            ulong num;
+            ContextMenuStrip strip = sender as ContextMenuStrip;
+            DevicePictureBox sourceControl = strip.SourceControl as DevicePictureBox;
+            DevicePanel parent = sourceControl.Parent as DevicePanel;
+            int address = sourceControl.Address;
+            ZBUS.DEVICES deviceType = sourceControl.DeviceType;
+            parent.DrawFonCell(address);
+            if (parent != this.CommutatorDevicePanel)
             {
-                ResDevTextBox.Text = (30 + (int)AddressNumericUpDown.Value).ToString();
-                string type = ZBUSBase.GetTypeStringByCode(DEVICES.PHE_PANEL);
-                CfgDataSet.devicesRow row = phdata.devices.FindByaddress((UInt64)AddressNumericUpDown.Value);
+                bool flag = false;
+                    flag=ZBUS.ZBUSBase.IsHighLevelDevice(deviceType);
+                if (flag)
+                {
+                    num = (ulong) address;
+                }
+                else
+                {
+                    num = ((ulong) (((int) this.AddressNumericUpDown.Value) << 8)) + ((ulong) address);
+                }
+                CfgDataSet.devicesRow row = this.phdata.devices.FindByaddress(num);
+                for (int j = 0; j < strip.Items.Count; j++)
+                {
+                    strip.Items[j].Enabled = false;
+                }
                 if (row != null)
                 {
-                    type = row.type;
-                }
-                MateDevicePanel.SetDevice(int.Parse(ResDevTextBox.Text), ZBUSBase.GetCodeByTypeString(type));
-                CfgDataSet.devicesRow res_row = phdata.devices.FindByaddress(UInt64.Parse(ResDevTextBox.Text));
-                if (res_row == null)
-                {
-                    res_row = phdata.devices.NewdevicesRow();
-                    res_row.address = UInt64.Parse(ResDevTextBox.Text);
-                    res_row.level_id = PH_MATE_ID_STRING;
-                    res_row.type = type;
-                    res_row.adapter_address = modbus_adapter_address;
-                    phdata.devices.AdddevicesRow(res_row);
-                    phdata.devices.AcceptChanges();
-                }
-                    // Включаем видимость текстбоксов настроек интерфейсов и выводим данные в них
-                if (ZBUSBase.IsEPanel(panelType) || ZBUSBase.IsEPanel(panelType))
-                {
-                    b_tcp_row = phdata.tcp_ip.FindByaddress(DeviceAddress);
-                    TcpInterfaceDopEnabled(true);
-                    SetTcpValueDopDown(ipAddressControl1, label4, ipAddressControl4, groupBox2, label3, ipAddressControl3, label2, ipAddressControl2);
-                }
-                rezPlatExist = true;
-                PelreVikMain.AddUserLogEntry("PHNetForm: Создание резервной панели АППКП / АППКУП");                
-            }
-            else
-            {
-                DialogResult result = MessageBox.Show("Удалить резервный прибор ?", "Подтверждение", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
-                if (result != DialogResult.OK)
-                {
-                    ResDevCheckBox.CheckedChanged -= new System.EventHandler(this.ResDevCheckBox_CheckedChanged);
-                    ResDevCheckBox.Checked = true;
-                    ResDevCheckBox.CheckedChanged += new System.EventHandler(this.ResDevCheckBox_CheckedChanged);
-                    return;
-                }
-                CfgDataSet.tcp_ipRow tcpRow = DeviceData.tcp_ip.FindByaddress((UInt64)(int)AddressNumericUpDown.Value);
-                if (tcpRow != null)
-                {
-                    tcpRow.IPServiseAdres = "0.0.0.0";
-                    tcpRow.AdjacentIP = "0.0.0.0";
-                    phdata.tcp_ip.AcceptChanges();
-                }
-                CfgDataSet.devicesRow devrow = DeviceData.devices.FindByaddress((UInt64)(30 + (int)AddressNumericUpDown.Value));
-                CfgDataSet.tcp_ipRow tcp_row = DeviceData.tcp_ip.FindByaddress((UInt64)(30 + (int)AddressNumericUpDown.Value));
-                if (devrow != null)
-                {
-                    devrow.Delete();
-                    if (tcp_row != null)
+                    if (flag)
                     {
-                        tcp_row.Delete();
+                        PelreVikMain.AddUserLogEntry(string.Format("DevicePanel_ContextMenuOpening: {0} {1}  верхний уровань{2}", address, this.AddressNumericUpDown.Value, flag));
+                        if (row.address > 30L)
+                        {
+                            if (this.ResDevCheckBox.Checked && (Convert.ToUInt64(this.ResDevTextBox.Text) == row.address))
+                            {
+                                if (((this.MateDevicePanel != parent) && strip.Items.Count > 5))
+                                {
+                                    strip.Items[5].Enabled = true;
+                                }
+                            }
+                            else if (((this.MateDevicePanel != parent) && strip.Items.Count > 2))
+                            {
+                                strip.Items[2].Enabled = true;
+                            }
+                        }
+                        else if (((this.MateDevicePanel != parent) && strip.Items.Count > 2))
+                        {
+                            strip.Items[2].Enabled = true;
+                        }
                     }
-                    DeviceData.AcceptChanges();
-                    MateDevicePanel.SetDevice(int.Parse(ResDevTextBox.Text), DEVICES.UNKNOWN);
-                    PelreVikMain.AddUserLogEntry("PHNetForm: Удаление резервной панели АППКП / АППКУП");
-                }
-                
-                if (ZBUSBase.IsEPanel(panelType) || ZBUSBase.IsEPanel(panelType))
-                {
-                    TcpInterfaceDopEnabled(false);                                        
-                }
-                
-                rezPlatExist = false;
-                TcpInterfaceDopEnabled(false);
-            }
-            
-            ResDevTextBox.Visible = ResDevCheckBox.Checked;
-            ResDevLabel.Visible = ResDevCheckBox.Checked;
-            
-            SetChanges();
-        }
-        #endregion
+                    else
+                    {
+                        PelreVikMain.AddUserLogEntry(string.Format("DevicePanel_ContextMenuOpening: {0} {1}  подчиненное {2}", address, this.AddressNumericUpDown.Value, strip.Items.Count));
+                        if (ZBUSBase.GetCodeByTypeString(row.type) == ZBUS.DEVICES.ARIADNA_PANEL)
+                        {
+                            parent.EnabledActions = DevicePanel.DeviceActions.NONE;
+                             
+                        }
+                        else
+                        {
+                            if ((ZBUSBase.GetCodeByTypeString(row.type) == ZBUS.DEVICES.FEM_GAS) || (ZBUSBase.GetCodeByTypeString(row.type) == ZBUS.DEVICES.FEM_FOAM) ||(ZBUSBase.GetCodeByTypeString(row.type) == ZBUS.DEVICES.FEM_WATER))
+                            {
+                                if (strip.Items.Count > 5)
+                                {
+                                    strip.Items[5].Enabled = true;
+                                }
+                            }
 
-        private void OKBtn_Click(object sender, EventArgs e)
-        {
-            List<uint> broadcastList = new List<uint>();
-            MainForm.AllbroadcastListForming(phdata, broadcastList);
-            if (rezPlatExist)
-            {
-                if (!OKBtnClick(DeviceData, ipAddressControl1, ipMaskrdControl2, ipMaskrdControl3, numericUpDown1, numericUpDown2, ipAddressControl4, ipAddressControl2, broadcastList, sender, e)) return;
+                            if ((ZBUSBase.GetCodeByTypeString(row.type) == ZBUS.DEVICES.PH_INPUT) || (ZBUSBase.GetCodeByTypeString(row.type) == ZBUS.DEVICES.PH_OUTPUT_RELAY)||(ZBUSBase.GetCodeByTypeString(row.type) == ZBUS.DEVICES.PH_OUTPUT_VOLTAGE))
+                            {
+                                if (strip.Items.Count > 5)
+                                {
+                                    strip.Items[5].Enabled = true;
+                                }
+                            }
+
+                            if (this.MateDevicePanel != parent)
+                            {
+                                if (strip.Items.Count > 2)
+                                {
+                                    strip.Items[2].Enabled = true;
+                                }
+                                if (strip.Items.Count > 0)
+                                {
+                                    strip.Items[0].Enabled = true;
+                                }
+                            }
+                            if (strip.Items.Count > 1)
+                            {
+                                strip.Items[1].Enabled = false;
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    PelreVikMain.AddUserLogEntry(string.Format("DevicePanel_ContextMenuOpening: {0} {1}  нет устройства {2}", address, this.AddressNumericUpDown.Value, strip.Items.Count));
+                    if (parent != this.MateDevicePanel)
+                    {
+                        if (strip.Items.Count > 1)
+                        {
+                            strip.Items[1].Enabled = true;
+                        }
+                    }
+                }
             }
             else
+
             {
-                if (!OKBtnClick(DeviceData, ipAddressControl1, ipMaskrdControl2, ipMaskrdControl3, numericUpDown1, numericUpDown2, broadcastList, sender, e)) return;
+                PelreVikMain.AddUserLogEntry(string.Format("DevicePanel_ContextMenuOpening: {0} {1}  коммутатор", address, this.AddressNumericUpDown.Value));
+                CfgDataSet.ph_CommutatorRow[] rowArray = (CfgDataSet.ph_CommutatorRow[])phdata.ph_Commutator.Select(string.Format("address={0} AND commutator_address={1}", AddressNumericUpDown.Value, address + 64));
+                for (int j = 0; j < strip.Items.Count; j++)
+                {
+                    strip.Items[j].Enabled = false;
+                }
+                if (rowArray != null && rowArray.Length > 0)
+                {
+                    if (strip.Items.Count > 2)
+                    {
+                        strip.Items[2].Enabled = true;
+                    }
+                    if (strip.Items.Count > 1)
+                    {
+                        strip.Items[1].Enabled = false;
+                    }
+                    if (strip.Items.Count > 0)
+                    {
+                        strip.Items[0].Enabled = true;
+                    }
+                }
+                else
+                {
+                    PelreVikMain.AddUserLogEntry(string.Format("DevicePanel_ContextMenuOpening: {0} {1}  нет устройства {2}", address, this.AddressNumericUpDown.Value, strip.Items.Count));
+                    if (strip.Items.Count > 1)
+                    {
+                        strip.Items[1].Enabled = true;
+                    }
+                }
             }
-
-            this.DialogResult = DialogResult.OK;
-            PelreVikMain.AddUserLogEntry("PHNETForm: сохранение данных формы");
+            if (parent.SelectionMode)
+            {
+                PelreVikMain.AddUserLogEntry(string.Format("DevicePanel_ContextMenuOpening: {0} {1} eсть режим выделения {2}", address, this.AddressNumericUpDown.Value, strip.Items.Count));
+                if (strip.Items.Count > 3)
+                {
+                    strip.Items[3].Enabled = true;
+                }
+            }
         }
 
-        private void CancelBtn_Click(object sender, EventArgs e)
+        private void DevicePanel_DeviceAction(DevicePanel target, int adr, DevicePanel.DeviceActions action)
         {
-            this.DialogResult = DialogResult.Cancel;
-            PelreVikMain.AddUserLogEntry("PHNETForm: отказ от сохранение данных формы");
+            this.DevicePanel_DeviceAction(target, adr, action, null);
         }
 
-    }
+        private void PHNetForm_Shown(object sender, EventArgs e)
+        {
+            CfgDataSet.devicesRow row = this.phdata.devices.FindByaddress(this.fulladr);
+            if (row == null)
+            {
+                row = this.phdata.devices.NewdevicesRow();
+                row.address = this.fulladr;
+                row.level_id = "";
+                row.type = ZBUSBase.GetTypeStringByCode(ZBUS.DEVICES.PHE_PANEL);
+                row.adapter_address = this.modbus_adapter_address;
+                this.phdata.devices.AdddevicesRow(row);
+                this.phdata.devices.AcceptChanges();
+                this.TcpInterfaceEnabled(true);
+                this.TcpInterfaceDopEnabled(false);
+                this.SetIPDefaultValue(this.ipAddressControl1, this.ipMaskrdControl2, this.ipMaskrdControl3, this.numericUpDown1, this.numericUpDown2);
+            }
+            CfgDataSet.ph_panelRow row2 = this.phdata.ph_panel.FindByaddress(this.fulladr);
+            if (row2 == null)
+            {
+                row2 = this.phdata.ph_panel.Newph_panelRow();
+                row2.address = this.fulladr;
+                row2.modification = ZBUSBase.GetPHCBStringByTypeCode(ZBUS.PH_CB_TYPE.PHE4);
+                this.phdata.ph_panel.Addph_panelRow(row2);
+            }
+            this.ModificationComboBox.SelectedValue = ZBUSBase.GetPHCBTypeCodeByString(row2.modification);
+            if (!this.calcIP)
+            {
+                this.CountIPValue();
+                this.calcIP = true;
+            }
+            this.UpdateData();
+            this.UpdateZones();
+            this.UpdateAlarmZones();
+            if (this.SlaveDevicePanel != null)
+            {
+                this.SlaveDevicePanel.fadr = ((ulong) (this.fulladr << 8)) + 1L;
+                this.SlaveDevicePanel.devpb_MouseClick(new DevicePictureBox(1), new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            }
+            PelreVikMain.AddUserLogEntry("PHNetForm: показ, адрес " + this.fulladr.ToString());
+        }
 
+        private void TaskToolStripButton_Click(object sender, EventArgs e)
+        {
+            ToolStripButton button = (ToolStripButton)sender;
+            if (!button.Checked)
+            {
+                foreach (ToolStripButton button2 in this.TaskToolStrip.Items)
+                {
+                    if (button2 == button)
+                    {
+                        button2.Checked = true;
+                    }
+                    else
+                    {
+                        button2.Checked = false;
+                    }
+                }
+                this.TaskSplitContainer.SuspendLayout();
+                string str;
+                if (((str = button.Name) != null) && (str == "HWToolStripButton"))
+                {
+                    this.HardwareTabControl.Visible = true;
+                    this.CBGroupBox.Visible = true;
+                    this.DeviceToolStrip.Enabled = true;
+                    this.WarningLabel.Visible = true;
+                    this.ZonesListView.Visible = false;
+                    this.ZonesPanel.Visible = false;
+                    this.AriadnaGroupBox.Visible = false;
+                    this.AriadnaListView.Visible = false;
+                    PelreVikMain.AddUserLogEntry("PHNetForm: переход в режим оборудования");
+                }
+                else if (((str = button.Name) != null) && (str == "ZonesToolStripButton"))
+                {
+                    this.HardwareTabControl.Visible = false;
+                    this.CBGroupBox.Visible = false;
+                    this.DeviceToolStrip.Enabled = false;
+                    this.WarningLabel.Visible = false;
+                    this.ZonesListView.View = View.Details;
+                    this.ZonesListView.Visible = true;
+                    this.ZonesPanel.Visible = true;
+                    this.AriadnaGroupBox.Visible = false;
+                    this.AriadnaListView.Visible = false;
+                    this.UpdateZones();
+                    PelreVikMain.AddUserLogEntry("PHNetForm: переход в режим зон");
+                }
+                else if (((str = button.Name) != null) && (str == "NotificationToolStripButton"))
+                {
+                    this.HardwareTabControl.Visible = false;
+                    this.CBGroupBox.Visible = false;
+                    this.DeviceToolStrip.Enabled = false;
+                    this.WarningLabel.Visible = false;
+                    this.ZonesListView.Visible = false;
+                    this.ZonesPanel.Visible = false;
+                    this.AriadnaGroupBox.Visible = true;
+                    this.AriadnaListView.Visible = true;
+                    PelreVikMain.AddUserLogEntry("PHNetForm: переход в режим оповещения");
+                }
+                this.TaskSplitContainer.ResumeLayout();
+            }
+        }
+
+        private void PHNetForm_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Escape)
+            {
+                PelreVikMain.AddUserLogEntry("PHNetForm: нажата кнопка Escape");
+                this.RemoveToolStripSelection();
+            }
+        }
+
+        private void PHNetForm_Activated(object sender, EventArgs e)
+        {
+            MainForm.PHWindow = this;
+        }
+
+        public string TargetFile
+        {
+            get
+            {
+                return this.filename;
+            }
+            set
+            {
+                this.filename = value;
+                this.Text = "СПС(-ПТ) Посейдон-Н: " + value;
+            }
+        }
+
+        public CfgDataSet DeviceData
+        {
+            get
+            {
+                return this.phdata;
+            }
+            set
+            {
+                if (this.phdata != null)
+                {
+                    this.phdata.Clear();
+                }
+                this.phdata = value;
+            }
+        }
+
+        public ZBUS.DEVICES DeviceType
+        {
+            get
+            {
+                return this.deviceType;
+            }
+            set
+            {
+                this.deviceType = value;
+            }
+        }
+
+        public ulong DeviceAddress
+        {
+            get
+            {
+                return this.fulladr;
+            }
+            set
+            {
+                this.fulladr = value;
+                this.AddressNumericUpDown.Value = (decimal) value;
+            }
+        }
+    }
 }

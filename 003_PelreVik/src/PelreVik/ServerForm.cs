@@ -1,886 +1,690 @@
 using System;
-using System.Diagnostics;
-using System.Threading;
-using System.IO;
-using System.Text;
-using System.Net.Sockets;
-using System.Windows.Forms;
 using System.Collections.Generic;
-
-using ZBUS;
+using System.Data;
+using System.Drawing;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.IO.Ports;
+using System.Windows.Forms;
+using System.Collections;
+using System.Xml;
+using System.IO;
+using PelreVik;
 
 namespace PelreVik
 {
     public partial class ServerForm : BaseForm
     {
-        #region Работа с журналом
-        private void JurnalReadStart_Click(object sender, EventArgs e)
+
+        private byte[] RsrvSend(ZBUS.ABONENTS ab, ulong adr, ZBUS.COMMANDS cmd, byte[] data, ZBUS.NOTICES alertevent, ulong alertadr)
         {
-            bool srvStartOK = false;
-            SetEnabledButton(2, (false));
-            SetEnabledButton(1, (true));
-            _pf = new ProgressForm(this);
-            _pf.Text = @"Чтение журналов - связь через COM" + Convert.ToString(_port) + @" ...";
-            _pf.Owner = this;
-            _pf.StopClicked += new EventHandler(On_StopClicked);
-            _pf.konf_do = 10;
-            if (this.TargetNetworkTree.Nodes == null || this.TargetNetworkTree.Nodes.Count == 0)
+            rsrv_alertevt = alertevent;
+            rsrv_alertadr = alertadr;
+            rsrv_svcmre.Reset();
+            rsrv_putdequeemptymre.Reset();
+            rsrv_alertstatus = SERVER_STATUS.OK;
+            rsrv_srv.Send((byte)ab, adr, (byte)cmd, data);
+            string msg = "Прошла команда (в резервное) ";
+            msg = msg + "\"" + ZBUS.ZBUSBase.GetCommandStringByCode(cmd) + "\"";
+            msg += (ab == ZBUS.ABONENTS.ABONENT_ADDRESS) ? " в адрес " : " в зону ";
+            msg += (ab == ZBUS.ABONENTS.ABONENT_ADDRESS) ? ZBUS.ZBUSBase.GetAddressString(adr) : ((int)((adr & 0xFF0000) >> 16)).ToString();
+            if (data != null)
             {
-                MessageBox.Show(this, "Нет данных о центральном устройстве", "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                msg += String.Format(" параметры ({0})", ZBUS.StaticFunction.getDataText(data));
+            }
+            SafeAddEntry(msg, 0);
+            PelreVikMain.AddUserLogEntry("RsrvSend->" + msg.ToString());
+            if (alertevent != ZBUS.NOTICES.NO_NOTICES)
+            {
+                rsrv_svcmre.WaitOne();
+                if ((rsrv_alertstatus & SERVER_STATUS.CONNECTION_LOST) != 0)
+                {
+                    if (MessageBox.Show(this, "Получено сообщение о потере связи с резервным устройством.\r\nПродолжить?",
+                        "Подтверждение", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+                    {
+                        throw new ZBUSConnectionLostException("Потеря связи");
+                    }
+                }
+                if ((rsrv_alertstatus & SERVER_STATUS.BAD_ADDRESS) != 0)
+                {
+                    if (MessageBox.Show(this, "Получено сообщение \"Неверный адрес\" для резервного устройства.\r\nПродолжить?", "Подтверждение",
+                        MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+                    {
+                        throw new ZBUSBadArgumentException("Неверный адрес");
+                    }
+                }
+                if ((rsrv_alertstatus & SERVER_STATUS.BAD_COMMAND) != 0)
+                {
+                    if (MessageBox.Show(this, "Получено сообщение \"Неверная команда\" для резервного устройства.\r\nПродолжить?", "Подтверждение",
+                        MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+                    {
+                        throw new ZBUSBadArgumentException("Неверная команда");
+                    }
+                }
+                if ((rsrv_alertstatus & SERVER_STATUS.BAD_LOGIN) != 0)
+                {
+                    if (MessageBox.Show(this, "Получено сообщение \"Ошибка авторизации\" для резервного устройства.\r\nПродолжить?", "Подтверждение",
+                        MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+                    {
+                        throw new ZBUSBadLoginException("Ошибка авторизации");
+                    }
+                }
+                if ((rsrv_alertstatus & SERVER_STATUS.BAD_MODE) != 0)
+                {
+                    if (MessageBox.Show(this, "Получено сообщение \"Неверный режим\" для резервного устройства.\r\nПродолжить?", "Подтверждение",
+                        MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+                    {
+                        throw new ZBUSBadModeException("Неверный режим");
+                    }
+                }
+                return rsrv_alertparams;
+            }
+            return null;
+        }
+
+        private byte[][][] GetConfigDataForRsrv(ulong address)
+        {
+            ulong real_addr = address - 30;
+            byte[] tmp = null;
+            byte[][][] cfgData = null;
+            CfgDataSet.devicesRow dev = null;
+            if (AdapterAddress == 0)
+            {
+                dev = rsrv_srvdata.devices.FindByaddress(address);
             }
             else
             {
-                PelreVikMain.AddUserLogEntry(string.Format(@" Состояние потока {0}", _srvThread.ThreadState));
-                if (srvThread_canStart)
+                dev = srvdata.devices.FindByaddress(address);
+            }
+            ZBUS.DEVICES type = ZBUS.ZBUSBase.GetCodeByTypeString(dev.type);
+            switch (type)
+            {
+                case ZBUS.DEVICES.PH_PANEL:
+                case ZBUS.DEVICES.PHE_PANEL:
+                case ZBUS.DEVICES.PHE_C_PANEL:
+                case ZBUS.DEVICES.PHE_E_PANEL:
+                case ZBUS.DEVICES.PH_C_PANEL:
+                case ZBUS.DEVICES.PH_E_PANEL:
+                    GetConfigPlat(real_addr, address, ref cfgData, type);
+                    break;
+                default:
+                    break;
+            }
+            if (cfgData != null)
+            {
+                cfgData[0] = new byte[3][]; // первый элемент это заголовок 
+                cfgData[0][0] = new byte[20]; // дата и время в инсталляторе
+                tmp = System.Text.Encoding.ASCII.GetBytes(datetime);
+                Array.Copy(tmp, 0, cfgData[0][0], 0, tmp.Length);
+                cfgData[0][1] = new byte[20]; // файл и время
+                tmp = System.Text.Encoding.ASCII.GetBytes(filename);
+                Array.Copy(tmp, 0, cfgData[0][1], 0, tmp.Length);
+                cfgData[0][2] = new byte[20]; // дата и время в сервере
+                tmp = System.Text.Encoding.ASCII.GetBytes(datetime);
+                Array.Copy(tmp, 0, cfgData[0][2], 0, tmp.Length);
+            }
+            return cfgData;
+        }
+
+        private void TimerConfigThread()
+        {
+            ConfigWaitForm waitForm = new ConfigWaitForm();
+            waitForm.timermre = _pausemre;
+            if ((DialogResult)Invoke(new Func<DialogResult>(waitForm.ShowDialog)) == DialogResult.OK)
+            {
+                rsrv_mode = 0;
+            }
+            else
+            {
+                rsrv_mode = 1;
+            }
+            if (_pausemre != null)
+            {
+                _pausemre.Set();
+            }
+        }
+
+        private object lockSrv = new object();
+        private bool srvThread_canStart = true;
+        private object lockAlertParam = new object();
+        private List<ulong> lost_address = new List<ulong>();
+        private string inst_pswd = "";
+        private string admin_pswd = "";
+        private List<OpisNodeKlo> opisKlo = new List<OpisNodeKlo>();
+        private Queue<string> wait_out_message = new Queue<string>();
+        private object lockQ = new object();
+
+        public string listAdrForerror_interface_param = "";
+        public List<string> RsrvPortList = new List<string>();
+
+        private ServerForm()
+        {
+            InitializeComponent();
+            inst_pswd = "";
+            admin_pswd = "";
+        }
+        public ServerForm(int port)
+            : this()
+        {
+            inst_pswd = "";
+            admin_pswd = "";
+            // -- исправление ошибки с возможностью прокрутки выбора адреса сервисной команды при работе колесом мыши
+            this.UsersSourceComboBox.MouseWheel += DisableAddresMouseWheel;
+            this.ResDevComboBox.MouseWheel += DisableAddresMouseWheel;
+            ResDevCheckBox.Visible = false;
+            ResDevComboBox.Visible = false;
+            outerAddEntry = Delegate.CreateDelegate(typeof(stringintparamdelegate), this, "AddEntry");
+            outerCloseProgressForm = Delegate.CreateDelegate(typeof(voidparamdelegate), this, "CloseProgressForm");
+            outerGetLogin = Delegate.CreateDelegate(typeof(bytearrdelegate), this, "GetLogin");
+            outerUpdateUserNode = Delegate.CreateDelegate(typeof(string2ushortarrstringbool), this, "UpdateUserNode");
+            outerClearRealUsersTree = Delegate.CreateDelegate(typeof(voidparamdelegate), this, "ClearUsersTree");
+            outerGetRealUsersTreeSelectedNode = Delegate.CreateDelegate(typeof(treenodevoiddelegate), this, "GetRealUsersSelectedNode");
+            outerGetRealUsersTreeLength = Delegate.CreateDelegate(typeof(intreturndelegate), this, "GetRealUsersCount");
+            outerGetSelectedUserSourceDevice = Delegate.CreateDelegate(typeof(stringreturndelegate), this, "GetSelectedUserSourceDevice");
+            rsrv_outerCloseProgressForm = Delegate.CreateDelegate(typeof(voidparamdelegate), this, "RsrvCloseProgressForm");
+            outerSetEnabledButton = Delegate.CreateDelegate(typeof(intboolparamedelegate), this, "SetEnabledButton");
+            _port = port;
+            this.Text = "COM" + port.ToString() + ": Активное соединение";
+            srvdata = new CfgDataSet();
+            rsrv_srvdata = new CfgDataSet();
+            _svcmre = new ManualResetEvent(false);
+            _putdequeemptymre = new ManualResetEvent(false);
+            _pausemre = new ManualResetEvent(false);
+            getUsersServiceList = new List<byte[]>();
+            getUserDoStop = false;
+            getUsermre = new ManualResetEvent(false);
+            devicesConfigModeList = null;
+            UsersSplitContainer.Dock = DockStyle.None;
+            TargetNetworkTree.Dock = DockStyle.Fill;
+            _srvThread = new Thread(new ThreadStart(SrvStartThread));
+            _srvThread.Name = "OLIMPCFG_SERVER_THREAD";
+            _srvThread.Start();
+            JurnalReadStart.Enabled = false;
+
+            PelreVikMain.AddUserLogEntry("ServerForm: создание основного сервера.");
+        }
+
+        private void ServerForm_Shown(object sender, EventArgs e)
+        {
+            ResDevComboBox.Items.Clear();
+            for (int i = 0; i < RsrvPortList.Count; i++)
+            {
+                ResDevComboBox.Items.Add(RsrvPortList[i]);
+            }
+            if (ResDevComboBox.Items.Count > 0)
+            {
+                ResDevComboBox.SelectedIndex = 0;
+            }
+            else
+            {
+                ResDevComboBox.SelectedIndex = -1;
+            }
+            ResDevCheckBox.Checked = false;
+            ResDevCheckBox_Click(sender, e);
+        }
+
+        private void ServerForm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            Thread _th;
+            lock (lockSrv)
+            {
+                if (_srv != null)
                 {
-                    _srvThread = new Thread(new ThreadStart(SrvJurnalThread));
-                    _srvThread.Name = "OLIMPCFG_JURNAL_THREAD";
-                    srvStartOK = true;
+                    _srv.Stop();
+                }
+                if (_srvThread != null)
+                {
+                    _th = _srvThread;
+                    srvThread_canStart = true;
+                    if (_th.IsAlive)
+                        _th.Abort();
+                }
+                if (rsrv_srv != null)
+                {
+                    rsrv_srv.Stop();
+                }
+                if ((rsrv_srvthread != null) && (rsrv_srvthread.IsAlive))
+                {
+                    rsrv_srvthread.Abort();
+                }
+            }
+            Thread.Sleep(500);
+            this.Dispose();
+            PelreVikMain.AddUserLogEntry("ServerForm: форма закрыта.");
+        }
+
+        public void SetEnabledForConfig(bool en)
+        {
+            TaskSplitContainer.Panel1.Enabled = en;
+            TasksToolStrip.Enabled = en;
+            panel2.Enabled = en;
+        }
+
+        private void SetOptionForReserveDevice()
+        {
+            string filter;
+            if (AdapterAddress > 0)
+            {
+                filter = String.Format("(address < 256) AND (address > 0) AND  ((level_id = '{0}') OR (level_id = '{1}')) AND ((type = '{2}' OR type = '{3}' OR type = '{4}' OR type = '{5}' OR type = '{6}' OR type = '{7}')) ",
+                   "PH_PANEL_MATE",
+                   "ZEUS_CB_MATE",
+                   ZBUS.ZBUSBase.GetTypeStringByCode(ZBUS.DEVICES.PH_PANEL),
+                   ZBUS.ZBUSBase.GetTypeStringByCode(ZBUS.DEVICES.PHE_PANEL),
+                   ZBUS.ZBUSBase.GetTypeStringByCode(ZBUS.DEVICES.PH_C_PANEL),
+                   ZBUS.ZBUSBase.GetTypeStringByCode(ZBUS.DEVICES.PHE_C_PANEL),
+                   ZBUS.ZBUSBase.GetTypeStringByCode(ZBUS.DEVICES.PH_E_PANEL),
+                   ZBUS.ZBUSBase.GetTypeStringByCode(ZBUS.DEVICES.PHE_E_PANEL));
+            }
+            else
+            {
+                filter = String.Format("(address < 256) AND (type = '{0}' OR type = '{1}'  OR type = '{2}' OR type = '{3}' OR type = '{4}' OR type = '{5}') ",
+                   ZBUS.ZBUSBase.GetTypeStringByCode(ZBUS.DEVICES.PH_PANEL),
+                   ZBUS.ZBUSBase.GetTypeStringByCode(ZBUS.DEVICES.PHE_PANEL),
+                   ZBUS.ZBUSBase.GetTypeStringByCode(ZBUS.DEVICES.PH_C_PANEL),
+                   ZBUS.ZBUSBase.GetTypeStringByCode(ZBUS.DEVICES.PHE_C_PANEL),
+                   ZBUS.ZBUSBase.GetTypeStringByCode(ZBUS.DEVICES.PH_E_PANEL),
+                   ZBUS.ZBUSBase.GetTypeStringByCode(ZBUS.DEVICES.PHE_E_PANEL));
+            }
+            CfgDataSet.devicesRow[] rows = (CfgDataSet.devicesRow[])srvdata.devices.Select(filter);
+            ResDevCheckBox.Visible = false;
+            ResDevComboBox.Visible = false;
+            foreach (CfgDataSet.devicesRow row in rows)
+            {
+                filter = String.Format("(address = {0}) AND (type = '{1}' OR type = '{2}' OR type = '{3}' OR type = '{4}' OR type = '{5}' OR type = '{6}') AND (level_id = '{7}')",
+                    (30 + row.address).ToString(),
+                    ZBUS.ZBUSBase.GetTypeStringByCode(ZBUS.DEVICES.PH_PANEL),
+                    ZBUS.ZBUSBase.GetTypeStringByCode(ZBUS.DEVICES.PHE_PANEL),
+                    ZBUS.ZBUSBase.GetTypeStringByCode(ZBUS.DEVICES.PH_C_PANEL),
+                    ZBUS.ZBUSBase.GetTypeStringByCode(ZBUS.DEVICES.PHE_C_PANEL),
+                    ZBUS.ZBUSBase.GetTypeStringByCode(ZBUS.DEVICES.PH_E_PANEL),
+                    ZBUS.ZBUSBase.GetTypeStringByCode(ZBUS.DEVICES.PHE_E_PANEL),
+                    "PH_PANEL_MATE");
+                CfgDataSet.devicesRow[] inrows =
+                    (CfgDataSet.devicesRow[])srvdata.devices.Select(filter);
+                if ((inrows.Length > 0) && (row.adapter_address == 0))
+                {
+                    ResDevCheckBox.Visible = true;
+                    ResDevComboBox.Visible = true;
+                    break;
+                }
+                else if (inrows.Length > 0)
+                {
+                    ResDevCheckBox.Visible = true; 
+                }
+            }
+            if ((ResDevCheckBox.Visible == false)|| (this.AdapterAddress > 0))
+            {
+                if (rsrv_load && (rsrv_srv != null))
+                {
+                    rsrv_srv.Stop();
+                }
+            }
+        }
+
+        private void TargetNetworkTree_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
+        {
+            if (e.Button == MouseButtons.Left)
+            {
+                return;
+            }
+            ChangeDeviceInclude(e.Node);
+            PelreVikMain.AddUserLogEntry("ServerForm: запрещено конфигурирование устройства " + e.Node.Text);
+            
+        }
+
+        private void TargetNetworkTree_BeforeCheck(object sender, TreeViewCancelEventArgs e)
+        {
+            if (!e.Node.Checked && e.Node.Parent!=null)
+            {
+                if (!e.Node.Parent.Checked && e.Action == TreeViewAction.ByMouse)
+                {
+                    Calvanex.Snew tmpparam = (Calvanex.Snew)e.Node.Parent.Tag;
+                    if ((tmpparam.DevType != ZBUS.DEVICES.MODBUS_ADAPTER_RW) && 
+                        (tmpparam.DevType != ZBUS.DEVICES.MODBUS_ADAPTER_RO))
+                    { 
+                        MessageBox.Show(this, "Перед установкой флажка на устройство надо установить флажок на его родителя\r\n",
+                            "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
+                }
+            }
+        }       
+
+        private void TargetNetworkTree_AfterCheck(object sender, TreeViewEventArgs e)
+        {
+            Calvanex.Snew sn2;
+            if (e.Node.GetNodeCount(false)!=0)
+            {
+                if (e.Node.Tag==null)
+                {
+                    e.Node.Tag = new Calvanex.Snew();
+                    foreach (TreeNode n1 in e.Node.Nodes)
+                    {
+                        if (n1.GetNodeCount(false) != 0)
+                        {
+                            if (n1.Tag == null)
+                            {
+                                n1.Tag = new Calvanex.Snew();
+                            }
+                        }
+                    }
+                }
+                else 
+                {
+
+
+                    if (e.Node.Checked == false)
+                    {
+                        ((Calvanex.Snew)e.Node.Tag).NumCheck++;
+                        foreach (TreeNode n1 in e.Node.Nodes)
+                        {
+                            if (n1.GetNodeCount(false) != 0)
+                            {
+                                if (((Calvanex.Snew)n1.Tag) != null)
+                                {
+                                    ((Calvanex.Snew)n1.Tag).NumCheck = 0;
+                                }
+                            }
+                        }
+                        Calvanex.Snew param = (Calvanex.Snew)e.Node.Tag;
+                        foreach (TreeNode n1 in e.Node.Nodes)
+                        {
+                            n1.Checked = e.Node.Checked;
+                            PelreVikMain.AddUserLogEntry(String.Format("ServerForm: из-за запрета конфигурирование устройства {0} сняли с {1}", 
+                                e.Node.Text, n1.Text));
+                            if (n1.GetNodeCount(false) != 0)
+                            {
+                                foreach (TreeNode n2 in n1.Nodes)
+                                {
+                                    n2.Checked = e.Node.Checked;
+                                    PelreVikMain.AddUserLogEntry(String.Format("ServerForm: из-за запрета конфигурирование устройства {0} сняли с {1} и с {2}",
+                                        e.Node.Text, n1.Text, n2.Text)); 
+                                    if (n1.GetNodeCount(false) != 0)
+                                    {
+                                        foreach (TreeNode n3 in n2.Nodes)
+                                        {
+                                            n3.Checked = e.Node.Checked;
+                                            PelreVikMain.AddUserLogEntry(String.Format("ServerForm: из-за запрета конфигурирование устройства {0} сняли с {1} и с {2}",
+                                                e.Node.Text, n2.Text, n3.Text));
+                                        }
+                                    }
+                                }
+                               
+                            }
+                        }
+                    }
+                    else
+                    {
+                        ((Calvanex.Snew)e.Node.Tag).NumCheck++;
+                        foreach (TreeNode n1 in e.Node.Nodes)
+                        {
+                            if (n1.GetNodeCount(false) != 0)
+                            {
+                                if (((Calvanex.Snew)n1.Tag) != null)
+                                {
+                                    ((Calvanex.Snew)n1.Tag).NumCheck = 0;
+                                }
+                            }
+                        }
+                        if (((Calvanex.Snew)e.Node.Tag).NumCheck == 4 || ((Calvanex.Snew)e.Node.Tag).NumCheck == 5)
+                        {
+                            foreach (TreeNode n1 in e.Node.Nodes)
+                            {
+                                n1.Checked = e.Node.Checked;
+                                PelreVikMain.AddUserLogEntry(String.Format("ServerForm: при установке на {0} установили на {1}",
+                                                e.Node.Text, n1.Text));
+
+                                if (n1.GetNodeCount(false) != 0)                                
+                                {
+                                    foreach (TreeNode n2 in n1.Nodes)
+                                    {
+                                        n2.Checked = e.Node.Checked;
+                                        PelreVikMain.AddUserLogEntry(String.Format("ServerForm:  при установке на {0} установили на {1} и на {2}",
+                                            e.Node.Text, n1.Text, n2.Text));
+                                        if (n1.GetNodeCount(false) != 0)
+                                        {
+                                            foreach (TreeNode n3 in n2.Nodes)
+                                            {
+                                                n3.Checked = e.Node.Checked;
+                                                PelreVikMain.AddUserLogEntry(String.Format("ServerForm:  при установке на {0} установили на {1} и на {2}",
+                                                    e.Node.Text, n2.Text, n3.Text));
+                                            }
+                                        }
+                                    }
+
+                                }
+                            }
+                            ((Calvanex.Snew)e.Node.Tag).NumCheck = 0;
+
+                        }
+
+                    }
+                
+                
+                }
+            }
+
+            if (e.Node.Parent != null)
+            {
+                if (e.Node.Parent.Parent != null)
+                {
+                    sn2 = (Calvanex.Snew)e.Node.Parent.Parent.Tag;
+                    if ((((sn2.DevType != ZBUS.DEVICES.MODBUS_ADAPTER_RW) && (sn2.DevType != ZBUS.DEVICES.MODBUS_ADAPTER_RO)) && !e.Node.Parent.Parent.Checked ||
+                          !e.Node.Parent.Checked)&& e.Node.Checked)
+                    {
+                        e.Node.Checked = false;
+                    }
+                }
+                else
+                {
+                    sn2 = (Calvanex.Snew)e.Node.Parent.Tag;
+                    if ((sn2.DevType != ZBUS.DEVICES.MODBUS_ADAPTER_RO) && (sn2.DevType != ZBUS.DEVICES.MODBUS_ADAPTER_RW) && (!e.Node.Parent.Checked) && e.Node.Checked)
+                    {
+                        e.Node.Checked = false;
+                    }
+                }
+            }
+
+            if (e.Node.Tag != null)
+            {
+                PelreVikMain.AddUserLogEntry(String.Format("TargetNetworkTree_AfterCheck -> text {0} Checked {1}  NumCheck {2} FirstStart {3} ",
+                       e.Node.Text, e.Node.Checked, ((Calvanex.Snew)e.Node.Tag).NumCheck,((Calvanex.Snew)e.Node.Tag).FirstTime));
+
+            }
+            else
+            {
+                PelreVikMain.AddUserLogEntry(String.Format("TargetNetworkTree_AfterCheck -> text {0} Checked {1}",
+                       e.Node.Text, e.Node.Checked));
+            }
+        }
+
+        private void OpenProjectBtn_Click(object sender, EventArgs e)
+        {
+            string patch = MainForm.GetSourceFileNameFromUser();
+            if (patch != null)
+            {
+                try
+                {
+                    srvdata.Clear();
+                    XmlReaderSettings xmlSettings = new XmlReaderSettings();
+                    xmlSettings.DtdProcessing = DtdProcessing.Prohibit;
+                    xmlSettings.XmlResolver = null;
+                    using (XmlReader xmlReader = XmlReader.Create(patch, xmlSettings))
+                    {
+                        srvdata.ReadXml(xmlReader);
+                    }
+                    string[] s = patch.Split("\\/".ToCharArray());
+
+                    filename = s[s.Length - 1];
+                    if (filename.Length > 20)
+                    {
+                        filename = filename.Substring(0, 20);
+
+                    }
+                    datetime = File.GetLastWriteTime(patch).ToString("u");
+                    PelreVikMain.AddUserLogEntry("ServerForm: открыт файл " + patch);
+                    SafeAddEntry("Открыт файл конфигурации: " + patch, 0);
+                    this.FileConfigTextBox.Text = patch;
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(this, "Не удалось распознать структуру файла.\r\nФайл поврежден или не является файлом \"Олимп-конфигуратор\".", "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    srvdata.Clear();
+                    rsrv_srvdata.Clear();
+                    PelreVikMain.AddUserLogEntry("ServerForm: " + ex.ToString());
+                }
+                finally
+                {
+                    this.srvdata.AcceptChanges();
+                    rsrv_srvdata = (CfgDataSet)srvdata.Copy();
+                    rsrv_srvdata.AcceptChanges();
+                    UpdateData();
+                    if (this.AdapterAddress > 0)
+                    {
+                        doWriteAdapter = true;
+                        SetOptionForReserveDevice();
+                        ResDevCheckBox.Checked = false;
+                    }
+                    else
+                    {
+                        SetOptionForReserveDevice();
+                        ResDevCheckBox.Checked = false;
+                        doWriteAdapter = false;
+                    }
+                    this.inst_pswd = "";
+                    this.admin_pswd = "";
+                }
+            }
+        }
+
+        private void UploadProjectBtn_Click(object sender, EventArgs e)
+        {
+            bool dowait = false;
+            SetEnabledButton(2, false);
+            SetEnabledButton(1, false);
+            _pf = new ProgressForm(this);
+            _pf.Text = "Основной прибор - связь через COM" + Convert.ToString(_port) + " ...";
+            _pf.Owner = this;
+            _pf.StopClicked += new EventHandler(On_StopClicked);
+
+            if (HWToolStripButton.Checked)
+            {
+                
+                if ((TargetNetworkTree.Nodes== null) || (TargetNetworkTree.Nodes.Count == 0))
+                {
+                    MessageBox.Show(this, "Нет данных для записи", "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    PelreVikMain.AddUserLogEntry("ServerForm: Нет  данных для записи.");
+                }
+                else
+                {
+                    if ((this.ResDevCheckBox.Visible == true) && (this.ResDevCheckBox.Checked == true))
+                    {
+                        try
+                        {
+                            if (AdapterAddress == 0)
+                            {
+
+                                rsrv_port = Byte.Parse(ResDevComboBox.Text.TrimStart("COM".ToCharArray()));
+                            }
+                        }
+                        catch
+                        {
+                            PelreVikMain.AddUserLogEntry("ServerForm: Не загружен сервер для резервного потока. Неверно задан порт подключения.");
+                            MessageBox.Show(this, "Не задан порт подключения для резервного потока. Конфигурирование остановлено.");
+                            SetEnabledButton(2, true);
+                            SetEnabledButton(1, true);
+                            return;
+                        }
+                        rsrv_svcmre = new ManualResetEvent(false);
+                        rsrv_putdequeemptymre = new ManualResetEvent(false);
+                        rsrv_devicesConfigMode = false;
+                        if (rsrv_srv != null)
+                        {
+                            rsrv_srv.Stop();
+                        }
+                        if (rsrv_srvthread != null)
+                        {
+                            rsrv_srvthread.Join();
+                        }
+                        if (this.AdapterAddress == 0)
+                        {
+                            rsrv_srvthread = new Thread(new ThreadStart(RsrvSrvStartThread));
+                            rsrv_srvthread.Name = "OLIMPCFG_RSRV_SERVER_THREAD";
+                            rsrv_srvthread.Start();
+                            PelreVikMain.AddUserLogEntry("ServerForm: создание резервного сервера");
+                        }
+                        else
+                        {
+                            rsrv_srv_load = true;
+                        }
+                        if (MessageBox.Show(this, "Внимание! Выбрано конфигурирование резервного устройства.\nПродолжить ?",
+                                "Подтверждение", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) != DialogResult.OK)
+                        {
+                            PelreVikMain.AddUserLogEntry("ServerForm: Отказались от записи конфигурации");
+                            SetEnabledButton(2, true);
+                            SetEnabledButton(1, true);
+                            return;
+                        }
+                        if (!rsrv_srv_load)
+                        {
+                            MessageBox.Show(this, "Конфигурирование не может быть продолжено из-за ошибки при запуске резервного сервера", "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            PelreVikMain.AddUserLogEntry("ServerForm: Конфигурирование не может быть продолжено из-за ошибки при запуске резервного сервера");
+                            SetEnabledButton(2, true);
+                            SetEnabledButton(1, true);
+                            return;
+                        }
+                    }
+                    if (srvThread_canStart)
+                    {
+                        _srvThread = new Thread(new ThreadStart(SrvConfigThread));
+                        _srvThread.Name = "OLIMPCFG_SERVER_THREAD";
+                        dowait = true;
+                        srvThread_canStart = false;
+                        _pf.Show();
+                        if ((ResDevCheckBox.Visible == true) && (ResDevCheckBox.Checked == true) && (AdapterAddress == 0))
+                        {
+                            rsrv_pf = new ProgressForm(null);
+                            rsrv_pf.Text = "Резервный прибор - связь через COM" + Convert.ToString(rsrv_port) + " ...";
+                            rsrv_pf.Owner = this;
+                            rsrv_pf.visible_button = false;
+                            rsrv_pf.Show();
+                            rsrv_pf.Location = new Point(rsrv_pf.Location.X, rsrv_pf.Location.Y + rsrv_pf.Height + 20);
+                        }
+                        _srvThread.Start();     // окна прогресса уже показаны: поток пишет в них через их поток
+                        PelreVikMain.AddUserLogEntry("ServerForm: запущен поток записи в режиме конфигурирования основного оборудования");
+                    }
+                }
+            }
+            else
+            {
+                if ((LoadedUsersTreeView.Nodes == null) || (LoadedUsersTreeView.Nodes.Count == 0))
+                {
+                    MessageBox.Show(this, "Нет пользователей для записи", "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+                else if ((inst_pswd.Length != 6) || (admin_pswd.Length != 6))
+                {
+                    MessageBox.Show(this, "Для конфигурирования пользователей необходимо запросить список пользователей из прибора.", "Предупреждение", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    PelreVikMain.AddUserLogEntry("ServerForm: не определен пароль инсталлятора или администратора системы для записи пользователей");
+                    SetEnabledButton(2, true);
+                    SetEnabledButton(1, true);
+                    return;
+                }
+                else if (srvThread_canStart)
+                {
+                    _srvThread = new Thread(new ThreadStart(SrvUsersEditThread));
+                    _srvThread.Name = "OLIMPCFG_USERSEDIT_THREAD";
+                    dowait = true;
                     srvThread_canStart = false;
                     _pf.Show();
                     _srvThread.Start();     // окно прогресса уже показано: поток пишет в него через его поток
-                    PelreVikMain.AddUserLogEntry("ServerForm: запущен поток чтения журналов");
+                    PelreVikMain.AddUserLogEntry("ServerForm: запущен поток записи в режиме конфигурирования пользователей");
                 }
             }
-            if (!srvStartOK)
+            if (!dowait)
             {
                 SetEnabledButton(2, true);
                 SetEnabledButton(1, true);
             }
         }
-        private void SaveLogButton_Click(object sender, EventArgs e)
-        {
-            string filename = MainForm.GetTargetFileNameFromUser(@"log");
-            if (filename == null) return;
-            Stream st = File.Open(filename, FileMode.Create, FileAccess.Write, FileShare.Write);
-            StreamWriter sw = new StreamWriter(st, Encoding.Unicode);
-            for (int i = 0; i < logListBox.Items.Count; i++)
-            {
-                string s = (String)logListBox.Items[i];
-                sw.WriteLine(s);
-            }
-            sw.Close();
-            st.Close();
-            PelreVikMain.AddUserLogEntry("ServerForm: сохранен журнал событий");
-        }
-#endregion
-        #region Общие элементы управления
-        private void On_StopClicked(object sender, EventArgs e)
-        {
-            RunThreadAbort();
-        }
-        private void UserExitButton_Click(object sender, EventArgs e)
-        {
-            if (srvThread_canStart)
-            {
-                _pf = new ProgressForm(this);
-                _pf.Text = @"Основной прибор - связь через COM" + Convert.ToString(_port) + @" ...";
-                _pf.Owner = this;
-                srvThread_canStart = false;
-                _pf.StopClicked += new EventHandler(On_StopClicked);
-                _srvThread = new Thread(new ThreadStart(SrvLogOutUserThread));
-                _srvThread.Name = "OLIMPCFG_SERVER_THREAD";
-                _pf.Shown += delegate { _srvThread.Start(); };     // поток пишет в окно прогресса, когда оно уже показано
-                _pf.ShowDialog();
-                UpdateData();
-                inst_pswd = "";
-                admin_pswd = "";
-            }
-            PelreVikMain.AddUserLogEntry("ServerForm: завершение авторизации пользователя");
-        }
-        private void TasksToolStripButton_Click(object sender, EventArgs e)
-        {
-            ToolStripButton btn = (ToolStripButton)sender;
-            foreach (ToolStripButton b in TasksToolStrip.Items)
-            {
-                if (b == btn)
-                    b.Checked = true;
-                else
-                    b.Checked = false;
-            }
-            if (btn.Name == @"HWToolStripButton")
-            {
-                this.TargetNetworkTreeLabel.Text = "Отметьте галочкой устройства для перезаписи конфигурации.\nЗачеркните устройства для удаления из конфигурации системы (правая кнопка мыши).";
-                TargetNetworkTree.Visible = true;
-                if (srvdata.devices.Rows.Count == 0)
-                {
-                    SetEnabledButton(1, false);
-                    this.ResDevCheckBox.Visible = false;
-                    this.ResDevComboBox.Visible = false;
-                }
-                else
-                {
-                    SetOptionForReserveDevice();
-                    SetEnabledButton(1, true);
-                }
-                UsersSplitContainer.Visible = false;
-                UsersSourceComboBox.Visible = false;
-                UsersSourceLabel.Visible = false;
-                UserExitButton.Enabled = false;
-                UsersSplitContainer.Dock = DockStyle.None;
-                TargetNetworkTree.Dock = DockStyle.Fill;
-                PelreVikMain.AddUserLogEntry("ServerForm: переход в режим конфигурирования оборудования");
-                return;
-            }
-            if (btn.Name == @"UsersToolStripButton")
-            {
-                this.TargetNetworkTreeLabel.Text = @"Состав пользователей.";
-                TargetNetworkTree.Visible = false;
-                UsersSplitContainer.Visible = true;
-                UsersSourceComboBox.Visible = true;
-                UsersSourceLabel.Visible = true;
-                this.ResDevCheckBox.Visible = false;
-                this.ResDevComboBox.Visible = false;
-                TargetNetworkTree.Dock = DockStyle.None;
-                UsersSplitContainer.Dock = DockStyle.Fill;
-                if (UsersSourceComboBox.Items.Count == 0)
-                    return;
-                string current = (string)UsersSourceComboBox.Items[UsersSourceComboBox.SelectedIndex];
-                string[] parts = current.Split(" ".ToCharArray());
-                if (2 == parts.Length)
-                {
-                    if (parts[0] == "Зевс-ЦБ")
-                    {
-                        UploadProjectBtn.Enabled = true;
-                        LoadedUsersTreeView.Visible = true;
-                        KLOLoadedUsersTreeView.Visible = false;
-                    }
-                    else
-                    {
-                        UploadProjectBtn.Enabled = false;
-                        LoadedUsersTreeView.Visible = false;
-                        KLOLoadedUsersTreeView.Visible = true;
-                    }
-                }
-                if (UsersSourceComboBox.Items.Count > 0)
-                    UserExitButton.Enabled = true;
-                else
-                    UserExitButton.Enabled = false;
-                if (srvThread_canStart)
-                {
-                    if (2 == parts.Length)
-                    {
-                        if (parts[0] == "Зевс-ЦБ")
-                        {
-                            foreach (TreeNode ret in LoadedUsersTreeView.Nodes)
-                            {
-                                ret.BackColor = System.Drawing.Color.FromArgb(254, 180, 180);
-                            }
-                        }
-                        else
-                        {
-                            foreach (TreeNode ret in KLOLoadedUsersTreeView.Nodes)
-                            {
-                                ret.BackColor = System.Drawing.Color.FromArgb(254, 180, 180);
-                            }
-                        }
-                    }
-                    _pf = new ProgressForm(this);
-                    _pf.Text = @"Основной прибор - связь через COM" + Convert.ToString(_port) + @" ...";
-                    _pf.Owner = this;
-                    srvThread_canStart = false;
-                    _pf.StopClicked += new EventHandler(On_StopClicked);
-                    _srvThread = new Thread(new ThreadStart(SrvGetUserThread));
-                    _srvThread.Name = "OLIMPCFG_SERVER_THREAD";
-                    _pf.Shown += delegate { _srvThread.Start(); };     // поток пишет в окно прогресса, когда оно уже показано
-                    _pf.ShowDialog();
-                    inst_pswd = "";
-                    admin_pswd = "";
-                    foreach (TreeNode ret in RealUsersTreeView.Nodes)
-                    {
-                        if (ret.Text.Length > 0)
-                        {
-                            if (ret.Text.Length >= 11 && ret.Text.Substring(0, 11).ToLower() == "инсталлятор")
-                                inst_pswd = ret.Name;
-                            if (ret.Text.Length >= 13 && ret.Text.Substring(0, 13).ToLower() == "администратор")
-                                admin_pswd = ret.Name;
-                        }
-                    }
-                }
-                PelreVikMain.AddUserLogEntry("ServerForm: переход в режим конфигурирования пользователей");
-            }
-        }
-        #endregion
-        #region Работа с пользователями
-        private void UsePasswordCheckBox_CheckedChanged(object sender, EventArgs e)
-        {
-            PwdTextBox.Enabled = UsePasswordCheckBox.Checked;
-            if (UsePasswordCheckBox.Checked)
-                PelreVikMain.AddUserLogEntry("ServerForm: включена привязка к паролю");
-            else
-                PelreVikMain.AddUserLogEntry("ServerForm: выключена привязка к паролю");
-        }
-        /// <summary>
-        /// Обработчик двойного клика на дереве пользователей
-        /// </summary>
-        private void RealUsersTreeView_DoubleClick(object sender, EventArgs e)
-        {
-            if (srvThread_canStart)
-            {
-                if (LoadedUsersTreeView.Visible)
-                {
-                    foreach (TreeNode ret in LoadedUsersTreeView.Nodes)
-                    {
-                        ret.BackColor = System.Drawing.Color.FromArgb(254, 180, 180);
-                    }
-                }
-                if (KLOLoadedUsersTreeView.Visible)
-                {
-                    foreach (TreeNode ret in KLOLoadedUsersTreeView.Nodes)
-                    {
-                        ret.BackColor = System.Drawing.Color.FromArgb(254, 180, 180);
-                    }
-                }
-                _pf = new ProgressForm(this);
-                _pf.Text = @"Основной прибор - связь через COM" + Convert.ToString(_port) + @" ...";
-                _pf.Owner = this;
-                srvThread_canStart = false;
-                _pf.StopClicked += new EventHandler(On_StopClicked);
-                _srvThread = new Thread(new ThreadStart(SrvGetUserThread));
-                _srvThread.Name = "OLIMPCFG_SERVER_THREAD";
-                _pf.Shown += delegate { _srvThread.Start(); };     // поток пишет в окно прогресса, когда оно уже показано
-                _pf.ShowDialog();
-            }
-            PelreVikMain.AddUserLogEntry("ServerForm: запущено обновление списка пользователей");
-        }
-        private void RealUsersTreeView_MouseClick(object sender, MouseEventArgs e)
-        {
-            TreeNode selected_node = RealUsersTreeView.GetNodeAt(e.X, e.Y);
-            if (selected_node != null)
-            {
-                RealUsersTreeView.SelectedNode = selected_node;
-                PelreVikMain.AddUserLogEntry("ServerForm: выбрана ветка " + selected_node.Text);
-            }
-        }
-        /// <summary>
-        /// Обработчик команды 'удалить записи' для пользователя
-        /// </summary>
-        private void DeleteUserToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-            PelreVikMain.AddUserLogEntry("ServerForm: команда удаления пользователя");
-            TreeNode delete_user_node = RealUsersTreeView.SelectedNode;
-            if (RealUsersTreeView.SelectedNode == null)
-            {
-                PelreVikMain.AddUserLogEntry("ServerForm: не задан удаляемый пользователь");
-                return;
-            }
-            while (delete_user_node.Level > 0)
-                delete_user_node = delete_user_node.Parent;
-            String del_usr = delete_user_node.Text.Substring(0, delete_user_node.Text.IndexOf(":"));
-            if ((del_usr == "Инсталлятор") || (del_usr == "Администратор"))
-            {
-                PelreVikMain.AddUserLogEntry("ServerForm: попытка удалить пользователя " + del_usr);
-                MessageBox.Show(this, @"Невозможно удалить пользователя " + del_usr, @"Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                return;
-            }
-            if (MessageBox.Show(this, @"Вы действительно хотите удалить пользователя " + del_usr + @"?", @"Подтверждение",
-                    MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
-            {
-                TreeNode[] n = LoadedUsersTreeView.Nodes.Find(delete_user_node.Name, true);
-                if ((n != null) && (n.Length == 1))
-                {
-                    n[0].BackColor = System.Drawing.Color.FromArgb(254, 180, 180);
-                }
-                if (srvThread_canStart)
-                {
-                    _pf = new ProgressForm(this);
-                    _pf.Text = @"Основной прибор - связь через COM" + Convert.ToString(_port) + @" ...";
-                    _pf.Owner = this;
-                    _pf.StopClicked += new EventHandler(On_StopClicked);
-                    srvThread_canStart = false;
-                    _srvThread = new Thread(new ThreadStart(SrvUserDeleteThread));
-                    _srvThread.Name = "OLIMPCFG_SERVER_THREAD";
-                    _pf.Shown += delegate { _srvThread.Start(); };     // поток пишет в окно прогресса, когда оно уже показано
-                    _pf.ShowDialog();
-                }
-                PelreVikMain.AddUserLogEntry("ServerForm: удален пользователь " + del_usr);
-            }
-            else
-            {
-                PelreVikMain.AddUserLogEntry("ServerForm: отказ от удаления пользователя " + del_usr);
-            }
-        }
-        private void UsersSourceComboBox_SelectedIndexChanged(object sender, EventArgs e)
-        {
-            string current = (string)UsersSourceComboBox.Items[UsersSourceComboBox.SelectedIndex];
-            string[] parts = current.Split(" ".ToCharArray());
-            if (2 == parts.Length)
-            {
-                if (parts[0] == "Зевс-ЦБ")
-                {
-                    UploadProjectBtn.Enabled = true;
-                    LoadedUsersTreeView.Visible = true;
-                    KLOLoadedUsersTreeView.Visible = false;
-                }
-                else
-                {
-                    try
-                    {
-                        UploadProjectBtn.Enabled = false;
-                        LoadedUsersTreeView.Visible = false;
-                        this.KLOLoadedUsersTreeView.Nodes.Clear();
-                        List<int> list;
-                        TreeNode tn;
-                        List<int> newtag;
-                        foreach (TreeNode node in this.LoadedUsersTreeView.Nodes)
-                        {
-                            list = (List<int>)node.Tag;
-                            if (list.Contains(UsersSourceComboBox.SelectedIndex))
-                            {
-                                tn = (TreeNode)node.Clone();
-                                newtag = new List<int>();
-                                foreach (int i in list)
-                                {
-                                    newtag.Add(i);
-                                }
-                                tn.Tag = newtag;
-                                tn.BackColor = System.Drawing.Color.FromArgb(254, 180, 180);
-                                this.KLOLoadedUsersTreeView.Nodes.Add(tn);
-                            }
-                        }
-                        KLOLoadedUsersTreeView.Visible = true;
-                    }
-                    catch (Exception exp)
-                    {
-                        PelreVikMain.AddException(exp);
-                    }
-                }
-            }
-            PelreVikMain.AddUserLogEntry("ServerForm: устройство " + current + " выбрано для считывания пользователей");
-        }
-        /// <summary>
-        /// Обработчик команды 'обновить список' для пользователей
-        /// </summary>
-        private void UpdateListToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-            if (srvThread_canStart)
-            {
-                if (LoadedUsersTreeView.Visible)
-                {
-                    foreach (TreeNode ret in LoadedUsersTreeView.Nodes)
-                    {
-                        ret.BackColor = System.Drawing.Color.FromArgb(254, 180, 180);
-                    }
-                }
-                if (KLOLoadedUsersTreeView.Visible)
-                {
-                    foreach (TreeNode ret in KLOLoadedUsersTreeView.Nodes)
-                    {
-                        ret.BackColor = System.Drawing.Color.FromArgb(254, 180, 180);
-                    }
-                }
-                _pf = new ProgressForm(this);
-                _pf.Text = @"Основной прибор - связь через COM" + Convert.ToString(_port) + @" ...";
-                _pf.Owner = this;
-                srvThread_canStart = false;
-                _pf.StopClicked += new EventHandler(On_StopClicked);
-                _srvThread = new Thread(new ThreadStart(SrvGetUserThread));
-                _srvThread.Name = "OLIMPCFG_SERVER_THREAD";
-                _pf.Shown += delegate { _srvThread.Start(); };     // поток пишет в окно прогресса, когда оно уже показано
-                _pf.ShowDialog();
-            }
-            PelreVikMain.AddUserLogEntry("ServerForm: обновление списка пользователей");
-        }
-        #endregion
-        #region Работа с сервером ZBUS (обработчики собыий)
-        
-        private void _srv_SystemError(Object Sender, ZBUSServer.SystemErrorEventArgs evt)
-        {
-            try
-            {
-                uint err = evt.ErrorCode;
-                if (err == 0)
-                    return; // сервер ZBUS сообщает так о завершении запуска
-                if (err != 0)
-                {
-                    SafeAddEntry("Сервер вернул ошибку с кодом " + err.ToString(), 0);
-                    switch (err)
-                    {
-                        case 0x03:
-                        case 0x05:
-                        case 0x7B:
-                        case 0x80:
-                            MessageBox.Show(this, "Сервер не смог запуститься, потому что назначенный порт занят другим приложением.\r\n" + "Закройте окно сервера, и задайте другой порт подключения.\r\n");
-                            break;
-                        default:
-                            MessageBox.Show(this, "Произошла ошибка в ключевом компоненте программы.\r\nРекомендуется закрыть окно соединения и открыть его вновь.\r\nПри повторении ошибки обратитесь к службу технической поддержки.");
-                            break;
-                    }
-                }
-                lock (lockSrv)
-                {
-                    TargetNetworkTree.Enabled = false;
-                    logListBox.Enabled = false;
-                    OpenProjectBtn.Enabled = false;
-                    UploadProjectBtn.Enabled = false;
-                    AutoVerificationCheckBox.Enabled = false;
-                    JurnalReadStart.Enabled = false;
-                    if (_srv != null)
-                    {
-                        _srv.NewAddress -= _srv_NewAddress;
-                        _srv.NewMessage -= _srv_NewMessage;
-                        _srv.OwnDeviceOffline -= _srv_OwnDeviceOffline;
-                        _srv.OwnDeviceOnline -= _srv_OwnDeviceOnline;
-                        _srv.PutDequeEmpty -= _srv_PutDequeEmpty;
-                        _srv.SystemError -= _srv_SystemError;
-                        _srv.Stop();
-                        _srv = null;
-                    }
-                }
-
-            }
-            catch (Exception ex)
-            {
-                PelreVikMain.AddException(ex);
-            }
-        }
-        private void _srv_PutDequeEmpty(object sender, EventArgs evt)
-        {
-            try
-            {
-                if (stop_user && (alertevt == 0))
-                {
-                    bool isLocked = false;
-                    if (lost_address != null && lost_address.Count > 0)
-                    {
-                        StringBuilder sb = new StringBuilder("Получено сообщение о потере связи при изменении конфигурации устройства по адресaм : ");
-                        try
-                        {
-                            Monitor.Enter(lost_address, ref isLocked);
-                            for (int i = 0; i < lost_address.Count; i++)
-                            {
-                                sb.AppendFormat(" {0}, ", ZBUS.ZBUSBase.GetAddressString(lost_address[i]));
-                            }
-                        }
-
-                        finally
-                        {
-                            if (isLocked) Monitor.Exit(lost_address);
-                        }
-                        sb.AppendFormat(".\r\nПродолжить?", new object[0]);
-                        if (MessageBox.Show(this, sb.ToString(), "Подтверждение",
-                                MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
-                        {
-                            RunThreadAbort();
-                        }
-                        stop_user = false;
-                        isLocked = false;
-                        try
-                        {
-                            Monitor.Enter(lost_address, ref isLocked);
-                            lost_address.Clear();
-                        }
-
-                        finally
-                        {
-                            if (isLocked) Monitor.Exit(lost_address);
-                        }
-                    }
-                }
-                _putdequeemptymre.Set();
-            }
-            catch (Exception ex)
-            {
-                PelreVikMain.AddException(ex);
-            }
-        }
-        private void _srv_OwnDeviceOnline(object sender, ZBUSServer.OwnDeviceEventArgs evt)
-        {
-            SafeAddEntry("Сервер восстановил связь с адресом " + evt.OwnAdr.ToString(), 0);
-        }
-        private void _srv_OwnDeviceOffline(object sender, ZBUSServer.OwnDeviceEventArgs evt)
-        {
-            try
-            {
-                SafeAddEntry("Сервер потерял связь с адресом " + evt.OwnAdr.ToString(), 0);
-                UInt64 adrbase = 0xFFFFFFFFFFFF0000;
-                int skip_adr_bit = 0;
-                if (AdapterAddress > 0)
-                {
-                    adrbase = 0xFFFFFFFFFF000000;
-                    skip_adr_bit = 8;
-                }
-                if (alertevt != 0 && (long)(alertadr & adrbase) == (evt.OwnAdr << (16 + skip_adr_bit)))
-                {
-                    bool isLocked = false;
-                    try
-                    {
-                        Monitor.Enter(lockAlertParam, ref isLocked);
-                        alertparams = null;
-                    }
-
-                    finally
-                    {
-                        if (isLocked) Monitor.Exit(lockAlertParam);
-                    }
-                    _svcmre.Set();
-                }
-            }
-            catch (Exception)
-            {
-            }
-        }
-        private void _srv_NewMessage(object sender, ZBUSServer.NewMessageEventArgs evt)
-        {
-            try
-            {
-                UInt64 fulladr = evt.Fulladr;
-                byte code = evt.Code;
-                Array data = evt.data;
-                Console.WriteLine("Новое сообщение: fulladr = " + ZBUS.ZBUSBase.GetAddressString(fulladr) + "; code = 0x" + code.ToString("X") + "; data = " + BitConverter.ToString((byte[])data));
-                if (code != 0xa2)
-                {
-                    string s = "Сообщение от адреса " + ZBUS.ZBUSBase.GetAddressString(fulladr) + ": " + ZBUSBase.GetNoticeStringByCode((NOTICES)code);
-                    if ((data != null) && (data.Length > 0))
-                    {
-                        s += ". Параметры: ";
-                        for (int i = 0; i < data.Length; i++)
-                        {
-                            s = s + "0x" + ((byte)data.GetValue(i)).ToString("X") + " ";
-                        }
-                    }
-                    // данную обработку устраняем при обновлении полиса у резервного устройства
-                    if (skipmessages == false)
-                    {
-                        SafeAddEntry(s, 0);
-                        PelreVikMain.AddUserLogEntry("_srv_NewMessage->" + s);
-                    }
-                    else
-                    {
-                        if (code != 0xb2)
-                        {
-                            bool isLocked = false;
-                            try
-                            {
-                                Monitor.Enter(lockQ, ref isLocked);
-                                wait_out_message.Enqueue(s);
-                            }
-                            finally
-                            {
-                                if (isLocked) Monitor.Exit(lockQ);
-                            }
-                            PelreVikMain.AddUserLogEntry("_srv_NewMessage->" + s);
-                        }
-                    }
-                }
-
-                if ((code == 18) && (alertevt == 0))
-                {
-                    bool isLocked = false;
-                    try
-                    {
-                        Monitor.Enter(lost_address, ref isLocked);
-                        lost_address.Add(fulladr);
-                    }
-
-                    finally
-                    {
-                        if (isLocked) Monitor.Exit(lost_address);
-                    }
-                    stop_user = true;
-                }
-                UInt64 adrbase = 0xFFFFFFFFFFFF0000;
-                UInt64 adrserial = 0x00FF0000;
-                if (AdapterAddress > 0)
-                {
-                    adrbase = 0xFFFFFFFFFF000000;
-                    adrserial = 0xFF000000;
-                }
-                if (code == 0xcc || code == 0xA8)
-                {
-                    try
-                    {
-                        UInt64 adr_find1 = fulladr;
-                        if (AdapterAddress > 0)
-                        {
-                            bool rservernet = (AdapterAddress == fulladr);
-                            adr_find1 = CorrAddresIfAdapterExist(fulladr, rservernet, false);
-                        }
-                        CfgDataSet.devicesRow res_find1 = srvdata.devices.FindByaddress(adr_find1 >> 16);
-
-                        if (res_find1 == null) PelreVikMain.AddUserLogEntry(string.Format("не нашли  для {0} 0x{1:x} всего {2}", adr_find1 >> 16, adr_find1 >> 16, ZBUS.ZBUSBase.GetAddressString(adr_find1 >> 16)));
-                        int indx_find = -1;
-                        if (res_find1 != null)
-                            indx_find = srvdata.devices.Rows.IndexOf(res_find1);
-
-                        if (AdapterAddress > 0 && res_find1 != null && res_find1.address > 30 && res_find1.address < 256)
-                        {
-                            rsrv_devicesConfigMode = true;
-                            PelreVikMain.AddUserLogEntry(string.Format(" установлен режима конфигурирования  для резервного устройства {0}", ZBUS.ZBUSBase.GetAddressString(res_find1.address)));
-
-                        }
-                        if (res_find1 != null)
-                            PelreVikMain.AddUserLogEntry(string.Format("При  установки режима конфигурирования  для {0} индекс {1} всего {2}", ZBUS.ZBUSBase.GetAddressString(res_find1.address), srvdata.devices.Rows.IndexOf(res_find1), srvdata.devices.Rows.Count));
-
-
-                        if (indx_find >= 0)
-                        {
-                            bool isLocked = false;
-                            try
-                            {
-                                Monitor.Enter(devicesConfigModeList, ref isLocked);
-                                devicesConfigModeList[indx_find] = true;
-                            }
-                            finally
-                            {
-                                if (isLocked) Monitor.Exit(devicesConfigModeList);
-                            }
-                        }
-                        if (res_find1 != null)
-                            PelreVikMain.AddUserLogEntry(string.Format(" Установлен режим конфигурирования  для {0} индекс {1} всего {2}", ZBUS.ZBUSBase.GetAddressString(res_find1.address), srvdata.devices.Rows.IndexOf(res_find1), srvdata.devices.Rows.Count));
-
-                    }
-                    catch (Exception exc)
-                    {
-                        PelreVikMain.AddException(exc);
-                    }
-                }
-
-                try
-                {
-
-                    PelreVikMain.AddUserLogEntry(string.Format("_srv_Message->code {0:x} {1:x} {2}", code, fulladr, (fulladr / 0x100) % 0x100));
-                    if (code == 0xB8 && ((fulladr / 0x100) % 0x100) == 3)
-                    {
-                        PelreVikMain.AddUserLogEntry(string.Format("_srv_Message->AddToLst for", new object[0]));
-                        if ((byte[])data != null && ((byte[])data).Length > 0)
-                        {
-
-                            bool isLocked = false;
-                            try
-                            {
-                                Monitor.Enter(getUsersServiceList, ref isLocked);
-                                getUsersServiceList.Add((byte[])data);
-                            }
-
-                            finally
-                            {
-
-                                if (isLocked) Monitor.Exit(getUsersServiceList);
-                            }
-                            PelreVikMain.AddUserLogEntry(string.Format("_srv_Message->AddToLst after {0}", getUsersServiceList.Count));
-                        }
-                    }
-                    else
-                    {
-                        if (alertevt != 0)
-                        {
-                            PelreVikMain.AddUserLogEntry(string.Format("_srv_Message-> ", alertevt));
-                            if (alertevt == (NOTICES)code && alertadr == fulladr)
-                            {
-                                bool isLocked = false;
-                                try
-                                {
-                                    Monitor.Enter(lockAlertParam, ref isLocked);
-                                    alertparams = null;
-                                    if ((byte[])data != null && ((byte[])data).Length > 0)
-                                        alertparams = (byte[])data;
-                                }
-
-                                finally
-                                {
-                                    if (isLocked) Monitor.Exit(lockAlertParam);
-                                }
-                                _svcmre.Set();
-                            }
-                            else
-                            {
-                                if (code == 0x12 && ((alertadr & adrbase) == fulladr))
-                                {
-                                    PelreVikMain.AddUserLogEntry("NewMessage->1 for blok lockAlertParam");
-                                    bool isLocked = false;
-                                    try
-                                    {
-                                        Monitor.Enter(lockAlertParam, ref isLocked);
-                                        alertparams = null;
-                                    }
-
-                                    finally
-                                    {
-                                        if (isLocked) Monitor.Exit(lockAlertParam);
-                                    }
-                                    PelreVikMain.AddUserLogEntry("NewMessage->1 after blok lockAlertParam");
-
-                                    alertstatus |= SERVER_STATUS.CONNECTION_LOST;
-                                    _svcmre.Set();
-                                }
-                                else
-                                {
-                                    if (code == 0xB8)
-                                    {
-                                        // здесь устройство одно а поиск вернул адрес (для резерва находит мастера)
-                                        if ((alertadr == fulladr) || (alertadr == (fulladr & adrserial)))
-                                        {
-                                            bool isLocked = false;
-                                            try
-                                            {
-                                                Monitor.Enter(lockAlertParam, ref isLocked);
-                                                alertparams = null;
-                                                if ((byte[])data != null && ((byte[])data).Length > 0)
-                                                {
-                                                    alertparams = new byte[((byte[])data).Length];
-                                                    Array.Copy((Array)(byte[])data, 0, alertparams, 0, ((byte[])data).Length);
-                                                }
-                                            }
-
-                                            finally
-                                            {
-                                                if (isLocked) Monitor.Exit(lockAlertParam);
-                                            }
-                                            _svcmre.Set();
-                                        }
-                                    }
-                                    else
-                                    {
-                                        if (code == 0xA5)
-                                        {
-                                            PelreVikMain.AddUserLogEntry("NewMessage->3 for blok lockAlertParam");
-                                            bool isLocked = false;
-                                            try
-                                            {
-                                                Monitor.Enter(lockAlertParam, ref isLocked);
-                                                alertparams = null;
-                                            }
-
-                                            finally
-                                            {
-                                                if (isLocked) Monitor.Exit(lockAlertParam);
-                                            }
-                                            PelreVikMain.AddUserLogEntry("NewMessage->3 after blok lockAlertParam");
-                                            alertstatus |= SERVER_STATUS.BAD_ADDRESS;
-                                            _svcmre.Set();
-                                        }
-                                        else
-                                        {
-                                            if (code == 0xA1)
-                                            {
-                                                bool isLocked = false;
-                                                try
-                                                {
-                                                    Monitor.Enter(lockAlertParam, ref isLocked);
-                                                    alertparams = null;
-                                                }
-
-                                                finally
-                                                {
-                                                    if (isLocked) Monitor.Exit(lockAlertParam);
-                                                }
-                                                alertstatus |= SERVER_STATUS.BAD_COMMAND;
-                                                _svcmre.Set();
-                                            }
-                                            else
-                                            {
-                                                if (code == 0xA4)
-                                                {
-                                                    bool isLocked = false;
-                                                    try
-                                                    {
-                                                        Monitor.Enter(lockAlertParam, ref isLocked);
-                                                        alertparams = null;
-                                                    }
-
-                                                    finally
-                                                    {
-                                                        if (isLocked) Monitor.Exit(lockAlertParam);
-                                                    }
-                                                    alertstatus |= SERVER_STATUS.BAD_LOGIN;
-                                                    _svcmre.Set();
-                                                }
-                                                else
-                                                {
-                                                    if (code == 0xA3)
-                                                    {
-                                                        bool isLocked = false;
-                                                        try
-                                                        {
-                                                            Monitor.Enter(lockAlertParam, ref isLocked);
-                                                            alertparams = null;
-                                                        }
-
-                                                        finally
-                                                        {
-                                                            if (isLocked) Monitor.Exit(lockAlertParam);
-                                                        }
-                                                        alertstatus |= SERVER_STATUS.BAD_MODE;
-                                                        _svcmre.Set();
-                                                    }
-                                                    else
-                                                    {
-                                                        if (code == 0xA7)
-                                                        {
-                                                            bool isLocked = false;
-                                                            try
-                                                            {
-                                                                Monitor.Enter(lockAlertParam, ref isLocked);
-                                                                alertparams = null;
-                                                            }
-
-                                                            finally
-                                                            {
-                                                                if (isLocked) Monitor.Exit(lockAlertParam);
-                                                            }
-                                                            alertstatus |= (SERVER_STATUS)ZBUSServer.SERVER_STATUS.ERROR_PERMISSION_DENIED;
-                                                            _svcmre.Set();
-                                                        }
-                                                        else
-                                                        {
-                                                            if (code == 0xA8)
-                                                            {
-                                                                bool isLocked = false;
-                                                                try
-                                                                {
-                                                                    Monitor.Enter(lockAlertParam, ref isLocked);
-                                                                    alertparams = null;
-                                                                }
-
-                                                                finally
-                                                                {
-                                                                    if (isLocked) Monitor.Exit(lockAlertParam);
-                                                                }
-                                                                alertstatus |= SERVER_STATUS.CONFIG_MODE_BEGIN;
-                                                                _svcmre.Set();
-                                                            }
-
-                                                        }
-
-                                                    }
-                                                }
-                                            }
-                                        }
-                                    }
-                                }
-                            }
-                        }
-                    }
-                }
-
-                catch (Exception ex)
-                {
-                    PelreVikMain.AddException(ex);
-                }
-            }
-
-            catch (Exception ex2)
-            {
-                PelreVikMain.AddException(ex2);
-            }
-        }
-        private void _srv_NewAddress(object sender, ZBUSServer.NewAddressEventArgs evt)
-        {
-            try
-            {
-                SafeAddEntry("Найдено устройство \"" + ZBUSBase.GetTypeStringByCode((DEVICES)evt.TypeDev) +
-                             "\" с собственным адресом " + evt.OwnAdr.ToString(), 0);
-                TargetNetworkTree.Nodes.Add(evt.OwnAdr.ToString() + ": " +
-                                            ZBUSBase.GetTypeStringByCode((DEVICES)evt.TypeDev));
-            }
-            catch (Exception ex)
-            {
-                PelreVikMain.AddException(ex);
-            }
-        }
-        #endregion
-
-
     }
 }
