@@ -200,6 +200,12 @@ namespace Olimp.Tests
             Click("UploadProjectBtn_Click");
             Assert.Contains("Для конфигурирования пользователей необходимо запросить список пользователей из прибора.", boxes);
             Assert.Equal(2, DeviceUsers.Length);
+            Assert.True(Field<Button>("UploadProjectBtn").Enabled && Field<Button>("JurnalReadStart").Enabled);   // the refusal leaves the buttons usable
+
+            var guard = new byte[32];       // the device's Охранник has another password: the write replaces it
+            Cp1251.GetBytes("Охранник").CopyTo(guard, 0);
+            Cp1251.GetBytes("555555").CopyTo(guard, 14);
+            bus.SetUser(bus[1], 1, guard);
 
             Click("TasksToolStripButton_Click", Field<ToolStripButton>("UsersToolStripButton"));
             Click("UploadProjectBtn_Click");
