@@ -21,8 +21,8 @@ namespace UniLib
         private readonly byte _kauNumber;
 
         private bool _isConnected;
-        private readonly Thread _readingThread;
-        private readonly Thread _sendingThread;
+        private Thread _readingThread;
+        private Thread _sendingThread;
 
         #endregion
 
@@ -90,12 +90,12 @@ namespace UniLib
             while (_isConnected)
             {
                 List<byte> cmd = null;
-                if (_answerRecieved && !_sendingQueue.IsEmpty)
+                if ((_answerRecieved || stopWatch.ElapsedMilliseconds > Constants.CycleInterval) && !_sendingQueue.IsEmpty)
                 {
                     _sendingQueue.TryDequeue(out cmd);
                 }
 
-                if (stopWatch.ElapsedMilliseconds > Constants.CycleInterval && CycleStateRequest)
+                if (cmd == null && stopWatch.ElapsedMilliseconds > Constants.CycleInterval && CycleStateRequest)
                 {
                     cmd = new List<byte> { _kauNumber, 0x10 };
                     cmd.Add(Common.GetCRC(cmd));
@@ -265,10 +265,12 @@ namespace UniLib
 
                 if (_readingThread != null)
                 {
+                    _readingThread = new Thread(_sendingThread != null ? (ThreadStart)ReadingThread : ListenThread);
                     _readingThread.Start();
                 }
                 if (_sendingThread != null)
                 {
+                    _sendingThread = new Thread(SendingThread);
                     _sendingThread.Start();
                 }
             }

@@ -72,5 +72,33 @@ namespace Olimp.Tests
                 Assert.Equal(new[] { true, false }, connection);
             }
         }
+
+        [Fact]
+        public void CommandAfterAnUnansweredOne_IsSent_WithOrWithoutTheCycle_AndAfterConnectingAgain()
+        {
+            var kau = new Kau(5, new byte[] { 0x34, 0x12 }, 2);
+            using (new Port(kau, 41))
+            {
+                var frames = new List<List<byte>>();
+                var client = new UniClient(41, 19200, 5);
+                client.SerialDataRecieved += (s, e) => { lock (frames) frames.Add(new List<byte>(e.Data)); };
+                foreach (bool cycle in new[] { false, true })
+                {
+                    client.Connect();
+                    try
+                    {
+                        client.CycleStateRequest = cycle;
+                        client.Send(new byte[] { 0x26, 0x00 }, true);   // the KAU gives no answer
+                        client.Send(new byte[] { 0x14 }, true);
+                        Wait(frames, f => f[1] == 0x13);
+                    }
+                    finally
+                    {
+                        client.Disconnect();
+                    }
+                    lock (frames) frames.Clear();
+                }
+            }
+        }
     }
 }
