@@ -249,6 +249,7 @@ namespace PelreVik
 
                             if (GetString.isPoType(DevType))
                             {
+                                flag_success = false;
                                 if (n1 == 5)
                                 {
                                     flag_success = true;
