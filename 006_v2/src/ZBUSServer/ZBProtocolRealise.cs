@@ -632,7 +632,7 @@ namespace ZBUSServer
                             {
                                 lock (m_addressesSO)
                                 {
-                                    if (m_bOneLevel)
+                                    if (m_bOneLevel && m_arrAddresses.Count > 0)
                                     {
                                         m_arrAddresses[0].ZackWait = true;
                                     }
