@@ -507,8 +507,8 @@ namespace PelreVik
                         if (_srv != null)
                             _srv.AddDevice((byte)AdapterAddress);
                     }
-                    string filter = string.Format("( (address<=30) AND ( (type = '{0}') OR (type = '{1}') OR (type='{2}'))"
-                                                 + "  OR (type = '{3}') OR (type='{4}')  OR (type = '{5}') OR (type='{6}'))",
+                    string filter = string.Format("( (address<=30) AND ( (type = '{0}') OR (type = '{1}') OR (type='{2}')"
+                                                 + "  OR (type = '{3}') OR (type='{4}')  OR (type = '{5}') OR (type='{6}')))",
                                                  ZBUSBase.GetTypeStringByCode(DEVICES.ZEUS_PANEL),
                                                  ZBUSBase.GetTypeStringByCode(DEVICES.PH_PANEL),
                                                  ZBUSBase.GetTypeStringByCode(DEVICES.PHE_PANEL),
