@@ -225,6 +225,7 @@ namespace UniLib
                     if (SerialDataRecieved != null)
                         SerialDataRecieved(this, new SerialDataEventArgs(response, EDirection.In));
                     response.Clear();
+                    stopWatch.Reset();
                 }
                 if (stopWatch.IsRunning && stopWatch.ElapsedMilliseconds > 100)
                 {

@@ -100,5 +100,31 @@ namespace Olimp.Tests
                 }
             }
         }
+
+        [Fact]
+        public void Listener_GivesEachMessageOnce_AndNoEmptyOneAfterIt()
+        {
+            var kau = new Kau(5, new byte[] { 0x34, 0x12 }, 2);
+            using (new Port(kau, 41))
+            {
+                var frames = new List<List<byte>>();
+                var listener = new UniClient(41, 19200);
+                listener.SerialDataRecieved += (s, e) => { lock (frames) frames.Add(new List<byte>(e.Data)); };
+                listener.Connect();
+                try
+                {
+                    // a request of another master on the line; the listener hears the KAU's answer
+                    var port = (System.IO.Ports.SerialPort)typeof(UniClient).GetField("_port", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(listener);
+                    port.Write(new byte[] { 5, 0x14, Kau.Crc(new byte[] { 5, 0x14 }) }, 0, 3);
+                    Wait(frames, f => f.Count > 1 && f[1] == 0x13);
+                    Thread.Sleep(400);      // the line stays quiet
+                    lock (frames) Assert.Single(frames);
+                }
+                finally
+                {
+                    listener.Disconnect();
+                }
+            }
+        }
     }
 }
